@@ -1,0 +1,124 @@
+namespace MiddleManagerWrapper
+{
+    /// <summary>
+    /// Managed view of one native group member; every property reads or writes through
+    /// MiddleManager on the wrapped pointer, so nothing is cached here.
+    /// </summary>
+    public class GroupMemberWrapper
+    {
+        /// <summary>
+        /// Not owned by this wrapper: it never frees the member, and the pointer must stay valid
+        /// for as long as the wrapper is used.
+        /// </summary>
+        unsafe public GroupMember* WrappedMember;
+
+        public enum MemberInvitationStatus
+        {
+            Invited,
+            NotInvited,
+            Accepted,
+            Rejected
+        }
+
+        public enum MemberStatus
+        {
+            Active,
+            Inactive
+        }
+
+        /// <summary>
+        /// The getter maps any native value other than Active to Inactive, so an unknown status
+        /// never throws.
+        /// </summary>
+        unsafe public MemberStatus Status
+        {
+            get
+            {
+                MemberStatus status;
+                switch (MiddleManager.GetMemberStatus(WrappedMember))
+                {
+                    case GroupMember.Status.Active:
+                        status = MemberStatus.Active;
+                        break;
+                    case GroupMember.Status.Inactive:
+                        status = MemberStatus.Inactive;
+                        break;
+                    default:
+                        status = MemberStatus.Inactive;
+                        break;
+                }
+                return status;
+            }
+
+            // Values outside the two named members fall through the switch, and the native status
+            // is left unchanged.
+            set
+            {
+                switch (value)
+                {
+                    case MemberStatus.Active:
+                        MiddleManager.SetMemberStatus(WrappedMember, GroupMember.Status.Active);
+                        break;
+                    case MemberStatus.Inactive:
+                        MiddleManager.SetMemberStatus(WrappedMember, GroupMember.Status.Inactive);
+                        break;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Unknown native invitation values read as NotInvited; setting an undefined enum value
+        /// writes nothing.
+        /// </summary>
+        unsafe public MemberInvitationStatus InvitationStatus
+        {
+            get
+            {
+                MemberInvitationStatus status;
+                switch (MiddleManager.GetMemberInvitationStatus(WrappedMember))
+                {
+                    case GroupMember.InvitationStatus.Invited:
+                        status = MemberInvitationStatus.Invited;
+                        break;
+                    case GroupMember.InvitationStatus.NotInvited:
+                        status = MemberInvitationStatus.NotInvited;
+                        break;
+                    case GroupMember.InvitationStatus.Accepted:
+                        status = MemberInvitationStatus.Accepted;
+                        break;
+                    case GroupMember.InvitationStatus.Rejected:
+                        status = MemberInvitationStatus.Rejected;
+                        break;
+                    default:
+                        status = MemberInvitationStatus.NotInvited;
+                        break;
+                }
+                return status;
+            }
+
+            set
+            {
+                switch (value)
+                {
+                    case MemberInvitationStatus.Invited:
+                        MiddleManager.SetMemberInvitationStatus(WrappedMember, GroupMember.InvitationStatus.Invited);
+                        break;
+                    case MemberInvitationStatus.NotInvited:
+                        MiddleManager.SetMemberInvitationStatus(WrappedMember, GroupMember.InvitationStatus.NotInvited);
+                        break;
+                    case MemberInvitationStatus.Accepted:
+                        MiddleManager.SetMemberInvitationStatus(WrappedMember, GroupMember.InvitationStatus.Accepted);
+                        break;
+                    case MemberInvitationStatus.Rejected:
+                        MiddleManager.SetMemberInvitationStatus(WrappedMember, GroupMember.InvitationStatus.Rejected);
+                        break;
+                }
+            }
+        }
+
+        unsafe public GroupMemberWrapper(GroupMember* member)
+        {
+            WrappedMember = member;
+        }
+    }
+}

@@ -1,0 +1,43 @@
+using System.Runtime.InteropServices;
+using MiddleManagerDll;
+using System;
+namespace MiddleManagerWrapper {
+    ///Wrapper class for the unmanaged Sync object.
+    public  class MSync:IDisposable  {
+        bool isDeleted;
+        unsafe private Sync* sync;
+        //Called explicitly
+        void DisposeImpl(){
+            DisposeMImpl();
+            isDeleted = true;
+        }
+        /// <summary>
+        /// Frees sync at most once through the explicit path: isDeleted blocks repeats and a null
+        /// pointer is skipped.
+        /// </summary>
+        unsafe void DisposeMImpl(){
+            if (isDeleted==false){
+                if(sync!=null){
+                    Module1.DeleteSync(sync,(byte)1);
+                }               
+            }
+        }
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]bool disposingExplicit){
+            if (disposingExplicit) {
+                //Among other things, ensure that the CLI wrapper doesn't try to delete the Sync a second time
+                DisposeImpl();
+            }
+            else {
+                DisposeMImpl();
+            }
+        }
+        /// <summary>
+        /// Dispose() always takes the explicit path, which marks the Sync as deleted.
+        /// </summary>
+        public void Dispose() {            
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+
+    }
+}

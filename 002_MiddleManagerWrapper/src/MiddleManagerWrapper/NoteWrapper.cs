@@ -1,0 +1,82 @@
+using System.Runtime.InteropServices;
+using MiddleManagerDll;
+using System;
+namespace MiddleManagerWrapper {
+    ///Wrapper class for the unmanaged Note object.
+    public unsafe class NoteWrapper:IDisposable  {
+        bool isDeleted;
+        /// <summary>
+        /// Public and settable: whatever pointer is stored here is what DisposeMImpl frees, so this
+        /// wrapper owns it.
+        /// </summary>
+        public unsafe Note* WrappedNote;
+        /// <summary>
+        /// Each getter reads the native note on every call and needs WrappedNote to point to a live
+        /// note, so read before Dispose.
+        /// </summary>
+        public unsafe DateTime Timestamp {
+            get{
+                DateTime result = Module1.ConvertDateDataToTime(Module1.GetDateTime(WrappedNote));
+                return result;
+            }
+        }
+        public unsafe DateTime ServerReceivedTimestamp {
+            get{
+                DateTime result = Module1.ConvertDateDataToTime(Module1.GetServerReceivedDateTime(WrappedNote));
+                return result;
+            }
+        }
+        /// <summary>
+        /// The native result comes back as a one-byte bool.
+        /// </summary>
+        public unsafe bool IsNotification {
+            [return: MarshalAs(UnmanagedType.U1)]
+            get{
+                bool result = Module1.GetIsNotification(WrappedNote);
+                return result;
+            }
+        }
+        public unsafe bool IsStale {
+            [return: MarshalAs(UnmanagedType.U1)]
+            get{
+                bool result = Module1.GetIsStale(WrappedNote);
+                return result;
+            }
+        }
+        public unsafe int FlagNumber {
+            get{
+                int result = Module1.GetFlagNumber(WrappedNote);
+                return result;
+            }
+        }
+        //Called explicitly
+        void DisposeImpl(){
+            DisposeMImpl();
+            isDeleted = true;
+        }
+        /// <summary>
+        /// A null WrappedNote is skipped, so a wrapper with no note disposes without a native call.
+        /// </summary>
+        unsafe void DisposeMImpl(){
+            if (isDeleted==false){
+                if(WrappedNote!=null){
+                    Module1.DeleteNote(WrappedNote,(byte)1);
+                }               
+            }
+        }
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]bool disposingExplicit){
+            if (disposingExplicit) {
+                //Among other things, ensure that the CLI wrapper doesn't try to delete the Note a second time
+                DisposeImpl();
+            }
+            else {
+                DisposeMImpl();
+            }
+        }
+        public void Dispose() {            
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+
+    }
+}

@@ -1,0 +1,48 @@
+using System;
+
+namespace MiddleManagerWrapper
+{
+    public unsafe class UserGroupWrapper : IDisposable {
+
+        private bool isDeleted = false;
+        public unsafe UserGroup *WrappedGroup;
+
+        ~UserGroupWrapper() {
+            finalizeResource();
+        }
+
+        /// <summary>
+        /// The wrapper takes ownership of group. Disposing or finalizing deletes it, so it must not
+        /// be wrapped twice or deleted elsewhere.
+        /// </summary>
+        public unsafe UserGroupWrapper(UserGroup *group) { isDeleted = false; WrappedGroup = group; }
+
+        private void deleteResources() {
+            if(!isDeleted) {
+                finalizeResource();
+            }
+            
+            isDeleted = true;
+        }
+
+        private unsafe void finalizeResource() {
+            if(!isDeleted) {
+                if(WrappedGroup != null) {
+                    Module1.UserGroup_delete(WrappedGroup, 1u);
+                }
+            }
+        }
+
+        protected virtual void Dispose(bool disposing) {
+            if (disposing) {
+                deleteResources();
+            } else {
+                finalizeResource();
+            }
+        }
+        public void Dispose() {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+    }
+}
