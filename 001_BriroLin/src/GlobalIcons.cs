@@ -15,7 +15,7 @@ namespace BriroLin
                 {
                     if (windowIcon == null)
                     {
-                        windowIcon = Properties.Resources.FloodlightIcon;
+                        windowIcon = Resources.FloodlightIcon;
                     }
                     return windowIcon;
                 }

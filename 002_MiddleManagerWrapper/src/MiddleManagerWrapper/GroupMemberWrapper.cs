@@ -1,3 +1,4 @@
+using MiddleManagerDll;
 namespace MiddleManagerWrapper
 {
     /// <summary>
@@ -35,7 +36,7 @@ namespace MiddleManagerWrapper
             get
             {
                 MemberStatus status;
-                switch (MiddleManager.GetMemberStatus(WrappedMember))
+                switch (Module1.GetMemberStatus(WrappedMember))
                 {
                     case GroupMember.Status.Active:
                         status = MemberStatus.Active;
@@ -57,10 +58,10 @@ namespace MiddleManagerWrapper
                 switch (value)
                 {
                     case MemberStatus.Active:
-                        MiddleManager.SetMemberStatus(WrappedMember, GroupMember.Status.Active);
+                        Module1.SetMemberStatus(WrappedMember, GroupMember.Status.Active);
                         break;
                     case MemberStatus.Inactive:
-                        MiddleManager.SetMemberStatus(WrappedMember, GroupMember.Status.Inactive);
+                        Module1.SetMemberStatus(WrappedMember, GroupMember.Status.Inactive);
                         break;
                 }
             }
@@ -75,7 +76,7 @@ namespace MiddleManagerWrapper
             get
             {
                 MemberInvitationStatus status;
-                switch (MiddleManager.GetMemberInvitationStatus(WrappedMember))
+                switch (Module1.GetMemberInvitationStatus(WrappedMember))
                 {
                     case GroupMember.InvitationStatus.Invited:
                         status = MemberInvitationStatus.Invited;
@@ -101,16 +102,16 @@ namespace MiddleManagerWrapper
                 switch (value)
                 {
                     case MemberInvitationStatus.Invited:
-                        MiddleManager.SetMemberInvitationStatus(WrappedMember, GroupMember.InvitationStatus.Invited);
+                        Module1.SetMemberInvitationStatus(WrappedMember, GroupMember.InvitationStatus.Invited);
                         break;
                     case MemberInvitationStatus.NotInvited:
-                        MiddleManager.SetMemberInvitationStatus(WrappedMember, GroupMember.InvitationStatus.NotInvited);
+                        Module1.SetMemberInvitationStatus(WrappedMember, GroupMember.InvitationStatus.NotInvited);
                         break;
                     case MemberInvitationStatus.Accepted:
-                        MiddleManager.SetMemberInvitationStatus(WrappedMember, GroupMember.InvitationStatus.Accepted);
+                        Module1.SetMemberInvitationStatus(WrappedMember, GroupMember.InvitationStatus.Accepted);
                         break;
                     case MemberInvitationStatus.Rejected:
-                        MiddleManager.SetMemberInvitationStatus(WrappedMember, GroupMember.InvitationStatus.Rejected);
+                        Module1.SetMemberInvitationStatus(WrappedMember, GroupMember.InvitationStatus.Rejected);
                         break;
                 }
             }

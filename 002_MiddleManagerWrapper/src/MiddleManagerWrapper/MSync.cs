@@ -6,6 +6,13 @@ namespace MiddleManagerWrapper {
     public  class MSync:IDisposable  {
         bool isDeleted;
         unsafe private Sync* sync;
+        /// <summary>
+        /// Takes the lock named lockName until this is disposed; the thread that holds it may take
+        /// it again. owner names the holder.
+        /// </summary>
+        unsafe public MSync(string lockName, string owner){
+            sync = Module1.NewSync(lockName);
+        }
         //Called explicitly
         void DisposeImpl(){
             DisposeMImpl();

@@ -1,3 +1,4 @@
+using MiddleManagerDll;
 using System;
 
 namespace MiddleManagerWrapper

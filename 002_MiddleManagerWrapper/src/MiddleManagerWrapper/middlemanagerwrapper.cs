@@ -1,3 +1,4 @@
+using MiddleManagerDll;
 using System;
 using System.Xml.Serialization;
 using System.Runtime.Serialization;
