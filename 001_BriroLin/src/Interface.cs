@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Windows.Forms;
 using MiddleManagerWrapper;
 
@@ -69,6 +70,74 @@ namespace BriroLin
                 return;
             }
             Text = "BriroLin - " + manager.UserName;
+            toDoList.Manager = waitingList.Manager = manager;
+            toDoList.OwningInterface = waitingList.OwningInterface = this;
+            RefreshLists();
+            refreshTimer.Start();
+        }
+
+        private ProjectList[] Lists
+        {
+            get { return new ProjectList[] { toDoList, waitingList }; }
+        }
+
+        /// <summary>
+        /// Fills the lists anew from the server.
+        /// </summary>
+        private void RefreshLists()
+        {
+            try
+            {
+                Dictionary<string, DateTime> backupProjectTime;
+                ProjectList.PopulateLists(manager, Lists, out backupProjectTime);
+            }
+            catch (MCommunicationException ex)
+            {
+                statusLabel.Text = "The server could not be reached: " + ex.Message;
+            }
+        }
+
+        /// <summary>
+        /// Shows the changes other users made since the last look.
+        /// </summary>
+        private void refreshTimer_Tick(object sender, EventArgs e)
+        {
+            ProjectWrapper[] changed;
+            try
+            {
+                changed = manager.FetchChangedProjects();
+                statusLabel.Text = "";
+            }
+            catch (MCommunicationException ex)
+            {
+                statusLabel.Text = "The server could not be reached: " + ex.Message;
+                return;
+            }
+            NotifyThatProjectWasUpdated(changed);
+            foreach (ProjectWrapper project in changed)
+                project.Dispose();
+        }
+
+        /// <summary>
+        /// Passes changed projects on to every list.
+        /// </summary>
+        internal void NotifyThatProjectWasUpdated(ProjectWrapper[] projects)
+        {
+            foreach (ProjectList list in Lists)
+                list.NotifyThatProjectWasUpdated(projects);
+        }
+
+        private void newProjectMenuItem_Click(object sender, EventArgs e)
+        {
+            using (NewProjectWindow window = new NewProjectWindow())
+            {
+                window.Manager = manager;
+                if (window.ShowDialog(this) == DialogResult.OK)
+                {
+                    NotifyThatProjectWasUpdated(new ProjectWrapper[] { window.CreatedProject });
+                    window.CreatedProject.Dispose();
+                }
+            }
         }
 
         /// <summary>
@@ -126,16 +195,32 @@ namespace BriroLin
 
         private void InitializeComponent()
         {
+            this.components = new System.ComponentModel.Container();
             this.menuStrip = new System.Windows.Forms.MenuStrip();
             this.fileMenu = new System.Windows.Forms.ToolStripMenuItem();
             this.exitMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.projectMenu = new System.Windows.Forms.ToolStripMenuItem();
+            this.newProjectMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.listsSplitContainer = new System.Windows.Forms.SplitContainer();
+            this.toDoLabel = new System.Windows.Forms.Label();
+            this.toDoList = new BriroLin.ProjectList();
+            this.waitingLabel = new System.Windows.Forms.Label();
+            this.waitingList = new BriroLin.ProjectList();
+            this.statusStrip = new System.Windows.Forms.StatusStrip();
+            this.statusLabel = new System.Windows.Forms.ToolStripStatusLabel();
+            this.refreshTimer = new System.Windows.Forms.Timer(this.components);
             this.menuStrip.SuspendLayout();
+            this.listsSplitContainer.Panel1.SuspendLayout();
+            this.listsSplitContainer.Panel2.SuspendLayout();
+            this.listsSplitContainer.SuspendLayout();
+            this.statusStrip.SuspendLayout();
             this.SuspendLayout();
             // 
             // menuStrip
             // 
             this.menuStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.fileMenu});
+            this.fileMenu,
+            this.projectMenu});
             this.menuStrip.Location = new System.Drawing.Point(0, 0);
             this.menuStrip.Name = "menuStrip";
             this.menuStrip.Size = new System.Drawing.Size(784, 24);
@@ -154,17 +239,94 @@ namespace BriroLin
             this.exitMenuItem.Text = "E&xit";
             this.exitMenuItem.Click += new System.EventHandler(this.exitMenuItem_Click);
             // 
+            // projectMenu
+            // 
+            this.projectMenu.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.newProjectMenuItem});
+            this.projectMenu.Name = "projectMenu";
+            this.projectMenu.Text = "&Project";
+            // 
+            // newProjectMenuItem
+            // 
+            this.newProjectMenuItem.Name = "newProjectMenuItem";
+            this.newProjectMenuItem.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.N)));
+            this.newProjectMenuItem.Text = "&New Project...";
+            this.newProjectMenuItem.Click += new System.EventHandler(this.newProjectMenuItem_Click);
+            // 
+            // listsSplitContainer
+            // 
+            this.listsSplitContainer.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.listsSplitContainer.Name = "listsSplitContainer";
+            this.listsSplitContainer.Orientation = System.Windows.Forms.Orientation.Horizontal;
+            this.listsSplitContainer.Panel1.Controls.Add(this.toDoList);
+            this.listsSplitContainer.Panel1.Controls.Add(this.toDoLabel);
+            this.listsSplitContainer.Panel2.Controls.Add(this.waitingList);
+            this.listsSplitContainer.Panel2.Controls.Add(this.waitingLabel);
+            this.listsSplitContainer.SplitterDistance = 260;
+            this.listsSplitContainer.TabIndex = 1;
+            // 
+            // toDoLabel
+            // 
+            this.toDoLabel.Dock = System.Windows.Forms.DockStyle.Top;
+            this.toDoLabel.Name = "toDoLabel";
+            this.toDoLabel.Size = new System.Drawing.Size(784, 18);
+            this.toDoLabel.Text = "To-Do List";
+            // 
+            // toDoList
+            // 
+            this.toDoList.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.toDoList.IncludeIf = MiddleManagerWrapper.ReportDefWrapper.InclusionCriterion.ToDoList;
+            this.toDoList.Name = "toDoList";
+            this.toDoList.TabIndex = 0;
+            // 
+            // waitingLabel
+            // 
+            this.waitingLabel.Dock = System.Windows.Forms.DockStyle.Top;
+            this.waitingLabel.Name = "waitingLabel";
+            this.waitingLabel.Size = new System.Drawing.Size(784, 18);
+            this.waitingLabel.Text = "Waiting On Others";
+            // 
+            // waitingList
+            // 
+            this.waitingList.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.waitingList.IncludeIf = MiddleManagerWrapper.ReportDefWrapper.InclusionCriterion.WaitingOnOthers;
+            this.waitingList.Name = "waitingList";
+            this.waitingList.TabIndex = 0;
+            // 
+            // statusStrip
+            // 
+            this.statusStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.statusLabel});
+            this.statusStrip.Name = "statusStrip";
+            this.statusStrip.TabIndex = 2;
+            // 
+            // statusLabel
+            // 
+            this.statusLabel.Name = "statusLabel";
+            // 
+            // refreshTimer
+            // 
+            this.refreshTimer.Interval = 20000;
+            this.refreshTimer.Tick += new System.EventHandler(this.refreshTimer_Tick);
+            // 
             // Interface
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(784, 562);
+            this.Controls.Add(this.listsSplitContainer);
+            this.Controls.Add(this.statusStrip);
             this.Controls.Add(this.menuStrip);
             this.MainMenuStrip = this.menuStrip;
             this.Name = "Interface";
             this.Text = "BriroLin";
             this.menuStrip.ResumeLayout(false);
             this.menuStrip.PerformLayout();
+            this.listsSplitContainer.Panel1.ResumeLayout(false);
+            this.listsSplitContainer.Panel2.ResumeLayout(false);
+            this.listsSplitContainer.ResumeLayout(false);
+            this.statusStrip.ResumeLayout(false);
+            this.statusStrip.PerformLayout();
             this.ResumeLayout(false);
             this.PerformLayout();
 
@@ -176,5 +338,15 @@ namespace BriroLin
         private System.Windows.Forms.MenuStrip menuStrip;
         private System.Windows.Forms.ToolStripMenuItem fileMenu;
         private System.Windows.Forms.ToolStripMenuItem exitMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem projectMenu;
+        private System.Windows.Forms.ToolStripMenuItem newProjectMenuItem;
+        private System.Windows.Forms.SplitContainer listsSplitContainer;
+        private System.Windows.Forms.Label toDoLabel;
+        private BriroLin.ProjectList toDoList;
+        private System.Windows.Forms.Label waitingLabel;
+        private BriroLin.ProjectList waitingList;
+        private System.Windows.Forms.StatusStrip statusStrip;
+        private System.Windows.Forms.ToolStripStatusLabel statusLabel;
+        private System.Windows.Forms.Timer refreshTimer;
     }
 }

@@ -26,6 +26,15 @@ internal partial class Module1
     }
 
     /// <summary>
+    /// Puts target behind an existing handle.
+    /// </summary>
+    internal unsafe static void Set(void* handle, object target)
+    {
+        GCHandle gcHandle = GCHandle.FromIntPtr((IntPtr)handle);
+        gcHandle.Target = target;
+    }
+
+    /// <summary>
     /// Bit 0 of flags frees the handle, as the native deleting destructors do.
     /// </summary>
     unsafe static void FreeHandle(void* handle, uint flags)
@@ -137,7 +146,12 @@ internal partial class Module1
     internal unsafe static bool GetIsStale(Note* p) { return Get<NoteRecord>(p).IsStale; }
     internal unsafe static int GetFlagNumber(Note* p) { return Get<NoteRecord>(p).FlagNumber; }
 
-    internal unsafe static bool UserRole_get_IsReadOnly(UserRole* p) { return Get<RoleRecord>(p).IsReadOnly; }
+    /// <summary>
+    /// A read-only role gives no right beyond reading the project.
+    /// </summary>
+    internal unsafe static bool UserRole_get_IsReadOnly(UserRole* p) { return Array.IndexOf(Get<RoleRecord>(p).Rights, true) < 0; }
+    internal unsafe static bool UserRole_get(UserRole* p, UserRoleRight right) { return Get<RoleRecord>(p).Rights[(int)right]; }
+    internal unsafe static void UserRole_set(UserRole* p, UserRoleRight right, bool value) { Get<RoleRecord>(p).Rights[(int)right] = value; }
 
     internal unsafe static GroupMember.Status GetMemberStatus(GroupMember* p) { return Get<MemberRecord>(p).Status; }
     internal unsafe static void SetMemberStatus(GroupMember* p, GroupMember.Status value) { Get<MemberRecord>(p).Status = value; }

@@ -1,5 +1,7 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
 using System.Net.Sockets;
 using System.Runtime.Remoting;
 using System.Runtime.Remoting.Channels;
@@ -9,13 +11,18 @@ using MiddleManagerDll;
 using MiddleManagerWrapper;
 
 /// <summary>
-/// The Manager: the signed-in user's session with the server, behind a Manager* handle.
+/// The Manager: the signed-in user's session with the server, behind a Manager* handle. It keeps
+/// the account, its groups and the projects last fetched, and holds the client's rules.
 /// </summary>
-internal class NativeManager
+internal partial class NativeManager
 {
     internal const string DefaultServer = "localhost";
     internal const int DefaultPort = 7451;
     internal const string ServiceName = "ManagerServer";
+    /// <summary>
+    /// How often a project update that meets a newer version is applied again to that version.
+    /// </summary>
+    const int StaleRetries = 5;
 
     static readonly object channelLock = new object();
     static bool channelRegistered;
@@ -24,6 +31,13 @@ internal class NativeManager
     internal readonly string PasswordHash;
     internal readonly string UserFolder;
     readonly IManagerServer server;
+
+    internal AccountRecord Account = new AccountRecord();
+    internal Dictionary<string, GroupRecord> Groups = new Dictionary<string, GroupRecord>();
+    /// <summary>
+    /// The projects as last fetched, by ID.
+    /// </summary>
+    internal Dictionary<string, ProjectRecord> Projects = new Dictionary<string, ProjectRecord>();
 
     internal NativeManager(string userName, string passwordHash, string server, int port, string userFolder)
     {
@@ -68,13 +82,212 @@ internal class NativeManager
         return new MCommunicationException(Module1.NewCommunicationException(message));
     }
 
-    internal void Login()
-    {
-        Call(s => s.Login(UserName, PasswordHash));
-    }
-
     internal void CreateAccount()
     {
         Call(s => s.CreateAccount(UserName, PasswordHash));
+    }
+
+    /// <summary>
+    /// Signs in and fetches the account's groups.
+    /// </summary>
+    internal void Login()
+    {
+        Account = Call(s => s.Login(UserName, PasswordHash));
+        Dictionary<string, GroupRecord> groups = new Dictionary<string, GroupRecord>();
+        foreach (string name in Account.Groups)
+            groups[name] = Call(s => s.GetGroup(UserName, PasswordHash, name));
+        Groups = groups;
+    }
+
+    #region Projects
+
+    internal ProjectRecord[] LoadProjects()
+    {
+        ProjectRecord[] projects = Call(s => s.GetProjects(UserName, PasswordHash));
+        lock (Projects)
+        {
+            Projects.Clear();
+            foreach (ProjectRecord project in projects)
+                Projects[project.ID] = project;
+        }
+        return projects;
+    }
+
+    /// <summary>
+    /// The project as the server has it now; null when the user may not read it.
+    /// </summary>
+    internal ProjectRecord LoadProject(string id)
+    {
+        ProjectRecord project = Call(s => s.GetProject(UserName, PasswordHash, id));
+        if (project != null)
+            lock (Projects)
+                Projects[id] = project;
+        return project;
+    }
+
+    /// <summary>
+    /// Applies change to the newest version of the project (or to none, for a new one) and
+    /// stores it; a version that another user stored meanwhile gets the change again.
+    /// </summary>
+    internal ProjectRecord Update(string projectId, ProjectChange change)
+    {
+        for (int attempt = 0; ; attempt++)
+        {
+            ProjectRecord project = projectId == null ? null : Call(s => s.GetProject(UserName, PasswordHash, projectId));
+            project = change.Apply(project, this);
+            project.Readers = Readers(project);
+            try
+            {
+                project.Version = Call(s => s.SaveProject(UserName, PasswordHash, project));
+            }
+            catch (InvalidOperationException) when (attempt < StaleRetries)
+            {
+                continue;
+            }
+            lock (Projects)
+                Projects[project.ID] = project;
+            return project;
+        }
+    }
+
+    #endregion
+
+    #region Rules
+
+    /// <summary>
+    /// The user's rights on the project: the union of the roles of every assignee entry that is
+    /// the user or an assignee group the user is in.
+    /// </summary>
+    internal RoleRecord EffectiveRole(ProjectRecord project, string user)
+    {
+        RoleRecord effective = new RoleRecord();
+        foreach (AssigneeRecord assignee in project.Assignees)
+            if (AssigneeIncludes(assignee.Key, user))
+                effective = Merge(effective, assignee.Role);
+        return effective;
+    }
+
+    internal bool AssigneeIncludes(string key, string user)
+    {
+        if (key == user)
+            return true;
+        AssigneeGroupRecord group = FindAssigneeGroup(key);
+        return group != null && group.Members.Contains(user);
+    }
+
+    internal AssigneeGroupRecord FindAssigneeGroup(string key)
+    {
+        if (!key.StartsWith("Group{"))
+            return null;
+        foreach (GroupRecord group in Groups.Values)
+            foreach (AssigneeGroupRecord assigneeGroup in group.AssigneeGroups)
+                if ("Group" + assigneeGroup.Guid == key)
+                    return assigneeGroup;
+        return null;
+    }
+
+    internal static RoleRecord Merge(RoleRecord a, RoleRecord b)
+    {
+        RoleRecord merged = new RoleRecord();
+        for (int i = 0; i < merged.Rights.Length; i++)
+            merged.Rights[i] = a.Rights[i] || b.Rights[i];
+        return merged;
+    }
+
+    internal static RoleRecord Intersect(RoleRecord a, RoleRecord b)
+    {
+        RoleRecord both = new RoleRecord();
+        for (int i = 0; i < both.Rights.Length; i++)
+            both.Rights[i] = a.Rights[i] && b.Rights[i];
+        return both;
+    }
+
+    /// <summary>
+    /// Every user the project's assignee entries name, directly or through an assignee group.
+    /// </summary>
+    internal List<string> Readers(ProjectRecord project)
+    {
+        List<string> readers = new List<string>();
+        foreach (AssigneeRecord assignee in project.Assignees)
+        {
+            AssigneeGroupRecord group = FindAssigneeGroup(assignee.Key);
+            foreach (string user in group != null ? group.Members : new List<string> { assignee.Key })
+                if (!readers.Contains(user))
+                    readers.Add(user);
+        }
+        return readers;
+    }
+
+    /// <summary>
+    /// Records an update by the signed-in user: every other reader whose role receives the alert
+    /// the update raises has it to deal with.
+    /// </summary>
+    internal void MarkUpdated(ProjectRecord project, UserRoleRight alert)
+    {
+        DateTime now = DateTime.UtcNow;
+        project.ModifiedTime = now;
+        project.LastViewed[UserName] = now;
+        foreach (string user in Readers(project))
+            if (user != UserName && EffectiveRole(project, user).Rights[(int)alert] && !project.NeedsAcknowledge.Contains(user))
+                project.NeedsAcknowledge.Add(user);
+    }
+
+    /// <summary>
+    /// The to-do list: an unfinished project whose next step is the user's (a worker's before it
+    /// is turned in, an evaluator's after), or that holds an update the user has not dealt with.
+    /// </summary>
+    internal bool IsInToDoList(ProjectRecord project)
+    {
+        if (project.IsComplete)
+            return false;
+        RoleRecord role = EffectiveRole(project, UserName);
+        return (role.Rights[(int)UserRoleRight.IsWorker] && !project.IsTurnedIn)
+            || (role.Rights[(int)UserRoleRight.CanEvaluate] && project.IsTurnedIn)
+            || project.NeedsAcknowledge.Contains(UserName);
+    }
+
+    /// <summary>
+    /// Waiting on others: an unfinished project of the user's that is not on the user's to-do list.
+    /// </summary>
+    internal bool IsWaitingOnOthers(ProjectRecord project)
+    {
+        return !project.IsComplete && !IsInToDoList(project) && Readers(project).Contains(UserName);
+    }
+
+    internal bool IsUpdated(ProjectRecord project)
+    {
+        return project.NeedsAcknowledge.Contains(UserName);
+    }
+
+    #endregion
+}
+
+/// <summary>
+/// One update of a project, applied by the Manager to the newest version it fetches.
+/// </summary>
+[Serializable]
+internal abstract class ProjectChange
+{
+    /// <summary>
+    /// Changes project (null for a new one) and returns it.
+    /// </summary>
+    internal abstract ProjectRecord Apply(ProjectRecord project, NativeManager manager);
+}
+
+[Serializable]
+internal class CreateProjectChange : ProjectChange
+{
+    readonly ProjectRecord created;
+
+    internal CreateProjectChange(ProjectRecord created)
+    {
+        this.created = created;
+    }
+
+    internal override ProjectRecord Apply(ProjectRecord project, NativeManager manager)
+    {
+        project = Module1.Copy(created);
+        manager.MarkUpdated(project, UserRoleRight.AcknowledgesUpdates);
+        return project;
     }
 }

@@ -5,6 +5,7 @@ using System.Runtime.Remoting;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Serialization.Formatters.Binary;
 using MiddleManager;
+using MiddleManagerDll;
 
 namespace ManagerServer
 {
@@ -12,6 +13,7 @@ namespace ManagerServer
     class Account
     {
         public string PasswordHash;
+        public AccountRecord Record;
     }
 
     /// <summary>
@@ -21,6 +23,7 @@ namespace ManagerServer
     class State
     {
         public Dictionary<string, Account> Accounts = new Dictionary<string, Account>();
+        public Dictionary<string, GroupRecord> Groups = new Dictionary<string, GroupRecord>();
         public Dictionary<string, ProjectRecord> Projects = new Dictionary<string, ProjectRecord>();
         public Dictionary<string, Dictionary<string, AttachmentRecord>> Attachments = new Dictionary<string, Dictionary<string, AttachmentRecord>>();
     }
@@ -75,21 +78,103 @@ namespace ManagerServer
                 throw new UnauthorizedAccessException("The user name or password is wrong.");
         }
 
+        static T Copy<T>(T record)
+        {
+            BinaryFormatter formatter = new BinaryFormatter();
+            using (MemoryStream stream = new MemoryStream())
+            {
+                formatter.Serialize(stream, record);
+                stream.Position = 0;
+                return (T)formatter.Deserialize(stream);
+            }
+        }
+
+        /// <summary>
+        /// A new account comes with a group of its own name, its primary group, in which it may do
+        /// everything.
+        /// </summary>
         public void CreateAccount(string user, string passwordHash)
         {
             lock (state)
             {
-                if (string.IsNullOrEmpty(user) || state.Accounts.ContainsKey(user))
+                if (string.IsNullOrEmpty(user) || state.Accounts.ContainsKey(user) || state.Groups.ContainsKey(user))
                     throw new InvalidOperationException("The user name " + user + " is taken.");
-                state.Accounts[user] = new Account { PasswordHash = passwordHash };
+                AccountRecord account = new AccountRecord { Name = user, PrimaryGroup = user };
+                account.Groups.Add(user);
+                state.Accounts[user] = new Account { PasswordHash = passwordHash, Record = account };
+                GroupRecord group = new GroupRecord { Name = user };
+                group.Members.Add(new MemberRecord { Email = user, Status = GroupMember.Status.Active, InvitationStatus = GroupMember.InvitationStatus.Accepted });
+                state.Groups[user] = group;
                 Save();
             }
         }
 
-        public void Login(string user, string passwordHash)
+        public AccountRecord Login(string user, string passwordHash)
         {
             lock (state)
+            {
                 Check(user, passwordHash);
+                return Copy(state.Accounts[user].Record);
+            }
+        }
+
+        public GroupRecord GetGroup(string user, string passwordHash, string groupName)
+        {
+            lock (state)
+            {
+                Check(user, passwordHash);
+                GroupRecord group;
+                if (!state.Groups.TryGetValue(groupName, out group) || !group.Members.Exists(m => m.Email == user))
+                    return null;
+                return Copy(group);
+            }
+        }
+
+        public ProjectRecord[] GetProjects(string user, string passwordHash)
+        {
+            lock (state)
+            {
+                Check(user, passwordHash);
+                List<ProjectRecord> projects = new List<ProjectRecord>();
+                foreach (ProjectRecord project in state.Projects.Values)
+                    if (project.Readers.Contains(user))
+                        projects.Add(project);
+                return Copy(projects.ToArray());
+            }
+        }
+
+        public ProjectRecord GetProject(string user, string passwordHash, string projectId)
+        {
+            lock (state)
+            {
+                Check(user, passwordHash);
+                ProjectRecord project;
+                if (!state.Projects.TryGetValue(projectId, out project) || !project.Readers.Contains(user))
+                    return null;
+                return Copy(project);
+            }
+        }
+
+        public int SaveProject(string user, string passwordHash, ProjectRecord project)
+        {
+            lock (state)
+            {
+                Check(user, passwordHash);
+                ProjectRecord stored;
+                int version = state.Projects.TryGetValue(project.ID, out stored) ? stored.Version : 0;
+                if (project.Version != version)
+                    throw new InvalidOperationException("Project " + project.ID + " has changed since version " + project.Version + "; the stale version is refused.");
+                if (stored != null && !stored.Readers.Contains(user))
+                    throw new UnauthorizedAccessException("You may not change project " + project.ID + ".");
+                project = Copy(project);
+                project.Version = version + 1;
+                foreach (NoteRecord note in project.Notes)
+                    if (note.ServerReceivedTime == default(DateTime))
+                        note.ServerReceivedTime = DateTime.UtcNow;
+                state.Projects[project.ID] = project;
+                Save();
+                return project.Version;
+            }
         }
 
         public byte[] GetAttachmentData(string user, string passwordHash, string projectId, string attachmentId)

@@ -485,6 +485,61 @@ namespace BriroLin.Projects {
       }
     }
 
+    public Selection ModifiesChecklist {
+      set {
+        switch (value) {
+          case Selection.Yes:
+            canUpdateChecklist.CheckState = CheckState.Checked;
+            break;
+          case Selection.No:
+            canUpdateChecklist.CheckState = CheckState.Unchecked;
+            break;
+          case Selection.Some:
+            canUpdateChecklist.CheckState = CheckState.Indeterminate;
+            break;
+        }
+      }
+      get {
+        switch (canUpdateChecklist.CheckState) {
+          case CheckState.Checked:
+            return Selection.Yes;
+          case CheckState.Unchecked:
+            return Selection.No;
+          case CheckState.Indeterminate:
+            return Selection.Some;
+          default:
+            return Selection.Unspecified;
+        }
+      }
+    }
+
+    /// <summary>
+    /// Set while the boxes are filled from roles, so that the saved role is looked up once they
+    /// are all set.
+    /// </summary>
+    private bool populating = false;
+
+    /// <summary>
+    /// Fills the saved-role list; the control owns the roles from now on.
+    /// </summary>
+    public void SetSavedRoles(Dictionary<string, UserRoleWrapper> roles) {
+      foreach (string roleName in roles.Keys) {
+        roleOptionsByName.Add(roleName, roles[roleName]);
+        roleOptionsBox.Items.Add(roleName);
+      }
+    }
+
+    /// <summary>
+    /// Sets the boxes from the roles (see PopulatePermissions) and selects the saved role they
+    /// match.
+    /// </summary>
+    public void ShowRoles(UserRoleWrapper[] roles) {
+      populating = true;
+      PopulatePermissions(roles);
+      populating = false;
+      SelectSavedRoleByPermissions();
+    }
+
     /// <summary>
     /// Keyed by the role name that is shown in roleOptionsBox.
     /// </summary>
@@ -520,7 +575,9 @@ namespace BriroLin.Projects {
       string roleName = (string)roleOptionsBox.Items[roleOptionsBox.SelectedIndex];
       // A single role can never produce Indeterminate, so every box ends up fully checked or
       // unchecked.
+      populating = true;
       PopulatePermissions(new UserRoleWrapper[]{roleOptionsByName[roleName]});
+      populating = false;
     }
 
     /// <summary>
@@ -964,6 +1021,9 @@ namespace BriroLin.Projects {
     /// null, so handlers must not read it.
     /// </summary>
     private void roleOption_CheckedChanged(object sender, EventArgs e) {
+      if (!populating) {
+        SelectSavedRoleByPermissions();
+      }
       if (RoleChanged != null) {
         RoleChanged.Invoke(this, null);
       }

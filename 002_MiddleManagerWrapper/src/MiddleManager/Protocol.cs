@@ -7,12 +7,26 @@ namespace MiddleManager
     /// <summary>
     /// The BriroLin service as the client library reaches it (.NET Remoting over TCP). Every call
     /// but CreateAccount names the signed-in user and the password hash; a refused login throws
-    /// UnauthorizedAccessException.
+    /// UnauthorizedAccessException. The server hands back copies and keeps what it is sent.
     /// </summary>
     public interface IManagerServer
     {
         void CreateAccount(string user, string passwordHash);
-        void Login(string user, string passwordHash);
+        AccountRecord Login(string user, string passwordHash);
+        GroupRecord GetGroup(string user, string passwordHash, string groupName);
+        /// <summary>
+        /// The projects whose readers include the user.
+        /// </summary>
+        ProjectRecord[] GetProjects(string user, string passwordHash);
+        /// <summary>
+        /// Null when there is no such project or the user is not one of its readers.
+        /// </summary>
+        ProjectRecord GetProject(string user, string passwordHash, string projectId);
+        /// <summary>
+        /// Stores the project and gives its new version. A project whose version is not the one
+        /// stored is stale and refused with InvalidOperationException.
+        /// </summary>
+        int SaveProject(string user, string passwordHash, ProjectRecord project);
         byte[] GetAttachmentData(string user, string passwordHash, string projectId, string attachmentId);
         /// <summary>
         /// Adds the attachment to the project, or replaces the one with its ID.
@@ -21,17 +35,72 @@ namespace MiddleManager
     }
 
     [Serializable]
+    public class AccountRecord
+    {
+        public string Name;
+        public string PrimaryGroup;
+        public List<string> Groups = new List<string>();
+    }
+
+    [Serializable]
+    public class GroupRecord
+    {
+        public string Name;
+        public List<MemberRecord> Members = new List<MemberRecord>();
+        public List<ProjectDefinitionRecord> ProjectDefinitions = new List<ProjectDefinitionRecord>();
+        public List<AssigneeGroupRecord> AssigneeGroups = new List<AssigneeGroupRecord>();
+    }
+
+    [Serializable]
     public class ProjectRecord
     {
         public string ID;
         public int Version;
+        public string Title = "";
+        public string Description = "";
+        public string Memo = "";
+        public string TopNotes = "";
+        public string Group = "";
+        public string Creator = "";
+        public string ProjectType;
+        public string ProjectTypeGroup;
+        public string ParentID;
+        public DateTime CreatedTime;
+        public DateTime ModifiedTime;
+        public DateTime DueTime;
+        public bool IsTurnedIn;
+        public bool IsComplete;
         public long RequestedExtension;
+        public List<AssigneeRecord> Assignees = new List<AssigneeRecord>();
         public List<NoteRecord> Notes = new List<NoteRecord>();
+        /// <summary>
+        /// The users the server hands the project to.
+        /// </summary>
+        public List<string> Readers = new List<string>();
+        /// <summary>
+        /// The users for whom the project holds an update they have not dealt with.
+        /// </summary>
+        public List<string> NeedsAcknowledge = new List<string>();
+        public Dictionary<string, DateTime> LastViewed = new Dictionary<string, DateTime>();
+    }
+
+    [Serializable]
+    public class AssigneeRecord
+    {
+        /// <summary>
+        /// A user name, or "Group" and an assignee group's Guid.
+        /// </summary>
+        public string Key;
+        public RoleRecord Role;
     }
 
     [Serializable]
     public class NoteRecord
     {
+        public string ID;
+        public string Author;
+        public string Title = "";
+        public string Text = "";
         public DateTime Time;
         public DateTime ServerReceivedTime;
         public bool IsNotification;
@@ -42,10 +111,22 @@ namespace MiddleManager
         public bool IsStale;
     }
 
+    /// <summary>
+    /// The rights a role gives, indexed by UserRoleRight.
+    /// </summary>
     [Serializable]
     public class RoleRecord
     {
-        public bool IsReadOnly;
+        public bool[] Rights = new bool[(int)UserRoleRight.Count];
+    }
+
+    public enum UserRoleRight
+    {
+        AcknowledgesUpdates, AcknowledgesTurnIn, AcknowledgesCompletion, ReceivesOverdueAlerts, IsWorker,
+        CanAddNotes, CanAttachFiles, CanOpenAttachments, CanTurnIn, CanUpdateChecklist, CanUpdateGanttChart,
+        CanUpdateFields, CanChangeTitle, CanChangeProjectType, CanEvaluate, CanChangeDueDate, CanChangeRoles,
+        CanUpgradeProject, CanSetWhoHasTheBall, CanChangeNoteFormat, CanUpdateProtectedFields,
+        Count
     }
 
     [Serializable]
@@ -104,6 +185,7 @@ namespace MiddleManager
     {
         public string Guid;
         public string Name;
+        public List<string> Members = new List<string>();
     }
 
     [Serializable]

@@ -1,5 +1,6 @@
 using MiddleManagerDll;
 using System;
+using MiddleManager;
 
 namespace MiddleManagerWrapper
 {
@@ -17,6 +18,15 @@ namespace MiddleManagerWrapper
         /// be wrapped twice or deleted elsewhere.
         /// </summary>
         public unsafe UserGroupWrapper(UserGroup *group) { isDeleted = false; WrappedGroup = group; }
+
+        internal GroupRecord Record { get { return Module1.Get<GroupRecord>(WrappedGroup); } }
+
+        /// <summary>
+        /// Whether the user is a member of the group whose membership is active.
+        /// </summary>
+        public bool MemberIsActive(string user) {
+            return Record.Members.Exists(m => m.Email == user && m.Status == GroupMember.Status.Active);
+        }
 
         private void deleteResources() {
             if(!isDeleted) {

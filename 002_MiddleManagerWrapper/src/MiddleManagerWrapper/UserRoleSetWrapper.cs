@@ -1,11 +1,38 @@
 using System.Runtime.InteropServices;
 using MiddleManagerDll;
 using System;
+using System.Collections.Generic;
+using MiddleManager;
 namespace MiddleManagerWrapper {
     ///Wrapper class for the unmanaged UserRoleSet object.
     public  class UserRoleSetWrapper:IDisposable  {
         private unsafe UserRoleSet* roleSet;
         bool isDeleted;
+
+        public unsafe UserRoleSetWrapper(){
+            roleSet = Module1.NewHandle<UserRoleSet>(new List<KeyValuePair<string, RoleRecord>>());
+        }
+
+        unsafe List<KeyValuePair<string, RoleRecord>> Roles { get { return Module1.Get<List<KeyValuePair<string, RoleRecord>>>(roleSet); } }
+
+        /// <summary>
+        /// Adds a copy of role under key (a user name or "Group" and an assignee group's Guid).
+        /// </summary>
+        public void AddRole(string key, UserRoleWrapper role){
+            Roles.Add(new KeyValuePair<string, RoleRecord>(key, Module1.Copy(role.Record)));
+        }
+
+        /// <summary>
+        /// A new role with every right that a role of the set gives.
+        /// </summary>
+        public UserRoleWrapper GetEffectiveRole(){
+            RoleRecord effective = new RoleRecord();
+            foreach (KeyValuePair<string, RoleRecord> role in Roles){
+                effective = NativeManager.Merge(effective, role.Value);
+            }
+            return new UserRoleWrapper(effective);
+        }
+
         //Called explicitly
         void DisposeImpl(){
             // Delete first, then set the flag, so a second Dispose() finds isDeleted true and

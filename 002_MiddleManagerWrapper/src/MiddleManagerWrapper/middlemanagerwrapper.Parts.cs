@@ -12,6 +12,19 @@ namespace MiddleManagerWrapper
 			this.group = group;
 		}
 
+		internal unsafe AssigneeGroupRecord Record => Module1.Get<AssigneeGroupRecord>(group);
+
+		/// <summary>
+		/// "{" and the group's identifier and "}"; "Group" and this is the group's assignee key.
+		/// </summary>
+		public string Guid => Record.Guid;
+		public string Name => Record.Name;
+
+		public bool Contains (string user)
+		{
+			return Record.Members.Contains(user);
+		}
+
 		~AssigneeGroupWrapper ()
 		{
 			Dispose(false);
@@ -50,6 +63,10 @@ namespace MiddleManagerWrapper
 		{
 			info.AddValue("Definition", Module1.Get<ProjectDefinitionRecord>(WrappedDefinition));
 		}
+
+		internal unsafe ProjectDefinitionRecord Record => Module1.Get<ProjectDefinitionRecord>(WrappedDefinition);
+
+		public string Name => Record.Name;
 
 		~ProjectDefinitionWrapper ()
 		{

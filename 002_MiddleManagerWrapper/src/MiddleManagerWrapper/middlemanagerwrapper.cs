@@ -173,7 +173,7 @@ namespace MiddleManagerWrapper
 		#endregion
 	}
 
-	public class ProjectWrapper : IDisposable {
+	public partial class ProjectWrapper : IDisposable {
 
 		public unsafe Project* WrappedProject;
 		/// <summary>

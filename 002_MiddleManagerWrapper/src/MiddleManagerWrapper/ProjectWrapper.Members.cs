@@ -1,0 +1,70 @@
+using System;
+using System.Collections.Generic;
+using MiddleManager;
+using MiddleManagerDll;
+
+namespace MiddleManagerWrapper
+{
+	public partial class ProjectWrapper
+	{
+		internal unsafe ProjectWrapper (ProjectRecord project) : this(Module1.NewHandle<Project>(project))
+		{
+		}
+
+		/// <summary>
+		/// The project's data; replaced when the Manager updates the project.
+		/// </summary>
+		internal unsafe ProjectRecord Record
+		{
+			get { return Module1.Get<ProjectRecord>(WrappedProject); }
+			set { Module1.Set(WrappedProject, value); }
+		}
+
+		public string ID => Record.ID;
+		public string Title => Record.Title;
+		public string Description => Record.Description;
+		public string Memo => Record.Memo;
+		public string TopNotes => Record.TopNotes;
+		public string Creator => Record.Creator;
+		public string UserGroup => Record.Group;
+		public string ParentID => Record.ParentID;
+		public string ProjectType => Record.ProjectType;
+		public string ProjectTypeGroup => Record.ProjectTypeGroup;
+		public DateTime CreatedTime => Record.CreatedTime.ToLocalTime();
+		public DateTime ModifiedTime => Record.ModifiedTime.ToLocalTime();
+		public DateTime DueDate => Record.DueTime.ToLocalTime();
+		public bool IsComplete => Record.IsComplete;
+		public bool IsTurnedIn => Record.IsTurnedIn;
+
+		public int AssigneeCount => Record.Assignees.Count;
+
+		/// <summary>
+		/// A user name, or "Group" and an assignee group's Guid.
+		/// </summary>
+		public string GetAssignee (int index)
+		{
+			return Record.Assignees[index].Key;
+		}
+
+		/// <summary>
+		/// -1 when the project has no such assignee.
+		/// </summary>
+		public int GetAssigneeIndex (string assignee)
+		{
+			return Record.Assignees.FindIndex(a => a.Key == assignee);
+		}
+
+		/// <summary>
+		/// A copy the caller owns.
+		/// </summary>
+		public UserRoleWrapper GetAssigneeRoleCopy (int index)
+		{
+			return new UserRoleWrapper(Module1.Copy(Record.Assignees[index].Role));
+		}
+
+		public UserRoleWrapper GetAssigneeRoleCopy (string assignee)
+		{
+			return GetAssigneeRoleCopy(GetAssigneeIndex(assignee));
+		}
+	}
+}
