@@ -74,6 +74,7 @@ namespace BriroLin
             toDoList.OwningInterface = waitingList.OwningInterface = this;
             RefreshLists();
             refreshTimer.Start();
+            ReopenProjectsOpenOnLastExit();
         }
 
         private ProjectList[] Lists
@@ -125,6 +126,92 @@ namespace BriroLin
         {
             foreach (ProjectList list in Lists)
                 list.NotifyThatProjectWasUpdated(projects);
+            foreach (ViewProjectWindow window in projectWindows.ToArray())
+                foreach (ProjectWrapper project in projects)
+                    if (project != window.Project)
+                        window.HandleProjectUpdate(project);
+        }
+
+        private List<ViewProjectWindow> projectWindows = new List<ViewProjectWindow>();
+
+        /// <summary>
+        /// Opens the project's window, which owns the project from now on; a project that is open
+        /// already has its window brought forward.
+        /// </summary>
+        internal void OpenViewProjectWindow(ProjectWrapper project, bool showUpdated)
+        {
+            ViewProjectWindow window = projectWindows.Find(w => w.Project.ID == project.ID);
+            if (window != null)
+            {
+                project.Dispose();
+                window.Activate();
+                return;
+            }
+            window = new ViewProjectWindow();
+            window.SetProject(this, manager, project);
+            window.FormClosed += delegate { projectWindows.Remove(window); };
+            projectWindows.Add(window);
+            window.Show();
+            NotifyThatProjectWasUpdated(new ProjectWrapper[] { project });
+        }
+
+        private void projectList_ProjectOpenRequested(object sender, EventArgs e)
+        {
+            ProjectWrapper project = manager.GetProjectByID(((ProjectList)sender).SelectedProjectID);
+            if (project == null)
+                MessageBox.Show(this, "This project could not be opened.", "Could not open project", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            else
+                OpenViewProjectWindow(project, ((ProjectList)sender).ShowUpdatedColor);
+        }
+
+        /// <summary>
+        /// The projects open at the last exit are kept in the user folder.
+        /// </summary>
+        private string OpenProjectsFile
+        {
+            get { return System.IO.Path.Combine(config.UserFolder, "OpenProjects.txt"); }
+        }
+
+        /// <summary>
+        /// Offers to open again the projects that were open when the program last ended.
+        /// </summary>
+        private void ReopenProjectsOpenOnLastExit()
+        {
+            if (!System.IO.File.Exists(OpenProjectsFile))
+                return;
+            List<ProjectWrapper> projects = new List<ProjectWrapper>();
+            foreach (string id in System.IO.File.ReadAllLines(OpenProjectsFile))
+            {
+                ProjectWrapper project = id.Length == 0 ? null : manager.GetProjectByID(id);
+                if (project != null)
+                    projects.Add(project);
+            }
+            if (projects.Count == 0)
+                return;
+            using (ProjectsOpenOnLastExitWindow window = new ProjectsOpenOnLastExitWindow())
+            {
+                window.SetProjectTitles(projects.ConvertAll(p => p.Title).ToArray());
+                if (window.ShowDialog(this) == DialogResult.Yes)
+                {
+                    foreach (ProjectWrapper project in projects)
+                        OpenViewProjectWindow(project, true);
+                    return;
+                }
+            }
+            foreach (ProjectWrapper project in projects)
+                project.Dispose();
+        }
+
+        protected override void OnFormClosing(FormClosingEventArgs e)
+        {
+            if (manager != null)
+            {
+                System.IO.Directory.CreateDirectory(config.UserFolder);
+                System.IO.File.WriteAllLines(OpenProjectsFile, projectWindows.ConvertAll(w => w.Project.ID).ToArray());
+                foreach (ViewProjectWindow window in projectWindows.ToArray())
+                    window.Close();
+            }
+            base.OnFormClosing(e);
         }
 
         private void newProjectMenuItem_Click(object sender, EventArgs e)
@@ -278,6 +365,7 @@ namespace BriroLin
             this.toDoList.IncludeIf = MiddleManagerWrapper.ReportDefWrapper.InclusionCriterion.ToDoList;
             this.toDoList.Name = "toDoList";
             this.toDoList.TabIndex = 0;
+            this.toDoList.ProjectOpenRequested += new System.EventHandler(this.projectList_ProjectOpenRequested);
             // 
             // waitingLabel
             // 
@@ -292,6 +380,7 @@ namespace BriroLin
             this.waitingList.IncludeIf = MiddleManagerWrapper.ReportDefWrapper.InclusionCriterion.WaitingOnOthers;
             this.waitingList.Name = "waitingList";
             this.waitingList.TabIndex = 0;
+            this.waitingList.ProjectOpenRequested += new System.EventHandler(this.projectList_ProjectOpenRequested);
             // 
             // statusStrip
             // 

@@ -5,7 +5,6 @@ using System.Drawing;
 using MiddleManagerWrapper;
 using System.ComponentModel;
 using System.Drawing.Drawing2D;
-using IWshRuntimeLibrary;
 using System.Runtime.InteropServices;
 using System.Drawing.Imaging;
 
@@ -60,7 +59,7 @@ namespace BriroLin
             }
 
             // move the newly added button to the top of the z-order (above the notes pane and stuff)
-            this.Controls.SetChildIndex(endProjectButton, 1000);
+            this.Controls.SetChildIndex(endProjectButton, 0);
         }
 
         #endregion
@@ -162,7 +161,7 @@ namespace BriroLin
                     AllowDrop = AllowAttachments = effectiveRole.CanAttachFiles;
 
                     // Complete projects hide the button; a turned-in project shows it only to
-                    // evaluators. In any other state visibility is left unchanged.
+                    // evaluators. In any other state it shows.
                     if (Project.IsComplete)
                     {
                         endProjectButton.Visible = false;
@@ -177,6 +176,10 @@ namespace BriroLin
                         {
                             endProjectButton.Visible = true;
                         }
+                    }
+                    else
+                    {
+                        endProjectButton.Visible = true;
                     }
 
                     bool assigneesCanEvaluate = false;

@@ -191,6 +191,8 @@ internal partial class Module1
     internal unsafe static void pidal_Attachment_Save(Attachment* p)
     {
         AttachmentRecord attachment = Get<AttachmentRecord>(p);
+        if (attachment.Data != null && attachment.Data.Length > NativeManager.MaxRequestSize)
+            throw NativeManager.RequestTooBig(attachment.Data.Length);
         attachment.Owner.Call(s => s.SaveAttachment(attachment.Owner.UserName, attachment.Owner.PasswordHash, attachment.ProjectID, attachment));
     }
 

@@ -2,7 +2,9 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.IO;
 using System.Net.Sockets;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Runtime.Remoting;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Tcp;
@@ -23,6 +25,10 @@ internal partial class NativeManager
     /// How often a project update that meets a newer version is applied again to that version.
     /// </summary>
     const int StaleRetries = 5;
+    /// <summary>
+    /// The largest request, in bytes, that the Manager sends.
+    /// </summary>
+    internal const int MaxRequestSize = 20 * 1024 * 1024;
 
     static readonly object channelLock = new object();
     static bool channelRegistered;
@@ -38,6 +44,22 @@ internal partial class NativeManager
     /// The projects as last fetched, by ID.
     /// </summary>
     internal Dictionary<string, ProjectRecord> Projects = new Dictionary<string, ProjectRecord>();
+
+    /// <summary>
+    /// An update that the server could not take yet.
+    /// </summary>
+    [Serializable]
+    class QueuedChange
+    {
+        public string ProjectId;
+        public ProjectChange Change;
+    }
+
+    /// <summary>
+    /// The updates waiting for the server, oldest first; kept in the user folder.
+    /// </summary>
+    readonly List<QueuedChange> queue = new List<QueuedChange>();
+    bool flushing;
 
     internal NativeManager(string userName, string passwordHash, string server, int port, string userFolder)
     {
@@ -55,6 +77,61 @@ internal partial class NativeManager
             }
         }
         this.server = (IManagerServer)Activator.GetObject(typeof(IManagerServer), "tcp://" + server + ":" + port + "/" + ServiceName);
+        if (File.Exists(QueueFile))
+            using (FileStream file = File.OpenRead(QueueFile))
+                queue = (List<QueuedChange>)new BinaryFormatter().Deserialize(file);
+    }
+
+    string QueueFile
+    {
+        get { return Path.Combine(UserFolder ?? "", "Queue.dat"); }
+    }
+
+    void SaveQueue()
+    {
+        if (string.IsNullOrEmpty(UserFolder))
+            return;
+        Directory.CreateDirectory(UserFolder);
+        using (FileStream file = File.Create(QueueFile))
+            new BinaryFormatter().Serialize(file, queue);
+    }
+
+    internal int QueuedChangeCount
+    {
+        get { lock (queue) return queue.Count; }
+    }
+
+    /// <summary>
+    /// Sends the waiting updates in order. One the server refuses for good is dropped; an
+    /// unreachable server leaves the rest waiting.
+    /// </summary>
+    void Flush()
+    {
+        lock (queue)
+        {
+            if (flushing)
+                return;
+            flushing = true;
+            try
+            {
+                while (queue.Count > 0)
+                {
+                    try
+                    {
+                        Send(queue[0].ProjectId, queue[0].Change);
+                    }
+                    catch (Exception ex) when (!(ex is MCommunicationException))
+                    {
+                    }
+                    queue.RemoveAt(0);
+                    SaveQueue();
+                }
+            }
+            finally
+            {
+                flushing = false;
+            }
+        }
     }
 
     /// <summary>
@@ -62,6 +139,8 @@ internal partial class NativeManager
     /// </summary>
     internal T Call<T>(Func<IManagerServer, T> request)
     {
+        if (!flushing && QueuedChangeCount > 0)
+            Flush();
         try
         {
             return request(server);
@@ -108,7 +187,7 @@ internal partial class NativeManager
         {
             Projects.Clear();
             foreach (ProjectRecord project in projects)
-                Projects[project.ID] = project;
+                Keep(project);
         }
         return projects;
     }
@@ -120,8 +199,7 @@ internal partial class NativeManager
     {
         ProjectRecord project = Call(s => s.GetProject(UserName, PasswordHash, id));
         if (project != null)
-            lock (Projects)
-                Projects[id] = project;
+            Keep(project);
         return project;
     }
 
@@ -131,11 +209,53 @@ internal partial class NativeManager
     /// </summary>
     internal ProjectRecord Update(string projectId, ProjectChange change)
     {
+        try
+        {
+            return Send(projectId, change);
+        }
+        catch (MRequestTooBigException)
+        {
+            throw;
+        }
+        catch (MCommunicationException)
+        {
+            lock (queue)
+            {
+                queue.Add(new QueuedChange { ProjectId = projectId, Change = change });
+                SaveQueue();
+            }
+            throw;
+        }
+    }
+
+    /// <summary>
+    /// The project with the change applied here, as it shows until the server takes the change:
+    /// notes the server has not received are stale.
+    /// </summary>
+    internal ProjectRecord ApplyLocally(ProjectRecord project, ProjectChange change)
+    {
+        project = change.Apply(Module1.Copy(project), this);
+        foreach (NoteRecord note in project.Notes)
+            note.IsStale = note.ServerReceivedTime == default(DateTime);
+        return project;
+    }
+
+    internal unsafe static MRequestTooBigException RequestTooBig(long size)
+    {
+        return new MRequestTooBigException(Module1.NewHandle<RequestTooBigException>(
+            "The request is " + size / 1024 + " KB, more than the " + MaxRequestSize / 1024 + " KB that can be sent."));
+    }
+
+    ProjectRecord Send(string projectId, ProjectChange change)
+    {
         for (int attempt = 0; ; attempt++)
         {
-            ProjectRecord project = projectId == null ? null : Call(s => s.GetProject(UserName, PasswordHash, projectId));
+            ProjectRecord project = Call(s => s.GetProject(UserName, PasswordHash, projectId));
             project = change.Apply(project, this);
             project.Readers = Readers(project);
+            long size = Size(project);
+            if (size > MaxRequestSize)
+                throw RequestTooBig(size);
             try
             {
                 project.Version = Call(s => s.SaveProject(UserName, PasswordHash, project));
@@ -144,9 +264,34 @@ internal partial class NativeManager
             {
                 continue;
             }
-            lock (Projects)
-                Projects[project.ID] = project;
+            Keep(project);
             return project;
+        }
+    }
+
+    /// <summary>
+    /// Keeps the project as fetched, also as a file in the user folder's Projects folder.
+    /// </summary>
+    void Keep(ProjectRecord project)
+    {
+        lock (Projects)
+        {
+            Projects[project.ID] = project;
+            if (string.IsNullOrEmpty(UserFolder))
+                return;
+            string folder = System.IO.Path.Combine(UserFolder, "Projects");
+            System.IO.Directory.CreateDirectory(folder);
+            using (System.IO.FileStream file = System.IO.File.Create(System.IO.Path.Combine(folder, project.ID)))
+                new System.Runtime.Serialization.DataContractSerializer(typeof(ProjectRecord)).WriteObject(file, project);
+        }
+    }
+
+    static long Size(object record)
+    {
+        using (MemoryStream stream = new MemoryStream())
+        {
+            new BinaryFormatter().Serialize(stream, record);
+            return stream.Length;
         }
     }
 

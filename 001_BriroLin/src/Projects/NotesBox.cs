@@ -842,7 +842,7 @@ namespace BriroLin.Projects
                         totalHeight += (int)(strSize.Height);
                     }
                     else
-                        totalHeight += (int)(Math.Ceiling(noteSpacing + notes[i].GetBounds(g, Font).Height)) + 1;
+                        totalHeight += (int)(Math.Ceiling((double)(noteSpacing + notes[i].GetBounds(g, Font).Height))) + 1;
                 }
                 int scrollVal = scroll.Value;
                 // The page size is held between 0 and Height - 20 and is never larger than the

@@ -73,6 +73,11 @@ namespace MiddleManager
         public long RequestedExtension;
         public List<AssigneeRecord> Assignees = new List<AssigneeRecord>();
         public List<NoteRecord> Notes = new List<NoteRecord>();
+        public List<ChecklistItemRecord> Checklist = new List<ChecklistItemRecord>();
+        /// <summary>
+        /// The attachments without their data, which the server keeps apart.
+        /// </summary>
+        public List<AttachmentRecord> Attachments = new List<AttachmentRecord>();
         /// <summary>
         /// The users the server hands the project to.
         /// </summary>
@@ -82,6 +87,17 @@ namespace MiddleManager
         /// </summary>
         public List<string> NeedsAcknowledge = new List<string>();
         public Dictionary<string, DateTime> LastViewed = new Dictionary<string, DateTime>();
+        /// <summary>
+        /// Custom field values by storage name ("_0".."_39").
+        /// </summary>
+        public Dictionary<string, string> Fields = new Dictionary<string, string>();
+    }
+
+    [Serializable]
+    public class ChecklistItemRecord
+    {
+        public string Text;
+        public bool Checked;
     }
 
     [Serializable]
@@ -142,6 +158,10 @@ namespace MiddleManager
     {
         public string ID;
         public string ProjectID;
+        public string FileName;
+        public string AttachedBy;
+        public long Size;
+        public bool IsHidden;
         public double CreatedTime;
         public byte[] Data;
         [NonSerialized] internal System.Runtime.InteropServices.GCHandle Pinned;

@@ -1,5 +1,6 @@
 using MiddleManagerDll;
 using System;
+using MiddleManager;
 
 namespace MiddleManagerWrapper
 {
@@ -10,6 +11,19 @@ namespace MiddleManagerWrapper
     public unsafe class AttachmentWrapper : IDisposable {
         private bool isDeleted = false;
         public unsafe boost.tb *WrappedAttachment = null;
+
+        internal unsafe AttachmentWrapper(AttachmentRecord attachment) { WrappedAttachment = Module1.NewHandle<boost.tb>(attachment); }
+
+        internal unsafe AttachmentRecord Record { get { return Module1.Get<AttachmentRecord>(WrappedAttachment); } }
+
+        public string ID { get { return Record.ID; } }
+        public string FileName { get { return Record.FileName; } }
+        public string AttachedBy { get { return Record.AttachedBy; } }
+        /// <summary>
+        /// In bytes.
+        /// </summary>
+        public long Size { get { return Record.Size; } }
+        public bool IsHidden { get { return Record.IsHidden; } }
 
         /// <summary>
         /// Each get and set converts through DateTimeFromJD and DateTimeToJD.

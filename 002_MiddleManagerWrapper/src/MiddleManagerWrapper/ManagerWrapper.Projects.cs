@@ -140,6 +140,14 @@ namespace MiddleManagerWrapper {
         }
 
         /// <summary>
+        /// The projects last fetched whose parent is the project; the caller disposes them.
+        /// </summary>
+        public ProjectWrapper[] GetChildProjects(ProjectWrapper project) {
+            lock (Native.Projects)
+                return Native.Projects.Values.Where(p => p.ParentID == project.ID).Select(p => new ProjectWrapper(Module1.Copy(p))).ToArray();
+        }
+
+        /// <summary>
         /// The project as the server has it now; null when it can't be had.
         /// </summary>
         public ProjectWrapper GetProjectByID(string id) {
@@ -162,6 +170,176 @@ namespace MiddleManagerWrapper {
                     using (UserRoleWrapper role = new UserRoleWrapper(assignee.Role))
                         roles.AddRole(assignee.Key, role);
             return roles;
+        }
+
+        /// <summary>
+        /// Refused with UnauthorizedAccessException when the user's role lacks the right.
+        /// </summary>
+        void Require(ProjectWrapper project, UserRoleRight right, string what) {
+            if (!Native.EffectiveRole(project.Record, UserName).Rights[(int)right])
+                throw new UnauthorizedAccessException("Your role on this project does not allow you to " + what + ".");
+        }
+
+        /// <summary>
+        /// Applies an update to the project and shows its new state in the wrapper.
+        /// </summary>
+        void Update(ProjectWrapper project, ProjectChange change) {
+            try {
+                project.Record = Native.Update(project.ID, change);
+            }
+            catch (MRequestTooBigException) {
+                throw;
+            }
+            catch (MCommunicationException) {
+                project.Record = Native.ApplyLocally(project.Record, change);
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// When the user last had the project open; DateTime.MinValue if never.
+        /// </summary>
+        public DateTime GetLastViewed(ProjectWrapper project) {
+            DateTime viewed;
+            return project.Record.LastViewed.TryGetValue(UserName, out viewed) ? viewed.ToLocalTime() : DateTime.MinValue;
+        }
+
+        /// <summary>
+        /// Records that the user has seen the project now; its updates are dealt with.
+        /// </summary>
+        public void MarkViewed(ProjectWrapper project) {
+            Update(project, new MarkViewedChange());
+        }
+
+        public void AddNote(ProjectWrapper project, string text) {
+            Require(project, UserRoleRight.CanAddNotes, "add notes");
+            DateTime now = DateTime.UtcNow;
+            Update(project, new AddNoteChange(new NoteRecord { ID = Guid.NewGuid().ToString("N"), Author = UserName, Text = text, Time = now }));
+        }
+
+        /// <summary>
+        /// Sets a note's flag; 0 clears it.
+        /// </summary>
+        public void FlagNote(ProjectWrapper project, string noteId, int flagNumber) {
+            Update(project, new FlagNoteChange(noteId, flagNumber));
+        }
+
+        /// <summary>
+        /// Sets fields by storage name: "Memo", "TopNotes" or "_0".."_39"; a null value clears
+        /// the field. Needs the right to update fields.
+        /// </summary>
+        public void UpdateField(ProjectWrapper project, string[] fieldStorageNames, string[] values) {
+            Require(project, UserRoleRight.CanUpdateFields, "change its fields");
+            Update(project, new UpdateFieldChange(fieldStorageNames, values));
+        }
+
+        /// <summary>
+        /// The attachment without its data (LoadData fetches it); the caller disposes it.
+        /// </summary>
+        public AttachmentWrapper GetAttachment(ProjectWrapper project, int index) {
+            AttachmentRecord attachment = Module1.Copy(project.Record.Attachments[index]);
+            attachment.Owner = Native;
+            return new AttachmentWrapper(attachment);
+        }
+
+        /// <summary>
+        /// Sends the file's bytes and adds it to the project. Needs the right to attach files.
+        /// </summary>
+        public void AddAttachment(ProjectWrapper project, string fileName, byte[] data) {
+            Require(project, UserRoleRight.CanAttachFiles, "attach files");
+            AttachmentRecord attachment = new AttachmentRecord { ID = Guid.NewGuid().ToString("N"), ProjectID = project.ID, FileName = fileName,
+                AttachedBy = UserName, Size = data.Length, Data = data, CreatedTime = Module1.DateTimeToJD(DateTime.Now), Owner = Native };
+            using (AttachmentWrapper wrapper = new AttachmentWrapper(attachment))
+                wrapper.Save();
+            Update(project, new AttachmentChange(attachment, false));
+        }
+
+        /// <summary>
+        /// Hides or shows an attachment for everyone. Needs the right to attach files.
+        /// </summary>
+        public void SetAttachmentHidden(ProjectWrapper project, AttachmentWrapper attachment, bool hidden) {
+            Require(project, UserRoleRight.CanAttachFiles, "change attachments");
+            AttachmentRecord changed = Module1.Copy(attachment.Record);
+            changed.IsHidden = hidden;
+            Update(project, new AttachmentChange(changed, false));
+        }
+
+        /// <summary>
+        /// Whether the user may take the attachment off: the one who attached it, or an evaluator.
+        /// </summary>
+        public bool CanRemoveAttachment(ProjectWrapper project, AttachmentWrapper attachment) {
+            return attachment.AttachedBy == UserName || Native.EffectiveRole(project.Record, UserName).Rights[(int)UserRoleRight.CanEvaluate];
+        }
+
+        public void RemoveAttachment(ProjectWrapper project, AttachmentWrapper attachment) {
+            if (!CanRemoveAttachment(project, attachment))
+                throw new UnauthorizedAccessException("Only the one who attached a file or an evaluator can remove it.");
+            Update(project, new AttachmentChange(attachment.Record, true));
+        }
+
+        /// <summary>
+        /// Replaces the checklist. Needs the right to update the checklist.
+        /// </summary>
+        public void SetChecklist(ProjectWrapper project, string[] items, bool[] isChecked) {
+            Require(project, UserRoleRight.CanUpdateChecklist, "change its checklist");
+            Update(project, new ChecklistChange(items, isChecked));
+        }
+
+        NoteRecord Notification(string title, string text) {
+            return new NoteRecord { ID = Guid.NewGuid().ToString("N"), Author = UserName, Title = title, Text = text, Time = DateTime.UtcNow, IsNotification = true };
+        }
+
+        /// <summary>
+        /// Whether an assignee works on the project without being able to evaluate it; while one
+        /// does, the work is turned in before it is evaluated.
+        /// </summary>
+        bool HasWorkerWhoCannotEvaluate(ProjectRecord project) {
+            return project.Assignees.Exists(a => a.Role.Rights[(int)UserRoleRight.IsWorker] && !a.Role.Rights[(int)UserRoleRight.CanEvaluate]);
+        }
+
+        /// <summary>
+        /// Turns the project in with the note; an evaluator of a project with no worker who can't
+        /// evaluate completes it instead.
+        /// </summary>
+        public void TurnIn(ProjectWrapper project, string note) {
+            RoleRecord role = Native.EffectiveRole(project.Record, UserName);
+            if (role.Rights[(int)UserRoleRight.CanEvaluate] && !HasWorkerWhoCannotEvaluate(project.Record) && !project.IsTurnedIn)
+                Update(project, new WorkflowChange(WorkflowChange.Step.Complete, Notification("Marked complete", note)));
+            else if (role.Rights[(int)UserRoleRight.CanTurnIn])
+                Update(project, new WorkflowChange(WorkflowChange.Step.TurnIn, Notification("Turned in", note)));
+            else
+                throw new UnauthorizedAccessException("Your role on this project does not allow you to turn it in.");
+        }
+
+        /// <summary>
+        /// The evaluation: accepted, the project is complete; rejected, it goes back to the
+        /// workers. The flag and the score are not kept.
+        /// </summary>
+        public void RespondToTurnIn(ProjectWrapper project, bool accept, string note, bool flag, int score) {
+            Require(project, UserRoleRight.CanEvaluate, "evaluate it");
+            if (accept)
+                Update(project, new WorkflowChange(WorkflowChange.Step.Accept, Notification("Evaluation: accepted", note)));
+            else
+                Update(project, new WorkflowChange(WorkflowChange.Step.Reject, Notification("Evaluation: rejected", note)));
+        }
+
+        /// <summary>
+        /// The project's update is dealt with for every member of the user group.
+        /// </summary>
+        public void AcknowledgeUpdate(ProjectWrapper project, string groupName) {
+            GroupRecord group;
+            string[] members = Native.Groups.TryGetValue(groupName, out group) ? group.Members.Select(m => m.Email).ToArray() : new[] { UserName };
+            Update(project, new AcknowledgeChange(members));
+        }
+
+        public void ChangeDueDate(ProjectWrapper project, DateTime dueDate) {
+            Require(project, UserRoleRight.CanChangeDueDate, "change its due date");
+            Update(project, new UpdateFieldChange(new[] { "DueTime" }, new[] { Module1.ToNativeTime(dueDate).ToString() }));
+        }
+
+        public void ChangeDescription(ProjectWrapper project, string description) {
+            Require(project, UserRoleRight.CanChangeTitle, "change its description");
+            Update(project, new UpdateFieldChange(new[] { "Description" }, new[] { description }));
         }
 
         public bool IsInToDoList(ProjectWrapper project) { return Native.IsInToDoList(project.Record); }
@@ -203,6 +381,10 @@ namespace MiddleManagerWrapper {
                 case ReportDefWrapper.Column.ToDoListStatus: return Native.IsInToDoList(project) ? "Yes" : "No";
                 case ReportDefWrapper.Column.ProjectID: return project.ID;
             }
+            string value;
+            int field = column - ReportDefWrapper.Column.CustomField0;
+            if (field >= 0 && field <= 39 && project.Fields.TryGetValue("_" + field, out value))
+                return value;
             return "";
         }
 

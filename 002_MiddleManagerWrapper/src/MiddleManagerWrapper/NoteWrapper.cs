@@ -1,6 +1,7 @@
 using System.Runtime.InteropServices;
 using MiddleManagerDll;
 using System;
+using MiddleManager;
 namespace MiddleManagerWrapper {
     ///Wrapper class for the unmanaged Note object.
     public unsafe class NoteWrapper:IDisposable  {
@@ -10,6 +11,20 @@ namespace MiddleManagerWrapper {
         /// wrapper owns it.
         /// </summary>
         public unsafe Note* WrappedNote;
+
+        internal unsafe NoteWrapper(NoteRecord note){
+            WrappedNote = Module1.NewHandle<Note>(note);
+        }
+
+        unsafe NoteRecord Record { get { return Module1.Get<NoteRecord>(WrappedNote); } }
+
+        /// <summary>
+        /// The note's identifier, by which it is flagged.
+        /// </summary>
+        public string ID { get { return Record.ID; } }
+        public string Author { get { return Record.Author; } }
+        public string Title { get { return Record.Title; } }
+        public string Text { get { return Record.Text; } }
         /// <summary>
         /// Each getter reads the native note on every call and needs WrappedNote to point to a live
         /// note, so read before Dispose.

@@ -36,6 +36,30 @@ namespace MiddleManagerWrapper
 		public bool IsComplete => Record.IsComplete;
 		public bool IsTurnedIn => Record.IsTurnedIn;
 
+		public int NoteCount => Record.Notes.Count;
+
+		/// <summary>
+		/// Notes are kept oldest first; the caller disposes the copy.
+		/// </summary>
+		public NoteWrapper GetNote (int index)
+		{
+			return new NoteWrapper(Module1.Copy(Record.Notes[index]));
+		}
+
+		public int AttachmentCount => Record.Attachments.Count;
+
+		public int ChecklistItemCount => Record.Checklist.Count;
+
+		public string GetChecklistItem (int index)
+		{
+			return Record.Checklist[index].Text;
+		}
+
+		public bool GetChecklistItemChecked (int index)
+		{
+			return Record.Checklist[index].Checked;
+		}
+
 		public int AssigneeCount => Record.Assignees.Count;
 
 		/// <summary>
