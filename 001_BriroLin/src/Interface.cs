@@ -152,7 +152,6 @@ namespace BriroLin
             window.FormClosed += delegate { projectWindows.Remove(window); };
             projectWindows.Add(window);
             window.Show();
-            NotifyThatProjectWasUpdated(new ProjectWrapper[] { project });
         }
 
         private void projectList_ProjectOpenRequested(object sender, EventArgs e)

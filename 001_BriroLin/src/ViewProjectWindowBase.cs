@@ -191,6 +191,9 @@ namespace BriroLin
                 projectControl.SetCurrentlyViewedNote(noteIndex, pixelsFromTopOfNote);
         }
 
+        /// <summary>
+        /// Shows the project's state in the status line and in the main window's lists.
+        /// </summary>
         public void UpdateStatus()
         {
             string status = "Due " + project.DueDate.ToShortDateString();
@@ -202,6 +205,8 @@ namespace BriroLin
                 status += " - Overdue";
             status += " - Created by " + project.Creator + " on " + project.CreatedTime.ToShortDateString() + " - Version " + project.Version;
             projectControl.Status = status;
+            if (owningInterface != null)
+                owningInterface.NotifyThatProjectWasUpdated(new ProjectWrapper[] { project });
         }
 
         /// <summary>

@@ -364,14 +364,15 @@ internal partial class NativeManager
     }
 
     /// <summary>
-    /// Records an update by the signed-in user: every other reader whose role receives the alert
-    /// the update raises has it to deal with.
+    /// Records an update by the signed-in user, who has dealt with the project by making it:
+    /// every other reader whose role receives the alert the update raises has it to deal with.
     /// </summary>
     internal void MarkUpdated(ProjectRecord project, UserRoleRight alert)
     {
         DateTime now = DateTime.UtcNow;
         project.ModifiedTime = now;
         project.LastViewed[UserName] = now;
+        project.NeedsAcknowledge.Remove(UserName);
         foreach (string user in Readers(project))
             if (user != UserName && EffectiveRole(project, user).Rights[(int)alert] && !project.NeedsAcknowledge.Contains(user))
                 project.NeedsAcknowledge.Add(user);

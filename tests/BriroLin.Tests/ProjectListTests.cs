@@ -28,13 +28,14 @@ namespace BriroLin.Tests
         {
             UserRoleWrapper role = new UserRoleWrapper();
             role.CanEvaluate = role.CanChangeRoles = role.CanAddNotes = role.AcknowledgesTurnIn = role.AcknowledgesUpdates = true;
+            role.CanChangeDueDate = role.CanUpdateChecklist = true;
             return role;
         }
 
         internal static UserRoleWrapper Worker()
         {
             UserRoleWrapper role = new UserRoleWrapper();
-            role.IsWorker = role.CanTurnIn = role.CanAddNotes = role.AcknowledgesUpdates = true;
+            role.IsWorker = role.CanTurnIn = role.CanAddNotes = role.AcknowledgesUpdates = role.CanAttachFiles = role.CanOpenAttachments = true;
             return role;
         }
 

@@ -18,7 +18,7 @@ namespace BriroLin.Tests
     {
         public readonly int Port;
         public readonly string Folder;
-        readonly ManagerServer.Server server;
+        ManagerServer.Server server;
 
         public TestServer()
         {
@@ -54,9 +54,27 @@ namespace BriroLin.Tests
             return manager;
         }
 
-        public void Dispose()
+        /// <summary>
+        /// Stops serving, as a server that can't be reached.
+        /// </summary>
+        public void Stop()
         {
             server.Stop();
+            server = null;
+        }
+
+        /// <summary>
+        /// Serves again on the same port, from the same data.
+        /// </summary>
+        public void Restart()
+        {
+            server = ManagerServer.Program.Start(Port, Path.Combine(Folder, "server"));
+        }
+
+        public void Dispose()
+        {
+            if (server != null)
+                server.Stop();
         }
     }
 }
