@@ -336,6 +336,7 @@ namespace BriroLin
                 MessageBox.Show(this, "The file could not be sent to the server.  The error was:\n\n" + ex.Message, "Can not send to server", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             ShowAttachments();
+            UpdateStatus();
         }
 
         private void addAttachmentMenuItem_Click(object sender, EventArgs e)

@@ -41,6 +41,9 @@ namespace BriroLin.Tests
                 alice.MarkViewed(mine);
             using (ProjectWrapper project = Open(bob))
                 bob.AddNote(project, "Started scraping");
+            ProjectWrapper[] changed = alice.FetchChangedProjects();
+            Assert.Equal(projectId, Assert.Single(changed).ID);
+            changed[0].Dispose();
             using (ProjectWrapper project = Open(alice))
             {
                 Assert.True(alice.IsUpdated(project));

@@ -139,9 +139,13 @@ namespace BriroLin.Projects
             return menu;
         }
 
+        /// <summary>
+        /// A left click opens the attachment; the right button is for its menu.
+        /// </summary>
         private void link_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            Request((int)((LinkLabel)sender).Tag, false);
+            if (e.Button == MouseButtons.Left)
+                Request((int)((LinkLabel)sender).Tag, false);
         }
 
         private void Request(int index, bool saveToFile)

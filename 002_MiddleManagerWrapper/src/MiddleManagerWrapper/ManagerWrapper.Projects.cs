@@ -20,10 +20,19 @@ namespace MiddleManagerWrapper {
         public string PrimaryGroup { get { return Native.Account.PrimaryGroup; } }
 
         /// <summary>
-        /// The group as the server has it now; the caller disposes it.
+        /// The group as the server has it now, or as last fetched while the server can't be
+        /// reached; the caller disposes it.
         /// </summary>
         public unsafe UserGroupWrapper GetUserGroup(string groupName) {
-            GroupRecord group = Native.Call(s => s.GetGroup(Native.UserName, Native.PasswordHash, groupName));
+            GroupRecord group;
+            try {
+                group = Native.Call(s => s.GetGroup(Native.UserName, Native.PasswordHash, groupName));
+            }
+            catch (MCommunicationException) {
+                if (!Native.Groups.TryGetValue(groupName, out group))
+                    return null;
+                group = Module1.Copy(group);
+            }
             return group == null ? null : new UserGroupWrapper(Module1.NewHandle<UserGroup>(group));
         }
 
