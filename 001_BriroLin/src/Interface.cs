@@ -213,6 +213,15 @@ namespace BriroLin
             base.OnFormClosing(e);
         }
 
+        private void editProjectTypesMenuItem_Click(object sender, EventArgs e)
+        {
+            using (EditProjectTypesWindow window = new EditProjectTypesWindow())
+            {
+                window.Manager = manager;
+                window.ShowDialog(this);
+            }
+        }
+
         private void newProjectMenuItem_Click(object sender, EventArgs e)
         {
             using (NewProjectWindow window = new NewProjectWindow())
@@ -285,6 +294,8 @@ namespace BriroLin
             this.menuStrip = new System.Windows.Forms.MenuStrip();
             this.fileMenu = new System.Windows.Forms.ToolStripMenuItem();
             this.exitMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.editMenu = new System.Windows.Forms.ToolStripMenuItem();
+            this.editProjectTypesMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.projectMenu = new System.Windows.Forms.ToolStripMenuItem();
             this.newProjectMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.listsSplitContainer = new System.Windows.Forms.SplitContainer();
@@ -306,6 +317,7 @@ namespace BriroLin
             // 
             this.menuStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.fileMenu,
+            this.editMenu,
             this.projectMenu});
             this.menuStrip.Location = new System.Drawing.Point(0, 0);
             this.menuStrip.Name = "menuStrip";
@@ -324,6 +336,19 @@ namespace BriroLin
             this.exitMenuItem.Name = "exitMenuItem";
             this.exitMenuItem.Text = "E&xit";
             this.exitMenuItem.Click += new System.EventHandler(this.exitMenuItem_Click);
+            // 
+            // editMenu
+            // 
+            this.editMenu.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.editProjectTypesMenuItem});
+            this.editMenu.Name = "editMenu";
+            this.editMenu.Text = "&Edit";
+            // 
+            // editProjectTypesMenuItem
+            // 
+            this.editProjectTypesMenuItem.Name = "editProjectTypesMenuItem";
+            this.editProjectTypesMenuItem.Text = "Edit Project &Types...";
+            this.editProjectTypesMenuItem.Click += new System.EventHandler(this.editProjectTypesMenuItem_Click);
             // 
             // projectMenu
             // 
@@ -426,6 +451,8 @@ namespace BriroLin
         private System.Windows.Forms.MenuStrip menuStrip;
         private System.Windows.Forms.ToolStripMenuItem fileMenu;
         private System.Windows.Forms.ToolStripMenuItem exitMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem editMenu;
+        private System.Windows.Forms.ToolStripMenuItem editProjectTypesMenuItem;
         private System.Windows.Forms.ToolStripMenuItem projectMenu;
         private System.Windows.Forms.ToolStripMenuItem newProjectMenuItem;
         private System.Windows.Forms.SplitContainer listsSplitContainer;

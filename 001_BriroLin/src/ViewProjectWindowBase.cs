@@ -113,6 +113,7 @@ namespace BriroLin
                 projectControl.AllowChangeAttachmentVisibility = role.CanAttachFiles;
                 noteBox.Enabled = addNoteButton.Enabled = role.CanAddNotes;
             }
+            ShowCustomFields();
             ShowAttachments();
             ShowHierarchy();
             UpdateNotes();
@@ -121,6 +122,87 @@ namespace BriroLin
                 ProjectChanged(this, EventArgs.Empty);
             if (RolesChanged != null)
                 RolesChanged(this, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// The project type's fields with the project's values, editable as the role allows; or
+        /// the message that says why there are none.
+        /// </summary>
+        private void ShowCustomFields()
+        {
+            if (customFields.ActiveProjectDefinition != null)
+                customFields.ActiveProjectDefinition.Dispose();
+            customFields.ActiveProjectDefinition = null;
+            projectTypeMenuItem.DropDownItems.Clear();
+            ToolStripMenuItem noneItem = new ToolStripMenuItem("(none)", null, projectTypeItem_Click);
+            noneItem.Checked = project.ProjectType == null;
+            projectTypeMenuItem.DropDownItems.Add(noneItem);
+            for (int i = 0; i < manager.GroupCount; i++)
+            {
+                string group = manager.GetGroupName(i);
+                foreach (ProjectDefinitionWrapper definition in manager.LoadProjectDefinitions(group))
+                {
+                    ToolStripMenuItem item = new ToolStripMenuItem(definition.Name + " (" + group + ")", null, projectTypeItem_Click);
+                    item.Tag = new string[] { definition.Name, group };
+                    item.Checked = definition.Name == project.ProjectType && group == project.ProjectTypeGroup;
+                    projectTypeMenuItem.DropDownItems.Add(item);
+                    definition.Dispose();
+                }
+            }
+            if (project.ProjectType == null)
+            {
+                customFields.SetMessage(projectTypeMenuItem.DropDownItems.Count > 1 ? CustomFields.MessageType.SelectProjectType : CustomFields.MessageType.CreateAProjectType);
+                return;
+            }
+            ProjectDefinitionWrapper projectType = Util.GetProjectDefinition(manager, project.ProjectType, project.ProjectTypeGroup);
+            if (projectType == null)
+            {
+                customFields.SetMessage(CustomFields.MessageType.UnknownProject);
+                return;
+            }
+            customFields.SetMessage(CustomFields.MessageType.None);
+            using (UserRoleWrapper role = EffectiveRole())
+                customFields.FieldsEnabled = role.CanUpdateFields;
+            customFields.ActiveProjectDefinitionGroup = project.ProjectTypeGroup;
+            customFields.ActiveProjectDefinition = projectType;
+            customFields.SetFieldValues(FieldValues());
+        }
+
+        /// <summary>
+        /// The custom field values by number; null where a field has none.
+        /// </summary>
+        private string[] FieldValues()
+        {
+            string[] values = new string[40];
+            for (int i = 0; i < values.Length; i++)
+            {
+                try
+                {
+                    values[i] = project.GetFieldValue("_" + i);
+                }
+                catch (ArgumentException) { }
+            }
+            return values;
+        }
+
+        private void projectTypeItem_Click(object sender, EventArgs e)
+        {
+            string[] type = (string[])((ToolStripMenuItem)sender).Tag;
+            try
+            {
+                SaveChanges();
+                manager.SetProjectType(project, type == null ? null : type[0], type == null ? null : type[1]);
+            }
+            catch (UnauthorizedAccessException ex)
+            {
+                MessageBox.Show(this, ex.Message, "Can't change the project type", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+            catch (MCommunicationException ex)
+            {
+                Interface.NotifyCacheableActionFailure("The project type could not be sent to the server at this time but will be saved until the server becomes available.  The error was:\n\n" + ex.Message);
+            }
+            ShowCustomFields();
+            UpdateStatus();
         }
 
         private void ShowAttachments()
@@ -218,8 +300,28 @@ namespace BriroLin
                 return;
             try
             {
+                List<string> names = new List<string>();
+                List<string> values = new List<string>();
                 if (projectControl.Memo != project.Memo || projectControl.TopNotes != project.TopNotes)
-                    manager.UpdateField(project, new string[] { "Memo", "TopNotes" }, new string[] { projectControl.Memo, projectControl.TopNotes });
+                {
+                    names.AddRange(new string[] { "Memo", "TopNotes" });
+                    values.AddRange(new string[] { projectControl.Memo, projectControl.TopNotes });
+                }
+                if (customFields.ActiveProjectDefinition != null && customFields.FieldsEnabled)
+                {
+                    string[] oldValues = FieldValues();
+                    for (int i = 0; i <= customFields.ActiveProjectDefinition.GetHighestUsedFieldNumber(); i++)
+                    {
+                        string value = customFields.GetFieldValue(i);
+                        if (value != null && value != (oldValues[i] ?? ""))
+                        {
+                            names.Add("_" + i);
+                            values.Add(value);
+                        }
+                    }
+                }
+                if (names.Count > 0)
+                    manager.UpdateField(project, names.ToArray(), values.ToArray());
                 if (projectControl.Description != project.Description)
                     manager.ChangeDescription(project, projectControl.Description);
                 if (!projectControl.IsDueDateReadonly && projectControl.DueDate.Date != project.DueDate.Date)
@@ -543,6 +645,8 @@ namespace BriroLin
             {
                 project.Dispose();
                 project = null;
+                if (customFields.ActiveProjectDefinition != null)
+                    customFields.ActiveProjectDefinition.Dispose();
             }
             base.Dispose(disposing);
         }
@@ -560,6 +664,8 @@ namespace BriroLin
             this.acknowledgeMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.projectIdMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.closeMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.projectTypeMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.customFields = new BriroLin.Projects.CustomFields();
             this.topPanel = new System.Windows.Forms.Panel();
             this.bottomPanel = new System.Windows.Forms.Panel();
             this.hierarchyControl = new BriroLin.ProjectHierarchyControl();
@@ -589,6 +695,7 @@ namespace BriroLin
             this.saveMenuItem,
             this.addAttachmentMenuItem,
             this.checklistMenuItem,
+            this.projectTypeMenuItem,
             this.acknowledgeMenuItem,
             this.newChildProjectMenuItem,
             this.projectIdMenuItem,
@@ -615,6 +722,18 @@ namespace BriroLin
             this.checklistMenuItem.Name = "checklistMenuItem";
             this.checklistMenuItem.Text = "C&hecklist...";
             this.checklistMenuItem.Click += new System.EventHandler(this.checklistMenuItem_Click);
+            // 
+            // projectTypeMenuItem
+            // 
+            this.projectTypeMenuItem.Name = "projectTypeMenuItem";
+            this.projectTypeMenuItem.Text = "Project &Type";
+            // 
+            // customFields
+            // 
+            this.customFields.Dock = System.Windows.Forms.DockStyle.Right;
+            this.customFields.Name = "customFields";
+            this.customFields.Size = new System.Drawing.Size(361, 500);
+            this.customFields.TabIndex = 8;
             // 
             // acknowledgeMenuItem
             // 
@@ -732,6 +851,7 @@ namespace BriroLin
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(934, 684);
             this.Controls.Add(this.projectControl);
+            this.Controls.Add(this.customFields);
             this.Controls.Add(this.bottomPanel);
             this.Controls.Add(this.topPanel);
             this.Controls.Add(this.menuStrip);
@@ -756,6 +876,8 @@ namespace BriroLin
         private System.Windows.Forms.ToolStripMenuItem addAttachmentMenuItem;
         private System.Windows.Forms.ToolStripMenuItem newChildProjectMenuItem;
         private System.Windows.Forms.ToolStripMenuItem checklistMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem projectTypeMenuItem;
+        private BriroLin.Projects.CustomFields customFields;
         private System.Windows.Forms.ToolStripMenuItem acknowledgeMenuItem;
         private System.Windows.Forms.ToolStripMenuItem projectIdMenuItem;
         private System.Windows.Forms.ToolStripMenuItem closeMenuItem;

@@ -178,6 +178,16 @@ internal partial class NativeManager
         Groups = groups;
     }
 
+    /// <summary>
+    /// Stores a group and keeps it as it is now.
+    /// </summary>
+    internal void SaveGroup(GroupRecord group)
+    {
+        Call(s => s.SaveGroup(UserName, PasswordHash, group));
+        if (Groups.ContainsKey(group.Name))
+            Groups[group.Name] = group;
+    }
+
     #region Projects
 
     internal ProjectRecord[] LoadProjects()

@@ -218,3 +218,23 @@ internal class AcknowledgeChange : ProjectChange
         return project;
     }
 }
+
+[Serializable]
+internal class ProjectTypeChange : ProjectChange
+{
+    readonly string projectType, projectTypeGroup;
+
+    internal ProjectTypeChange(string projectType, string projectTypeGroup)
+    {
+        this.projectType = projectType;
+        this.projectTypeGroup = projectTypeGroup;
+    }
+
+    internal override ProjectRecord Apply(ProjectRecord project, NativeManager manager)
+    {
+        project.ProjectType = projectType;
+        project.ProjectTypeGroup = projectTypeGroup;
+        manager.MarkUpdated(project, UserRoleRight.AcknowledgesUpdates);
+        return project;
+    }
+}

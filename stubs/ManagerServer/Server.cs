@@ -130,6 +130,19 @@ namespace ManagerServer
             }
         }
 
+        public void SaveGroup(string user, string passwordHash, GroupRecord group)
+        {
+            lock (state)
+            {
+                Check(user, passwordHash);
+                GroupRecord stored;
+                if (!state.Groups.TryGetValue(group.Name, out stored) || !stored.Members.Exists(m => m.Email == user))
+                    throw new UnauthorizedAccessException("You are not a member of the group " + group.Name + ".");
+                state.Groups[group.Name] = Copy(group);
+                Save();
+            }
+        }
+
         public ProjectRecord[] GetProjects(string user, string passwordHash)
         {
             lock (state)

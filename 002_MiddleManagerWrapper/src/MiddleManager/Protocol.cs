@@ -15,6 +15,10 @@ namespace MiddleManager
         AccountRecord Login(string user, string passwordHash);
         GroupRecord GetGroup(string user, string passwordHash, string groupName);
         /// <summary>
+        /// Stores the group; only its members may.
+        /// </summary>
+        void SaveGroup(string user, string passwordHash, GroupRecord group);
+        /// <summary>
         /// The projects whose readers include the user.
         /// </summary>
         ProjectRecord[] GetProjects(string user, string passwordHash);
@@ -194,10 +198,30 @@ namespace MiddleManager
         public double ServerReceivedTime;
     }
 
+    /// <summary>
+    /// A project type: its custom fields.
+    /// </summary>
     [Serializable]
     public class ProjectDefinitionRecord
     {
         public string Name;
+        public List<CustomFieldRecord> Fields = new List<CustomFieldRecord>();
+    }
+
+    [Serializable]
+    public class CustomFieldRecord
+    {
+        public string Name;
+        public MiddleManagerWrapper.CustomFieldWrapper.FieldType Type;
+        /// <summary>
+        /// The choices of a combo box field.
+        /// </summary>
+        public string[] Options = new string[0];
+        public int X, Y;
+        /// <summary>
+        /// The field's value is kept under the storage name "_" and this number (0 to 39).
+        /// </summary>
+        public int ValueIndex;
     }
 
     [Serializable]

@@ -102,6 +102,15 @@ namespace MiddleManagerWrapper {
             return found;
         }
 
+        /// <summary>
+        /// Stores the group's project types as given, replacing the ones it had.
+        /// </summary>
+        public void SaveProjectDefinitions(string groupName, ProjectDefinitionWrapper[] definitions) {
+            GroupRecord group = Native.Call(s => s.GetGroup(Native.UserName, Native.PasswordHash, groupName));
+            group.ProjectDefinitions = definitions.Select(d => Module1.Copy(d.Record)).ToList();
+            Native.SaveGroup(group);
+        }
+
         #endregion
 
         #region Projects
@@ -339,6 +348,14 @@ namespace MiddleManagerWrapper {
             GroupRecord group;
             string[] members = Native.Groups.TryGetValue(groupName, out group) ? group.Members.Select(m => m.Email).ToArray() : new[] { UserName };
             Update(project, new AcknowledgeChange(members));
+        }
+
+        /// <summary>
+        /// Sets the project's type; null for none. Needs the right to change the project type.
+        /// </summary>
+        public void SetProjectType(ProjectWrapper project, string projectType, string projectTypeGroup) {
+            Require(project, UserRoleRight.CanChangeProjectType, "change its project type");
+            Update(project, new ProjectTypeChange(projectType, projectTypeGroup));
         }
 
         public void ChangeDueDate(ProjectWrapper project, DateTime dueDate) {

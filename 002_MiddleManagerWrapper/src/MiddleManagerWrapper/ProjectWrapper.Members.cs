@@ -36,6 +36,20 @@ namespace MiddleManagerWrapper
 		public bool IsComplete => Record.IsComplete;
 		public bool IsTurnedIn => Record.IsTurnedIn;
 
+		/// <summary>
+		/// A field's value by storage name: "Memo", or a custom field "_0".."_39". A field with no
+		/// value does not exist and throws.
+		/// </summary>
+		public string GetFieldValue (string storageName)
+		{
+			string value;
+			if (storageName == "Memo")
+				return Record.Memo;
+			if (!Record.Fields.TryGetValue(storageName, out value))
+				throw new ArgumentException("The field " + storageName + " does not exist in project " + ID + ".");
+			return value;
+		}
+
 		public int NoteCount => Record.Notes.Count;
 
 		/// <summary>

@@ -66,7 +66,78 @@ namespace MiddleManagerWrapper
 
 		internal unsafe ProjectDefinitionRecord Record => Module1.Get<ProjectDefinitionRecord>(WrappedDefinition);
 
-		public string Name => Record.Name;
+		/// <summary>
+		/// A new project type with no fields.
+		/// </summary>
+		public unsafe ProjectDefinitionWrapper (string name) : this(Module1.NewHandle<ProjectDefinition>(new ProjectDefinitionRecord { Name = name }))
+		{
+		}
+
+		public string Name
+		{
+			get { return Record.Name; }
+			set { Record.Name = value; }
+		}
+
+		public int CustomFieldCount => Record.Fields.Count;
+
+		/// <summary>
+		/// The field's name, type, combo options, position and value number.
+		/// </summary>
+		public void GetCustomField (int index, ref string name, ref CustomFieldWrapper.FieldType type, ref string[] values, ref int x, ref int y, ref int valueIndex)
+		{
+			CustomFieldRecord field = Record.Fields[index];
+			name = field.Name;
+			type = field.Type;
+			values = (string[])field.Options.Clone();
+			x = field.X;
+			y = field.Y;
+			valueIndex = field.ValueIndex;
+		}
+
+		/// <summary>
+		/// Adds a field; its value goes under the lowest value number no field of the type uses,
+		/// which is returned.
+		/// </summary>
+		public int AddCustomField (string name, CustomFieldWrapper.FieldType type, string[] values, int x, int y)
+		{
+			int valueIndex = 0;
+			while (Record.Fields.Exists(f => f.ValueIndex == valueIndex))
+				valueIndex++;
+			if (valueIndex > 39)
+				throw new InvalidOperationException("A project type has at most 40 fields.");
+			Record.Fields.Add(new CustomFieldRecord { Name = name, Type = type, Options = values ?? new string[0], X = x, Y = y, ValueIndex = valueIndex });
+			return valueIndex;
+		}
+
+		/// <summary>
+		/// Changes a field; its value number stays.
+		/// </summary>
+		public void SetCustomField (int index, string name, CustomFieldWrapper.FieldType type, string[] values, int x, int y)
+		{
+			CustomFieldRecord field = Record.Fields[index];
+			field.Name = name;
+			field.Type = type;
+			field.Options = values ?? new string[0];
+			field.X = x;
+			field.Y = y;
+		}
+
+		public void RemoveCustomField (int index)
+		{
+			Record.Fields.RemoveAt(index);
+		}
+
+		/// <summary>
+		/// The highest value number a field uses; -1 with no fields.
+		/// </summary>
+		public int GetHighestUsedFieldNumber ()
+		{
+			int highest = -1;
+			foreach (CustomFieldRecord field in Record.Fields)
+				highest = Math.Max(highest, field.ValueIndex);
+			return highest;
+		}
 
 		~ProjectDefinitionWrapper ()
 		{

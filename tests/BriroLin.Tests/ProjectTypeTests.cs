@@ -1,0 +1,71 @@
+using System;
+using MiddleManagerWrapper;
+using Xunit;
+
+namespace BriroLin.Tests
+{
+    public class ProjectTypeTests : IDisposable
+    {
+        readonly TestServer server = new TestServer();
+
+        public void Dispose()
+        {
+            server.Dispose();
+        }
+
+        [Fact]
+        public void AProjectTypeRoundTripsAndItsFieldValuesReachTheOtherUser()
+        {
+            using (ManagerWrapper alice = server.NewUser("alice"))
+            using (ManagerWrapper bob = server.NewUser("bob"))
+            {
+                using (ProjectDefinitionWrapper order = new ProjectDefinitionWrapper("Order"))
+                {
+                    Assert.Equal(0, order.AddCustomField("Customer", CustomFieldWrapper.FieldType.String, null, 10, 10));
+                    Assert.Equal(1, order.AddCustomField("Size", CustomFieldWrapper.FieldType.ComboBox, new[] { "S", "M" }, 10, 50));
+                    order.RemoveCustomField(0);
+                    Assert.Equal(0, order.AddCustomField("Paid", CustomFieldWrapper.FieldType.CheckBox, null, 200, 10));
+                    alice.SaveProjectDefinitions("alice", new[] { order });
+                }
+                using (ManagerWrapper again = new ManagerWrapper(server.Config("alice", "alice-password")))
+                {
+                    again.Login();
+                    using (ProjectDefinitionWrapper order = again.LoadProjectDefinition("alice", "Order"))
+                    {
+                        Assert.Equal(2, order.CustomFieldCount);
+                        Assert.Equal(1, order.GetHighestUsedFieldNumber());
+                        string name = null;
+                        CustomFieldWrapper.FieldType type = default(CustomFieldWrapper.FieldType);
+                        string[] options = null;
+                        int x = 0, y = 0, valueIndex = 0;
+                        order.GetCustomField(0, ref name, ref type, ref options, ref x, ref y, ref valueIndex);
+                        Assert.Equal(new object[] { "Size", CustomFieldWrapper.FieldType.ComboBox, 10, 50, 1 }, new object[] { name, type, x, y, valueIndex });
+                        Assert.Equal(new[] { "S", "M" }, options);
+                    }
+                    Assert.Throws<ArgumentException>(() => again.LoadProjectDefinition("alice", "Invoice"));
+                }
+
+                string id;
+                using (UserRoleWrapper evaluator = ProjectListTests.Evaluator())
+                using (UserRoleWrapper worker = ProjectListTests.Worker())
+                {
+                    worker.CanUpdateFields = true;
+                    using (ProjectWrapper project = alice.CreateProject("Order 1", "", DateTime.Today, "Order", "alice", null, new[] { "alice", "bob" }, new[] { evaluator, worker }))
+                        id = project.ID;
+                }
+                using (ProjectWrapper project = bob.GetProjectByID(id))
+                {
+                    Assert.Equal("Order", project.ProjectType);
+                    bob.UpdateField(project, new[] { "_1", "Memo" }, new[] { "M", "Rush" });
+                }
+                using (ProjectWrapper project = alice.GetProjectByID(id))
+                {
+                    Assert.Equal("M", project.GetFieldValue("_1"));
+                    Assert.Equal("Rush", project.GetFieldValue("Memo"));
+                    Assert.Contains("does not exist", Assert.Throws<ArgumentException>(() => project.GetFieldValue("_0")).Message);
+                    Assert.Contains("does not exist", Assert.Throws<ArgumentException>(() => project.GetFieldValue("Colour")).Message);
+                }
+            }
+        }
+    }
+}
