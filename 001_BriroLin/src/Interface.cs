@@ -222,6 +222,37 @@ namespace BriroLin
             }
         }
 
+        /// <summary>
+        /// Lists the user's groups, each opening its members' window.
+        /// </summary>
+        private void groupsMenu_DropDownOpening(object sender, EventArgs e)
+        {
+            groupsMenu.DropDownItems.Clear();
+            for (int i = 0; i < manager.GroupCount; i++)
+            {
+                string group = manager.GetGroupName(i);
+                groupsMenu.DropDownItems.Add("Manage Group " + group + "...", null, delegate
+                {
+                    using (BriroLin.Groups.ManageGroupWindow window = new BriroLin.Groups.ManageGroupWindow())
+                    {
+                        window.Manager = manager;
+                        window.GroupName = group;
+                        window.ShowDialog(this);
+                    }
+                });
+            }
+            groupsMenu.DropDownItems.Add(new ToolStripSeparator());
+            groupsMenu.DropDownItems.Add("Change Primary Group...", null, delegate
+            {
+                using (BriroLin.Accounts.ChangePrimaryGroupWindow window = new BriroLin.Accounts.ChangePrimaryGroupWindow())
+                {
+                    window.Manager = manager;
+                    window.UserToAssign = manager.UserName;
+                    window.ShowDialog(this);
+                }
+            });
+        }
+
         private void newProjectMenuItem_Click(object sender, EventArgs e)
         {
             using (NewProjectWindow window = new NewProjectWindow())
@@ -297,6 +328,7 @@ namespace BriroLin
             this.editMenu = new System.Windows.Forms.ToolStripMenuItem();
             this.editProjectTypesMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.projectMenu = new System.Windows.Forms.ToolStripMenuItem();
+            this.groupsMenu = new System.Windows.Forms.ToolStripMenuItem();
             this.newProjectMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.listsSplitContainer = new System.Windows.Forms.SplitContainer();
             this.toDoLabel = new System.Windows.Forms.Label();
@@ -318,7 +350,8 @@ namespace BriroLin
             this.menuStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.fileMenu,
             this.editMenu,
-            this.projectMenu});
+            this.projectMenu,
+            this.groupsMenu});
             this.menuStrip.Location = new System.Drawing.Point(0, 0);
             this.menuStrip.Name = "menuStrip";
             this.menuStrip.Size = new System.Drawing.Size(784, 24);
@@ -356,6 +389,14 @@ namespace BriroLin
             this.newProjectMenuItem});
             this.projectMenu.Name = "projectMenu";
             this.projectMenu.Text = "&Project";
+            // 
+            // groupsMenu
+            // 
+            this.groupsMenu.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            new System.Windows.Forms.ToolStripMenuItem("...")});
+            this.groupsMenu.Name = "groupsMenu";
+            this.groupsMenu.Text = "&Groups";
+            this.groupsMenu.DropDownOpening += new System.EventHandler(this.groupsMenu_DropDownOpening);
             // 
             // newProjectMenuItem
             // 
@@ -454,6 +495,7 @@ namespace BriroLin
         private System.Windows.Forms.ToolStripMenuItem editMenu;
         private System.Windows.Forms.ToolStripMenuItem editProjectTypesMenuItem;
         private System.Windows.Forms.ToolStripMenuItem projectMenu;
+        private System.Windows.Forms.ToolStripMenuItem groupsMenu;
         private System.Windows.Forms.ToolStripMenuItem newProjectMenuItem;
         private System.Windows.Forms.SplitContainer listsSplitContainer;
         private System.Windows.Forms.Label toDoLabel;

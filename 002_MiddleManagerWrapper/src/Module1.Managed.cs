@@ -54,7 +54,16 @@ internal partial class Module1
     internal unsafe static void DeleteUserRoleSet(UserRoleSet* p, uint flags) { FreeHandle(p, flags); }
     internal unsafe static void LogEntry_delete(LogEntry* p, uint flags) { FreeHandle(p, flags); }
     internal unsafe static void ReportDef_delete(ReportDef* p, uint flags) { FreeHandle(p, flags); }
-    internal unsafe static void UserGroup_delete(UserGroup* p, uint flags) { FreeHandle(p, flags); }
+    /// <summary>
+    /// Frees the group with the member handles it handed out.
+    /// </summary>
+    internal unsafe static void UserGroup_delete(UserGroup* p, uint flags)
+    {
+        if (p != null && (flags & 1) != 0)
+            foreach (IntPtr member in Get<GroupRecord>(p).MemberHandles ?? new List<IntPtr>())
+                GCHandle.FromIntPtr(member).Free();
+        FreeHandle(p, flags);
+    }
     internal unsafe static void UserRole_delete(UserRole* p, uint flags) { FreeHandle(p, flags); }
 
     internal unsafe static CommunicationException* NewCommunicationException(string message) { return NewHandle<CommunicationException>(message); }

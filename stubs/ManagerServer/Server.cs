@@ -103,18 +103,49 @@ namespace ManagerServer
                 account.Groups.Add(user);
                 state.Accounts[user] = new Account { PasswordHash = passwordHash, Record = account };
                 GroupRecord group = new GroupRecord { Name = user };
-                group.Members.Add(new MemberRecord { Email = user, Status = GroupMember.Status.Active, InvitationStatus = GroupMember.InvitationStatus.Accepted });
+                group.Members.Add(new MemberRecord { Email = user, Status = GroupMember.Status.Active, InvitationStatus = GroupMember.InvitationStatus.Accepted,
+                    CanChangeUsers = true, CanChangeContacts = true, CanChangePreferences = true, CanChangeResources = true,
+                    CanUpdateProjectTemplate = true, CanChangeReports = true, CanChangeAssigneeGroups = true });
                 state.Groups[user] = group;
                 Save();
             }
         }
 
+        /// <summary>
+        /// An invitation is taken at login: the invited user becomes an active member.
+        /// </summary>
         public AccountRecord Login(string user, string passwordHash)
         {
             lock (state)
             {
                 Check(user, passwordHash);
-                return Copy(state.Accounts[user].Record);
+                AccountRecord account = state.Accounts[user].Record;
+                foreach (GroupRecord group in state.Groups.Values)
+                {
+                    MemberRecord member = group.Members.Find(m => m.Email == user);
+                    if (member != null && member.InvitationStatus == GroupMember.InvitationStatus.Invited)
+                    {
+                        member.InvitationStatus = GroupMember.InvitationStatus.Accepted;
+                        member.Status = GroupMember.Status.Active;
+                        if (!account.Groups.Contains(group.Name))
+                            account.Groups.Add(group.Name);
+                        Save();
+                    }
+                }
+                return Copy(account);
+            }
+        }
+
+        public void SetPrimaryGroup(string user, string passwordHash, string groupName)
+        {
+            lock (state)
+            {
+                Check(user, passwordHash);
+                AccountRecord account = state.Accounts[user].Record;
+                if (!account.Groups.Contains(groupName))
+                    throw new UnauthorizedAccessException("You are not a member of the group " + groupName + ".");
+                account.PrimaryGroup = groupName;
+                Save();
             }
         }
 
@@ -139,6 +170,16 @@ namespace ManagerServer
                 if (!state.Groups.TryGetValue(group.Name, out stored) || !stored.Members.Exists(m => m.Email == user))
                     throw new UnauthorizedAccessException("You are not a member of the group " + group.Name + ".");
                 state.Groups[group.Name] = Copy(group);
+                foreach (Account account in state.Accounts.Values)
+                {
+                    AccountRecord record = account.Record;
+                    if (record.Groups.Contains(group.Name) && !group.Members.Exists(m => m.Email == record.Name))
+                    {
+                        record.Groups.Remove(group.Name);
+                        if (record.PrimaryGroup == group.Name)
+                            record.PrimaryGroup = record.Groups.Count > 0 ? record.Groups[0] : null;
+                    }
+                }
                 Save();
             }
         }

@@ -65,7 +65,7 @@ namespace BriroLin.Groups {
 				using(MiddleManagerWrapper.UserGroupWrapper usg = manager.GetUserGroup(GroupName)) {
 					for (int i = 0;i<usg.MemberCount;i++) {
 						MiddleManagerWrapper.GroupMemberWrapper g = usg.GetMember(i);
-						if (g.Status == MiddleManagerWrapper.GroupMemberWrapper.MemberStatus.ACTIVE_USER) {
+						if (g.Status == MiddleManagerWrapper.GroupMemberWrapper.MemberStatus.Active) {
 							// Invite and privilege editing are allowed only when the logged-in
 							// user is an active member of this group with the change-users right.
 							if (g.Email == manager.UserName && g.CanChangeUsers) {
@@ -76,8 +76,8 @@ namespace BriroLin.Groups {
 						}
 						// Active members are never listed here. A member that is inactive and not
 						// pending appears in neither list.
-						if (g.InvitationStatus == MiddleManagerWrapper.GroupMemberWrapper.MemberInvitationStatus.PENDING &&
-						    g.Status == MiddleManagerWrapper.GroupMemberWrapper.MemberStatus.INACTIVE_USER) {
+						if (g.InvitationStatus == MiddleManagerWrapper.GroupMemberWrapper.MemberInvitationStatus.Invited &&
+						    g.Status == MiddleManagerWrapper.GroupMemberWrapper.MemberStatus.Inactive) {
 							outstandingInvitationsBox.Items.Add(g.Email);
 						}
 					}

@@ -15,9 +15,14 @@ namespace MiddleManager
         AccountRecord Login(string user, string passwordHash);
         GroupRecord GetGroup(string user, string passwordHash, string groupName);
         /// <summary>
-        /// Stores the group; only its members may.
+        /// Stores the group; only its members may. A member taken off loses the group; an invited
+        /// one joins it at the next login.
         /// </summary>
         void SaveGroup(string user, string passwordHash, GroupRecord group);
+        /// <summary>
+        /// Makes one of the user's groups the primary one.
+        /// </summary>
+        void SetPrimaryGroup(string user, string passwordHash, string groupName);
         /// <summary>
         /// The projects whose readers include the user.
         /// </summary>
@@ -53,6 +58,10 @@ namespace MiddleManager
         public List<MemberRecord> Members = new List<MemberRecord>();
         public List<ProjectDefinitionRecord> ProjectDefinitions = new List<ProjectDefinitionRecord>();
         public List<AssigneeGroupRecord> AssigneeGroups = new List<AssigneeGroupRecord>();
+        /// <summary>
+        /// The handles of the members handed out from this group, freed with it.
+        /// </summary>
+        [NonSerialized] internal List<IntPtr> MemberHandles;
     }
 
     [Serializable]
@@ -155,6 +164,8 @@ namespace MiddleManager
         public string Email;
         public GroupMember.Status Status;
         public GroupMember.InvitationStatus InvitationStatus;
+        public bool CanChangeUsers, CanChangeContacts, CanChangePreferences, CanChangeResources;
+        public bool CanUpdateProjectTemplate, CanChangeReports, CanChangeAssigneeGroups;
     }
 
     [Serializable]

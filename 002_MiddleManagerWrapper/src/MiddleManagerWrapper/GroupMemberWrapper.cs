@@ -121,5 +121,19 @@ namespace MiddleManagerWrapper
         {
             WrappedMember = member;
         }
+
+        unsafe MiddleManager.MemberRecord Record
+        {
+            get { return Module1.Get<MiddleManager.MemberRecord>(WrappedMember); }
+        }
+
+        public string Email { get { return Record.Email; } }
+        public bool CanChangeUsers { get { return Record.CanChangeUsers; } set { Record.CanChangeUsers = value; } }
+        public bool CanChangeContacts { get { return Record.CanChangeContacts; } set { Record.CanChangeContacts = value; } }
+        public bool CanChangePreferences { get { return Record.CanChangePreferences; } set { Record.CanChangePreferences = value; } }
+        public bool CanChangeResources { get { return Record.CanChangeResources; } set { Record.CanChangeResources = value; } }
+        public bool CanUpdateProjectTemplate { get { return Record.CanUpdateProjectTemplate; } set { Record.CanUpdateProjectTemplate = value; } }
+        public bool CanChangeReports { get { return Record.CanChangeReports; } set { Record.CanChangeReports = value; } }
+        public bool CanChangeAssigneeGroups { get { return Record.CanChangeAssigneeGroups; } set { Record.CanChangeAssigneeGroups = value; } }
     }
 }

@@ -28,6 +28,30 @@ namespace MiddleManagerWrapper
             return Record.Members.Exists(m => m.Email == user && m.Status == GroupMember.Status.Active);
         }
 
+        public int MemberCount {
+            get { return Record.Members.Count; }
+        }
+
+        /// <summary>
+        /// A live view of the member: changing it changes this group, which UpdateGroupMembers
+        /// sends. It lives as long as the group.
+        /// </summary>
+        public GroupMemberWrapper GetMember(int index) {
+            GroupRecord group = Record;
+            if (group.MemberHandles == null)
+                group.MemberHandles = new System.Collections.Generic.List<IntPtr>();
+            GroupMember* member = Module1.NewHandle<GroupMember>(group.Members[index]);
+            group.MemberHandles.Add((IntPtr)member);
+            return new GroupMemberWrapper(member);
+        }
+
+        /// <summary>
+        /// -1 when nobody with that e-mail is in the group.
+        /// </summary>
+        public int GetMemberIndex(string email) {
+            return Record.Members.FindIndex(m => m.Email == email);
+        }
+
         private void deleteResources() {
             if(!isDeleted) {
                 finalizeResource();
