@@ -253,6 +253,17 @@ namespace BriroLin
             });
         }
 
+        private void editResourcesMenuItem_Click(object sender, EventArgs e)
+        {
+            using (BriroLin.Gantt.AttachResourceWindow window = new BriroLin.Gantt.AttachResourceWindow())
+            {
+                window.Manager = manager;
+                window.IsEditingEvent = false;
+                window.SetAttachedResourceList(new string[0], new string[0]);
+                window.ShowDialog(this);
+            }
+        }
+
         private void newProjectMenuItem_Click(object sender, EventArgs e)
         {
             using (NewProjectWindow window = new NewProjectWindow())
@@ -327,6 +338,7 @@ namespace BriroLin
             this.exitMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.editMenu = new System.Windows.Forms.ToolStripMenuItem();
             this.editProjectTypesMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.editResourcesMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.projectMenu = new System.Windows.Forms.ToolStripMenuItem();
             this.groupsMenu = new System.Windows.Forms.ToolStripMenuItem();
             this.newProjectMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -373,7 +385,8 @@ namespace BriroLin
             // editMenu
             // 
             this.editMenu.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.editProjectTypesMenuItem});
+            this.editProjectTypesMenuItem,
+            this.editResourcesMenuItem});
             this.editMenu.Name = "editMenu";
             this.editMenu.Text = "&Edit";
             // 
@@ -389,6 +402,12 @@ namespace BriroLin
             this.newProjectMenuItem});
             this.projectMenu.Name = "projectMenu";
             this.projectMenu.Text = "&Project";
+            // 
+            // editResourcesMenuItem
+            // 
+            this.editResourcesMenuItem.Name = "editResourcesMenuItem";
+            this.editResourcesMenuItem.Text = "Edit &Resources...";
+            this.editResourcesMenuItem.Click += new System.EventHandler(this.editResourcesMenuItem_Click);
             // 
             // groupsMenu
             // 
@@ -494,6 +513,7 @@ namespace BriroLin
         private System.Windows.Forms.ToolStripMenuItem exitMenuItem;
         private System.Windows.Forms.ToolStripMenuItem editMenu;
         private System.Windows.Forms.ToolStripMenuItem editProjectTypesMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem editResourcesMenuItem;
         private System.Windows.Forms.ToolStripMenuItem projectMenu;
         private System.Windows.Forms.ToolStripMenuItem groupsMenu;
         private System.Windows.Forms.ToolStripMenuItem newProjectMenuItem;

@@ -619,6 +619,18 @@ namespace BriroLin
             owningInterface.NotifyThatProjectWasUpdated(new ProjectWrapper[] { project });
         }
 
+        private void ganttChartMenuItem_Click(object sender, EventArgs e)
+        {
+            SaveChanges();
+            using (BriroLin.Gantt.GanttWindow window = new BriroLin.Gantt.GanttWindow())
+            {
+                window.SetProject(manager, project, 0);
+                window.ShowDialog(this);
+            }
+            UpdateNotes();
+            UpdateStatus();
+        }
+
         private void projectIdMenuItem_Click(object sender, EventArgs e)
         {
             using (ProjectIdWindow window = new ProjectIdWindow())
@@ -665,6 +677,7 @@ namespace BriroLin
             this.projectIdMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.closeMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.projectTypeMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.ganttChartMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.customFields = new BriroLin.Projects.CustomFields();
             this.topPanel = new System.Windows.Forms.Panel();
             this.bottomPanel = new System.Windows.Forms.Panel();
@@ -695,6 +708,7 @@ namespace BriroLin
             this.saveMenuItem,
             this.addAttachmentMenuItem,
             this.checklistMenuItem,
+            this.ganttChartMenuItem,
             this.projectTypeMenuItem,
             this.acknowledgeMenuItem,
             this.newChildProjectMenuItem,
@@ -722,6 +736,12 @@ namespace BriroLin
             this.checklistMenuItem.Name = "checklistMenuItem";
             this.checklistMenuItem.Text = "C&hecklist...";
             this.checklistMenuItem.Click += new System.EventHandler(this.checklistMenuItem_Click);
+            // 
+            // ganttChartMenuItem
+            // 
+            this.ganttChartMenuItem.Name = "ganttChartMenuItem";
+            this.ganttChartMenuItem.Text = "&Gantt Chart...";
+            this.ganttChartMenuItem.Click += new System.EventHandler(this.ganttChartMenuItem_Click);
             // 
             // projectTypeMenuItem
             // 
@@ -877,6 +897,7 @@ namespace BriroLin
         private System.Windows.Forms.ToolStripMenuItem newChildProjectMenuItem;
         private System.Windows.Forms.ToolStripMenuItem checklistMenuItem;
         private System.Windows.Forms.ToolStripMenuItem projectTypeMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem ganttChartMenuItem;
         private BriroLin.Projects.CustomFields customFields;
         private System.Windows.Forms.ToolStripMenuItem acknowledgeMenuItem;
         private System.Windows.Forms.ToolStripMenuItem projectIdMenuItem;

@@ -238,3 +238,24 @@ internal class ProjectTypeChange : ProjectChange
         return project;
     }
 }
+
+/// <summary>
+/// Saves the Gantt chart as the project's newest version.
+/// </summary>
+[Serializable]
+internal class GanttChartChange : ProjectChange
+{
+    readonly GanttChartRecord chart;
+
+    internal GanttChartChange(GanttChartRecord chart)
+    {
+        this.chart = chart;
+    }
+
+    internal override ProjectRecord Apply(ProjectRecord project, NativeManager manager)
+    {
+        project.GanttVersions.Add(Module1.Copy(chart));
+        manager.MarkUpdated(project, UserRoleRight.AcknowledgesUpdates);
+        return project;
+    }
+}

@@ -109,7 +109,7 @@ namespace BriroLin.Gantt {
 						// Only add that groups resources if I'm an administrator of that group.
 						GroupMemberWrapper me = group.GetMember(manager.UserName);
 
-						if ((me != null) && (me.Status == GroupMemberWrapper.MemberStatus.Administrator)) {
+						if ((me != null) && me.CanChangeResources) {
 							for (int j = 0; j < attachableResources.Length; ++j) {
 								if (attachableResources[j].Group == groupName && attachableResources[j].IsAttachable) {
 									MenuItem menuItem = new MenuItem(groupName + "/" + attachableResources[j].Name, new EventHandler(resourceMenuItem_Click));

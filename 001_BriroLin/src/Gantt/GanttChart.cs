@@ -292,6 +292,7 @@ namespace BriroLin.Gantt
             //add events to remove and rename rows
             rowBar.RemoveRowRequested += new EventHandler<RowEventArgs>(rowBar_RemoveRowRequested);
             rowBar.RowRenamed += new EventHandler<RenameRowEventArgs>(rowBar_RowRenamed);
+            rowBar.SwapRowsRequested += delegate(object sender, SwapRowEventArgs e) { SwapRows(e.Row1, e.Row2); };
 
             this.MouseWheel += new MouseEventHandler(GanttChart_MouseWheel);
 

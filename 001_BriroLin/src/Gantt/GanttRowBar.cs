@@ -60,6 +60,7 @@ namespace BriroLin.Gantt
 		internal event EventHandler<RowEventArgs> RemoveRowRequested;
 		internal event EventHandler<RenameRowEventArgs> RowRenamed;
 		internal event EventHandler<RowEventArgs> ScrollToRowRequested;
+		internal event EventHandler<SwapRowEventArgs> SwapRowsRequested;
 
 		private ContextMenu contextMenu = new ContextMenu();
 		private int clickedRow = -1;
@@ -72,6 +73,8 @@ namespace BriroLin.Gantt
 			this.ForeColor = Color.LightCyan;
 			contextMenu.MenuItems.Add(new MenuItem("Remove Row", new EventHandler(removeRowMenu_Click)));
 			contextMenu.MenuItems.Add(new MenuItem("Rename Row", new EventHandler(renameRowMenu_Click)));
+			contextMenu.MenuItems.Add(new MenuItem("Move Row Up", new EventHandler(moveRowUpMenu_Click)));
+			contextMenu.MenuItems.Add(new MenuItem("Move Row Down", new EventHandler(moveRowDownMenu_Click)));
 			this.DoubleClick += new EventHandler(GanttRowBar_DoubleClick);
 		}
 
@@ -165,6 +168,18 @@ namespace BriroLin.Gantt
 				if(RemoveRowRequested != null)
 					RemoveRowRequested(this, new RowEventArgs(clickedRow));
 			}
+		}
+
+		private void moveRowUpMenu_Click(object sender, EventArgs e)
+		{
+			if(clickedRow > 0 && SwapRowsRequested != null)
+				SwapRowsRequested(this, new SwapRowEventArgs(clickedRow - 1, clickedRow));
+		}
+
+		private void moveRowDownMenu_Click(object sender, EventArgs e)
+		{
+			if(clickedRow != -1 && clickedRow < Rows - 1 && SwapRowsRequested != null)
+				SwapRowsRequested(this, new SwapRowEventArgs(clickedRow, clickedRow + 1));
 		}
 
 		private void renameRowMenu_Click(object sender, EventArgs e)

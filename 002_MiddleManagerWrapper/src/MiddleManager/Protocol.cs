@@ -58,6 +58,7 @@ namespace MiddleManager
         public List<MemberRecord> Members = new List<MemberRecord>();
         public List<ProjectDefinitionRecord> ProjectDefinitions = new List<ProjectDefinitionRecord>();
         public List<AssigneeGroupRecord> AssigneeGroups = new List<AssigneeGroupRecord>();
+        public List<AttachableResourceRecord> Resources = new List<AttachableResourceRecord>();
         /// <summary>
         /// The handles of the members handed out from this group, freed with it.
         /// </summary>
@@ -87,6 +88,10 @@ namespace MiddleManager
         public List<AssigneeRecord> Assignees = new List<AssigneeRecord>();
         public List<NoteRecord> Notes = new List<NoteRecord>();
         public List<ChecklistItemRecord> Checklist = new List<ChecklistItemRecord>();
+        /// <summary>
+        /// Every saved version of the Gantt chart, oldest first.
+        /// </summary>
+        public List<GanttChartRecord> GanttVersions = new List<GanttChartRecord>();
         /// <summary>
         /// The attachments without their data, which the server keeps apart.
         /// </summary>
@@ -246,5 +251,33 @@ namespace MiddleManager
     [Serializable]
     public class GanttChartRecord
     {
+        public List<GanttItemRecord> Items = new List<GanttItemRecord>();
+    }
+
+    /// <summary>
+    /// One row of a Gantt chart; the dates are UTC.
+    /// </summary>
+    [Serializable]
+    public class GanttItemRecord
+    {
+        public string Name;
+        public string Label = "";
+        public DateTime Start, End;
+        public MiddleManagerWrapper.GanttChartWrapper.ConfirmedState State;
+        public string[] ResourceIds = new string[0];
+        public string[] ResourceAlternateNames = new string[0];
+    }
+
+    /// <summary>
+    /// Something that can be booked on a Gantt item: an installer, a vehicle, equipment.
+    /// </summary>
+    [Serializable]
+    public class AttachableResourceRecord
+    {
+        public string Id;
+        public string Name;
+        public string Group;
+        public string Comment = "";
+        public bool IsAttachable = true;
     }
 }

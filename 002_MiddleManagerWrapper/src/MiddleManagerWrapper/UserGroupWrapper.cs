@@ -46,6 +46,14 @@ namespace MiddleManagerWrapper
         }
 
         /// <summary>
+        /// The member with that user name; null when there is none.
+        /// </summary>
+        public GroupMemberWrapper GetMember(string user) {
+            int index = GetMemberIndex(user);
+            return index < 0 ? null : GetMember(index);
+        }
+
+        /// <summary>
         /// -1 when nobody with that e-mail is in the group.
         /// </summary>
         public int GetMemberIndex(string email) {

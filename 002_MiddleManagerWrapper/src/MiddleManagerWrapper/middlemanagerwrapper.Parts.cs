@@ -165,6 +165,82 @@ namespace MiddleManagerWrapper
 			WrappedChart = chart;
 		}
 
+		/// <summary>
+		/// An empty chart.
+		/// </summary>
+		public unsafe GanttChartWrapper () : this(Module1.NewHandle<GanttChart>(new GanttChartRecord()))
+		{
+		}
+
+		internal unsafe GanttChartRecord Record => Module1.Get<GanttChartRecord>(WrappedChart);
+
+		public int ItemCount => Record.Items.Count;
+
+		/// <summary>
+		/// The dates are UTC.
+		/// </summary>
+		public void GetItem (int index, out string name, out DateTime start, out DateTime end, out string label, out ConfirmedState state)
+		{
+			GanttItemRecord item = Record.Items[index];
+			name = item.Name;
+			start = DateTime.SpecifyKind(item.Start, DateTimeKind.Utc);
+			end = DateTime.SpecifyKind(item.End, DateTimeKind.Utc);
+			label = item.Label;
+			state = item.State;
+		}
+
+		public void GetAttachedResources (int index, out string[] ids, out string[] alternateNames)
+		{
+			ids = (string[])Record.Items[index].ResourceIds.Clone();
+			alternateNames = (string[])Record.Items[index].ResourceAlternateNames.Clone();
+		}
+
+		public void AddItem (string name, DateTime start, DateTime end)
+		{
+			Record.Items.Add(new GanttItemRecord { Name = name, Start = start, End = end, State = ConfirmedState.Projected });
+		}
+
+		public void SetLabel (int index, string label)
+		{
+			Record.Items[index].Label = label ?? "";
+		}
+
+		public void SetItem (int index, DateTime start, DateTime end, string label)
+		{
+			GanttItemRecord item = Record.Items[index];
+			item.Start = start;
+			item.End = end;
+			item.Label = label ?? "";
+		}
+
+		public void SetAttachedResources (int index, string[] ids, string[] alternateNames)
+		{
+			Record.Items[index].ResourceIds = ids == null ? new string[0] : (string[])ids.Clone();
+			Record.Items[index].ResourceAlternateNames = alternateNames == null ? new string[0] : (string[])alternateNames.Clone();
+		}
+
+		public void SetConfirmedState (int index, ConfirmedState state)
+		{
+			Record.Items[index].State = state;
+		}
+
+		public void RemoveItem (int index)
+		{
+			Record.Items.RemoveAt(index);
+		}
+
+		public void RenameItem (int index, string name)
+		{
+			Record.Items[index].Name = name;
+		}
+
+		public void SwapRows (int row1, int row2)
+		{
+			GanttItemRecord item = Record.Items[row1];
+			Record.Items[row1] = Record.Items[row2];
+			Record.Items[row2] = item;
+		}
+
 		~GanttChartWrapper ()
 		{
 			Dispose(false);
@@ -182,5 +258,36 @@ namespace MiddleManagerWrapper
 			if (!isDeleted && WrappedChart != null)
 				Module1.DeleteGanttChart(WrappedChart, 1u);
 		}
+	}
+}
+
+namespace MiddleManagerWrapper
+{
+	public partial class AttachableResourceWrapper
+	{
+		internal unsafe AttachableResourceWrapper (AttachableResourceRecord resource)
+		{
+			WrappedResource = Module1.NewHandle<AttachableResource>(resource);
+		}
+
+		~AttachableResourceWrapper ()
+		{
+			Dispose(false);
+		}
+
+		internal unsafe AttachableResourceRecord Record => Module1.Get<AttachableResourceRecord>(WrappedResource);
+
+		public string Id => Record.Id;
+		public string Name => Record.Name;
+		/// <summary>
+		/// The group that owns the resource; a user's own resources are in the group of the
+		/// user's name.
+		/// </summary>
+		public string Group => Record.Group;
+		public string Comment => Record.Comment;
+		/// <summary>
+		/// Whether the resource may be attached now; an inactive one may not.
+		/// </summary>
+		public bool IsAttachable => Record.IsAttachable;
 	}
 }

@@ -32,7 +32,7 @@ namespace MiddleManagerWrapper
 
 	}
 
-	public class AttachableResourceWrapper : IDisposable {
+	public partial class AttachableResourceWrapper : IDisposable {
 		private bool isDeleted;
 		public unsafe AttachableResource* WrappedResource;
 
