@@ -121,6 +121,7 @@ namespace BriroLin.Gantt
             this.rowNameBox = new System.Windows.Forms.TextBox();
             this.addRowButton = new System.Windows.Forms.Button();
             this.versionsButton = new System.Windows.Forms.Button();
+            this.closeButton = new System.Windows.Forms.Button();
             this.bottomPanel.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -132,6 +133,7 @@ namespace BriroLin.Gantt
             // 
             // bottomPanel
             // 
+            this.bottomPanel.Controls.Add(this.closeButton);
             this.bottomPanel.Controls.Add(this.versionsButton);
             this.bottomPanel.Controls.Add(this.addRowButton);
             this.bottomPanel.Controls.Add(this.rowNameBox);
@@ -165,10 +167,21 @@ namespace BriroLin.Gantt
             this.versionsButton.Text = "Earlier Versions...";
             this.versionsButton.Click += new System.EventHandler(this.versionsButton_Click);
             // 
+            // closeButton
+            // 
+            this.closeButton.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.closeButton.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            this.closeButton.Location = new System.Drawing.Point(697, 6);
+            this.closeButton.Name = "closeButton";
+            this.closeButton.Size = new System.Drawing.Size(75, 23);
+            this.closeButton.TabIndex = 3;
+            this.closeButton.Text = "Close";
+            // 
             // GanttWindow
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.CancelButton = this.closeButton;
             this.ClientSize = new System.Drawing.Size(784, 480);
             this.Controls.Add(this.ganttChart);
             this.Controls.Add(this.bottomPanel);
@@ -187,5 +200,6 @@ namespace BriroLin.Gantt
         private System.Windows.Forms.TextBox rowNameBox;
         private System.Windows.Forms.Button addRowButton;
         private System.Windows.Forms.Button versionsButton;
+        private System.Windows.Forms.Button closeButton;
     }
 }
