@@ -395,11 +395,11 @@ namespace BriroLin
 											{
 												confirmOutputPerResource[resourceID] += "U";
 											}
-											else if (currentEventTag.IsConfirmed == MiddleManagerWrapper.GanttChartWrapper.ConfirmedState.Pending)
+											else if (currentEventTag.IsConfirmed == MiddleManagerWrapper.GanttChartWrapper.ConfirmedState.Projected)
 											{
 												confirmOutputPerResource[resourceID] += "P";
 											}
-											else if (currentEventTag.IsConfirmed == MiddleManagerWrapper.GanttChartWrapper.ConfirmedState.NotRequired)
+											else if (currentEventTag.IsConfirmed == MiddleManagerWrapper.GanttChartWrapper.ConfirmedState.Expected)
 											{
 												confirmOutputPerResource[resourceID] += "E";
 											}
@@ -617,9 +617,9 @@ namespace BriroLin
 							confirmedAsString = "X";
 						else if (isConfirmed[i] == MiddleManagerWrapper.GanttChartWrapper.ConfirmedState.Unconfirmed)
 							confirmedAsString = "U";
-						else if (isConfirmed[i] == MiddleManagerWrapper.GanttChartWrapper.ConfirmedState.Pending)
+						else if (isConfirmed[i] == MiddleManagerWrapper.GanttChartWrapper.ConfirmedState.Projected)
 							confirmedAsString = "P";
-						else if (isConfirmed[i] == MiddleManagerWrapper.GanttChartWrapper.ConfirmedState.NotRequired)
+						else if (isConfirmed[i] == MiddleManagerWrapper.GanttChartWrapper.ConfirmedState.Expected)
 							confirmedAsString = "E";
 
 

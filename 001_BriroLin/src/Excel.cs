@@ -19,10 +19,10 @@ namespace BriroLin
         {
             try
             {
-                // Passing true makes a missing Excel registration throw here, so the catch below
-                // reports it instead of a null type failing later.
-                excelType = Type.GetTypeFromProgID("Excel.Application", true);
-                ExcelApp = Activator.CreateInstance(excelType);
+                // A missing Excel registration throws here, so the catch below reports it instead
+                // of a null object failing later.
+                ExcelApp = Microsoft.VisualBasic.Interaction.CreateObject("Excel.Application", "");
+                excelType = ExcelApp.GetType();
                 // Sets AutomationSecurity to 1 on the new instance before any workbook is opened.
                 ExcelApp.GetType().InvokeMember("AutomationSecurity", System.Reflection.BindingFlags.SetProperty, null, ExcelApp, new object[] { 1 });
             }

@@ -264,6 +264,21 @@ namespace BriroLin
             }
         }
 
+        private void calendarMenuItem_Click(object sender, EventArgs e)
+        {
+            CalendarWindow window = new CalendarWindow();
+            window.EventOpenRequest += delegate(object source, BriroLin.Calendar.EventOpenRequestEventArgs args)
+            {
+                ProjectWrapper project = manager.GetProjectByID(args.ProjectID);
+                if (project == null)
+                    MessageBox.Show(window, "This project could not be opened.", "Could not open project", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                else
+                    OpenViewProjectWindow(project, true);
+            };
+            window.Manager = manager;
+            window.Show();
+        }
+
         private void newProjectMenuItem_Click(object sender, EventArgs e)
         {
             using (NewProjectWindow window = new NewProjectWindow())
@@ -341,6 +356,7 @@ namespace BriroLin
             this.editResourcesMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.projectMenu = new System.Windows.Forms.ToolStripMenuItem();
             this.groupsMenu = new System.Windows.Forms.ToolStripMenuItem();
+            this.calendarMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.newProjectMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.listsSplitContainer = new System.Windows.Forms.SplitContainer();
             this.toDoLabel = new System.Windows.Forms.Label();
@@ -399,7 +415,8 @@ namespace BriroLin
             // projectMenu
             // 
             this.projectMenu.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.newProjectMenuItem});
+            this.newProjectMenuItem,
+            this.calendarMenuItem});
             this.projectMenu.Name = "projectMenu";
             this.projectMenu.Text = "&Project";
             // 
@@ -408,6 +425,12 @@ namespace BriroLin
             this.editResourcesMenuItem.Name = "editResourcesMenuItem";
             this.editResourcesMenuItem.Text = "Edit &Resources...";
             this.editResourcesMenuItem.Click += new System.EventHandler(this.editResourcesMenuItem_Click);
+            // 
+            // calendarMenuItem
+            // 
+            this.calendarMenuItem.Name = "calendarMenuItem";
+            this.calendarMenuItem.Text = "&Calendar...";
+            this.calendarMenuItem.Click += new System.EventHandler(this.calendarMenuItem_Click);
             // 
             // groupsMenu
             // 
@@ -516,6 +539,7 @@ namespace BriroLin
         private System.Windows.Forms.ToolStripMenuItem editResourcesMenuItem;
         private System.Windows.Forms.ToolStripMenuItem projectMenu;
         private System.Windows.Forms.ToolStripMenuItem groupsMenu;
+        private System.Windows.Forms.ToolStripMenuItem calendarMenuItem;
         private System.Windows.Forms.ToolStripMenuItem newProjectMenuItem;
         private System.Windows.Forms.SplitContainer listsSplitContainer;
         private System.Windows.Forms.Label toDoLabel;

@@ -26,7 +26,7 @@ namespace BriroLin.Tests
         /// Runs window until it closes; each step runs on the UI thread, once the one before it has
         /// returned true.
         /// </summary>
-        static void Run(Form window, params Func<bool>[] steps)
+        internal static void Run(Form window, params Func<bool>[] steps)
         {
             int next = 0;
             DateTime deadline = DateTime.Now.AddSeconds(60);
@@ -48,7 +48,7 @@ namespace BriroLin.Tests
             Assert.Equal(steps.Length, next);
         }
 
-        static T Open<T>() where T : Form
+        internal static T Open<T>() where T : Form
         {
             foreach (Form form in Application.OpenForms.Cast())
                 if (form is T && form.Visible)
@@ -56,7 +56,7 @@ namespace BriroLin.Tests
             return null;
         }
 
-        static Control Find(Control parent, string name)
+        internal static Control Find(Control parent, string name)
         {
             return parent.Controls.Find(name, true)[0];
         }

@@ -40,6 +40,26 @@ namespace MiddleManagerWrapper {
             Update(project, new GanttChartChange(chart.Record));
         }
 
+        /// <summary>
+        /// Every item of the newest Gantt chart of each of the user's projects, as parallel
+        /// arrays; the dates are local midnights of the items' days.
+        /// </summary>
+        public void GetGanttData(out string[] projectIDs, out string[] projectNames, out string[] eventNames, out string[] descriptions,
+            out DateTime[] startBoundaryDates, out DateTime[] endBoundaryDates, out GanttChartWrapper.ConfirmedState[] isConfirmed,
+            out string[][] resourceNamesAndGroups, out string[][] resourceAltNames) {
+            var items = Native.LoadProjects().Where(p => p.GanttVersions.Count > 0)
+                .SelectMany(p => p.GanttVersions[p.GanttVersions.Count - 1].Items.Select(item => new { Project = p, Item = item })).ToList();
+            projectIDs = items.Select(i => i.Project.ID).ToArray();
+            projectNames = items.Select(i => i.Project.Title).ToArray();
+            eventNames = items.Select(i => i.Item.Name).ToArray();
+            descriptions = items.Select(i => i.Item.Label).ToArray();
+            startBoundaryDates = items.Select(i => new DateTime(i.Item.Start.Year, i.Item.Start.Month, i.Item.Start.Day)).ToArray();
+            endBoundaryDates = items.Select(i => new DateTime(i.Item.End.Year, i.Item.End.Month, i.Item.End.Day)).ToArray();
+            isConfirmed = items.Select(i => i.Item.State).ToArray();
+            resourceNamesAndGroups = items.Select(i => (string[])i.Item.ResourceIds.Clone()).ToArray();
+            resourceAltNames = items.Select(i => (string[])i.Item.ResourceAlternateNames.Clone()).ToArray();
+        }
+
         IEnumerable<AttachableResourceRecord> Resources {
             get { return Native.Groups.Values.SelectMany(g => g.Resources); }
         }
