@@ -130,6 +130,9 @@ namespace BriroLin
                 foreach (ProjectWrapper project in projects)
                     if (project != window.Project)
                         window.HandleProjectUpdate(project);
+            foreach (BriroLin.Reports.ReportWindow report in reportWindows)
+                foreach (ProjectWrapper project in projects)
+                    report.HandleProject(project);
         }
 
         private List<ViewProjectWindow> projectWindows = new List<ViewProjectWindow>();
@@ -279,6 +282,52 @@ namespace BriroLin
             window.Show();
         }
 
+        private List<BriroLin.Reports.ReportWindow> reportWindows = new List<BriroLin.Reports.ReportWindow>();
+
+        /// <summary>
+        /// Lists the saved reports of the user's groups after the new filtered report.
+        /// </summary>
+        private void reportsMenu_DropDownOpening(object sender, EventArgs e)
+        {
+            reportsMenu.DropDownItems.Clear();
+            reportsMenu.DropDownItems.Add("New Filtered Report...", null, delegate { OpenReport(null); });
+            ReportDefWrapper[] definitions = manager.GetReportDefinitions();
+            if (definitions.Length > 0)
+                reportsMenu.DropDownItems.Add(new ToolStripSeparator());
+            foreach (ReportDefWrapper definition in definitions)
+            {
+                ReportDefWrapper shown = definition;
+                reportsMenu.DropDownItems.Add(definition.Title + " (" + definition.UserGroup + ")", null, delegate { OpenReport(shown); });
+            }
+            reportsMenu.DropDownItems.Add(new ToolStripSeparator());
+            reportsMenu.DropDownItems.Add("Import Changes From Excel...", null, delegate
+            {
+                BriroLin.Wizards.ImportChangesFromExcelWizardWindow wizard = new BriroLin.Wizards.ImportChangesFromExcelWizardWindow();
+                wizard.OwningInterface = this;
+                wizard.Manager = manager;
+                wizard.Show();
+            });
+        }
+
+        /// <summary>
+        /// A report of the saved definition, filled; with none, a new report that asks for its
+        /// filter first.
+        /// </summary>
+        private void OpenReport(ReportDefWrapper definition)
+        {
+            BriroLin.Reports.ReportWindow report = new BriroLin.Reports.ReportWindow();
+            report.Manager = manager;
+            report.OwningInterface = this;
+            report.ReportDefinition = definition;
+            report.FormClosed += delegate { reportWindows.Remove(report); };
+            reportWindows.Add(report);
+            report.Show();
+            if (definition == null)
+                report.ShowChooseFilterWindow();
+            else
+                ProjectList.FillProjectList(manager, report.ProjectList);
+        }
+
         private void newProjectMenuItem_Click(object sender, EventArgs e)
         {
             using (NewProjectWindow window = new NewProjectWindow())
@@ -357,6 +406,7 @@ namespace BriroLin
             this.projectMenu = new System.Windows.Forms.ToolStripMenuItem();
             this.groupsMenu = new System.Windows.Forms.ToolStripMenuItem();
             this.calendarMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.reportsMenu = new System.Windows.Forms.ToolStripMenuItem();
             this.newProjectMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.listsSplitContainer = new System.Windows.Forms.SplitContainer();
             this.toDoLabel = new System.Windows.Forms.Label();
@@ -379,6 +429,7 @@ namespace BriroLin
             this.fileMenu,
             this.editMenu,
             this.projectMenu,
+            this.reportsMenu,
             this.groupsMenu});
             this.menuStrip.Location = new System.Drawing.Point(0, 0);
             this.menuStrip.Name = "menuStrip";
@@ -431,6 +482,14 @@ namespace BriroLin
             this.calendarMenuItem.Name = "calendarMenuItem";
             this.calendarMenuItem.Text = "&Calendar...";
             this.calendarMenuItem.Click += new System.EventHandler(this.calendarMenuItem_Click);
+            // 
+            // reportsMenu
+            // 
+            this.reportsMenu.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            new System.Windows.Forms.ToolStripMenuItem("...")});
+            this.reportsMenu.Name = "reportsMenu";
+            this.reportsMenu.Text = "&Reports";
+            this.reportsMenu.DropDownOpening += new System.EventHandler(this.reportsMenu_DropDownOpening);
             // 
             // groupsMenu
             // 
@@ -540,6 +599,7 @@ namespace BriroLin
         private System.Windows.Forms.ToolStripMenuItem projectMenu;
         private System.Windows.Forms.ToolStripMenuItem groupsMenu;
         private System.Windows.Forms.ToolStripMenuItem calendarMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem reportsMenu;
         private System.Windows.Forms.ToolStripMenuItem newProjectMenuItem;
         private System.Windows.Forms.SplitContainer listsSplitContainer;
         private System.Windows.Forms.Label toDoLabel;

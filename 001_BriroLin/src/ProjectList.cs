@@ -147,13 +147,15 @@ namespace BriroLin
         }
 
         /// <summary>
-        /// Whether the inclusion criterion lets the project in: any of its parts will do.
+        /// Whether the project is let in: by any part of the inclusion criterion (all projects,
+        /// the to-do list, the waiting list), and by the filter when there is one.
         /// </summary>
         private bool Matches(ProjectWrapper project)
         {
-            return (includeIf & ReportDefWrapper.InclusionCriterion.IncludeAll) != 0
+            bool included = (includeIf & (ReportDefWrapper.InclusionCriterion.IncludeAll | ReportDefWrapper.InclusionCriterion.MatchesFilter)) != 0
                 || ((includeIf & ReportDefWrapper.InclusionCriterion.ToDoList) != 0 && manager.IsInToDoList(project))
                 || ((includeIf & ReportDefWrapper.InclusionCriterion.WaitingOnOthers) != 0 && manager.IsWaitingOnOthers(project));
+            return included && (filterCriteria == null || manager.MatchesFilter(project, filterCriteria));
         }
 
         public void AddIfMatchesCriteria(ProjectWrapper project)
@@ -329,6 +331,136 @@ namespace BriroLin
                 case ReportDefWrapper.Column.ProjectID: return "ID";
             }
             return column.ToString();
+        }
+
+        /// <summary>
+        /// The rows as shown, each a text per column.
+        /// </summary>
+        private List<string[]> ShownRows()
+        {
+            List<string[]> rows = new List<string[]>();
+            foreach (ListViewItem item in listView.Items)
+            {
+                string[] texts = new string[columns.Length];
+                for (int i = 0; i < texts.Length; i++)
+                    texts[i] = item.SubItems[i].Text;
+                rows.Add(texts);
+            }
+            return rows;
+        }
+
+        /// <summary>
+        /// Prints the list under the title and the header, after a preview.
+        /// </summary>
+        public void Print(string title, string header)
+        {
+            List<string[]> rows = ShownRows();
+            int nextRow = 0;
+            using (System.Drawing.Printing.PrintDocument document = new System.Drawing.Printing.PrintDocument())
+            using (PrintPreviewDialog preview = new PrintPreviewDialog())
+            {
+                document.DocumentName = title;
+                document.BeginPrint += delegate { nextRow = 0; };
+                document.PrintPage += delegate(object sender, System.Drawing.Printing.PrintPageEventArgs e)
+                {
+                    Rectangle bounds = e.MarginBounds;
+                    float y = bounds.Top;
+                    float lineHeight = Font.GetHeight(e.Graphics) + 2;
+                    float columnWidth = (float)bounds.Width / Math.Max(1, columns.Length);
+                    using (Font bold = new Font(Font, FontStyle.Bold))
+                    {
+                        if (nextRow == 0)
+                        {
+                            e.Graphics.DrawString(title, bold, Brushes.Black, bounds.Left, y);
+                            y += lineHeight;
+                            e.Graphics.DrawString(header, Font, Brushes.Black, new RectangleF(bounds.Left, y, bounds.Width, lineHeight * 3));
+                            y += lineHeight * 3;
+                        }
+                        for (int i = 0; i < columns.Length; i++)
+                            e.Graphics.DrawString(listView.Columns[i].Text, bold, Brushes.Black, new RectangleF(bounds.Left + i * columnWidth, y, columnWidth, lineHeight));
+                    }
+                    y += lineHeight;
+                    while (nextRow < rows.Count && y + lineHeight <= bounds.Bottom)
+                    {
+                        for (int i = 0; i < columns.Length; i++)
+                            e.Graphics.DrawString(rows[nextRow][i], Font, Brushes.Black, new RectangleF(bounds.Left + i * columnWidth, y, columnWidth, lineHeight));
+                        y += lineHeight;
+                        nextRow++;
+                    }
+                    e.HasMorePages = nextRow < rows.Count;
+                };
+                preview.Document = document;
+                preview.ShowDialog(FindForm());
+            }
+        }
+
+        /// <summary>
+        /// Writes the list into a sheet, of a new workbook or of an existing file: the title in
+        /// row 1, the header in row 2, the column names in row 3 and the rows below, and shows the
+        /// workbook. With re-import data the project IDs are a column too, and the helper sheet
+        /// that the import wizard reads describes the columns.
+        /// </summary>
+        public void ExportToExcel(bool useExistingFile, string sheetName, bool addWorksheet, string fileName, string reportTitle, string header, bool includeReimportData)
+        {
+            ReportDefWrapper.Column[] exported = columns;
+            if (includeReimportData && Array.IndexOf(columns, ReportDefWrapper.Column.ProjectID) < 0)
+            {
+                exported = new ReportDefWrapper.Column[columns.Length + 1];
+                exported[0] = ReportDefWrapper.Column.ProjectID;
+                columns.CopyTo(exported, 1);
+            }
+            List<string[]> rows = new List<string[]>();
+            foreach (ListViewItem item in listView.Items)
+            {
+                string[] texts = new string[exported.Length];
+                for (int i = 0; i < exported.Length; i++)
+                {
+                    int shown = Array.IndexOf(columns, exported[i]);
+                    texts[i] = shown < 0 ? ((ListItemTag)item.Tag).ID : item.SubItems[shown].Text;
+                }
+                rows.Add(texts);
+            }
+
+            Excel excel = new Excel();
+            if (!excel.StartExcel())
+                return;
+            excel.SetProperty(excel.ExcelApp, "Visible", false);
+            bool loaded = useExistingFile ? excel.OpenFile(fileName) : excel.NewWorkbook();
+            if (!loaded)
+            {
+                excel.Close();
+                return;
+            }
+            if (useExistingFile && addWorksheet)
+                excel.AddWorksheet(sheetName);
+            object sheet = excel.GetWorksheet(sheetName);
+            SetValue(sheet.GetType().InvokeMember("UsedRange", System.Reflection.BindingFlags.GetProperty, null, sheet, null), "");
+            SetValue(excel.GetCell(sheet, 1, 1), reportTitle);
+            SetValue(excel.GetCell(sheet, 1, 2), header);
+            for (int i = 0; i < exported.Length; i++)
+                SetValue(excel.GetCell(sheet, i + 1, 3), GetColumnName(exported[i], customFieldNames));
+            for (int row = 0; row < rows.Count; row++)
+                for (int i = 0; i < exported.Length; i++)
+                    SetValue(excel.GetCell(sheet, i + 1, row + 4), rows[row][i]);
+            if (includeReimportData)
+            {
+                if (Array.IndexOf(excel.GetWorksheetNames(), BriroLin.Wizards.ImportChangesFromExcelWizardWindow.ReimportSheetName) < 0)
+                    excel.AddWorksheet(BriroLin.Wizards.ImportChangesFromExcelWizardWindow.ReimportSheetName);
+                BriroLin.Wizards.ImportChangesFromExcelWizardWindow.ExportReimportSheetToExcel(excel, sheetName, exported);
+            }
+            sheet.GetType().InvokeMember("Activate", System.Reflection.BindingFlags.InvokeMethod, null, sheet, null);
+            excel.SetProperty(excel.ExcelApp, "Visible", true);
+        }
+
+        /// <summary>
+        /// A number is written as text, as shown.
+        /// </summary>
+        private static void SetValue(object range, string text)
+        {
+            decimal number;
+            if (decimal.TryParse(text, out number))
+                text = '\'' + text;
+            range.GetType().InvokeMember("Value", System.Reflection.BindingFlags.SetProperty, null, range, new object[] { text });
         }
 
         private void listView_ColumnClick(object sender, ColumnClickEventArgs e)

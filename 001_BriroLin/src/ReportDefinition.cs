@@ -1,10 +1,11 @@
 using System;
+using MiddleManagerWrapper;
 
 namespace BriroLin
 {
     /// <summary>
     /// Marked serializable so saved reports round-trip through a formatter; every field type,
-    /// including ProjectList.Column, InclusionCriterion and FilterCriteria, must also be
+    /// including ReportDefWrapper.Column, InclusionCriterion and FilterCriteria, must also be
     /// serializable or saving fails.
     /// </summary>
     [Serializable]
@@ -14,11 +15,11 @@ namespace BriroLin
         /// <summary>
         /// Starts as empty arrays, not null, so a fresh report yields zero columns.
         /// </summary>
-        private ProjectList.Column[] selectedColumns = new ProjectList.Column[0];
+        private ReportDefWrapper.Column[] selectedColumns = new ReportDefWrapper.Column[0];
         private int[] columnWidths = new int[0];
-        private ProjectList.InclusionCriterion includeIf;
+        private ReportDefWrapper.InclusionCriterion includeIf;
         private string reportCategory;
-        private FilterCriteria filterCriteria;
+        private FilterCriteriaWrapper filterCriteria;
         private string reportHeader;
 
         public string Title
@@ -27,7 +28,7 @@ namespace BriroLin
             set { title = value; }
         }
 
-        public ProjectList.InclusionCriterion IncludeIf
+        public ReportDefWrapper.InclusionCriterion IncludeIf
         {
             get { return includeIf; }
             set { includeIf = value; }
@@ -39,7 +40,7 @@ namespace BriroLin
             set { reportCategory = value; }
         }
 
-        public FilterCriteria FilterCriteria
+        public FilterCriteriaWrapper FilterCriteria
         {
             get { return filterCriteria; }
             set { filterCriteria = value; }
@@ -51,14 +52,14 @@ namespace BriroLin
             set { reportHeader = value; }
         }
 
-        public void SetSelectedColumns(ProjectList.Column[] columns)
+        public void SetSelectedColumns(ReportDefWrapper.Column[] columns)
         {
             // Stores the caller's array itself, not a copy; nothing checks that widths match
             // columns in count or order.
             selectedColumns = columns;
         }
 
-        public ProjectList.Column[] GetSelectedColumns()
+        public ReportDefWrapper.Column[] GetSelectedColumns()
         {
             return selectedColumns;
         }

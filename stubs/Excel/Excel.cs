@@ -1,8 +1,8 @@
 // Stand-in for the Excel application, which can't be had here: the plain members that BriroLin
 // reaches through late binding. Cells are kept in memory; a workbook is saved and opened as a
 // plain text file (one line a sheet name or a cell), so a saved workbook reads back the same.
-// Making the application visible, which shows the workbooks to the user, saves each workbook that
-// has no file yet into the user's documents folder.
+// Making the application visible, which shows the workbooks to the user, saves each workbook: one
+// opened from a file back to it, a new one into the user's documents folder.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -30,8 +30,8 @@ namespace ExcelStandIn
         public int AutomationSecurity { get; set; }
 
         /// <summary>
-        /// Shown, each workbook without a file is saved as the next free BookN.xls in the user's
-        /// documents folder.
+        /// Shown, each workbook is saved: to its file, or a new one as the next free BookN.xls in
+        /// the user's documents folder.
         /// </summary>
         public bool Visible
         {
@@ -42,12 +42,12 @@ namespace ExcelStandIn
                 if (!value)
                     return;
                 string folder = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
-                foreach (Workbook book in workbooks.Books.Where(b => b.FullName == null))
+                foreach (Workbook book in workbooks.Books)
                 {
                     int n = 1;
-                    while (File.Exists(Path.Combine(folder, "Book" + n + ".xls")))
+                    while (book.FullName == null && File.Exists(Path.Combine(folder, "Book" + n + ".xls")))
                         n++;
-                    book.SaveAs(Path.Combine(folder, "Book" + n + ".xls"));
+                    book.SaveAs(book.FullName ?? Path.Combine(folder, "Book" + n + ".xls"));
                 }
             }
         }

@@ -109,7 +109,7 @@ namespace BriroLin.Reports
                 {
                     // With no saved definition, the window falls back to this fixed column set and
                     // no custom field names.
-                    projectList.SetColumns(new ReportDefWrapper.Column[] { ReportDefWrapper.Column.Group, ReportDefWrapper.Column.Project, ReportDefWrapper.Column.Start, ReportDefWrapper.Column.Done, ReportDefWrapper.Column.HangingIndent, ReportDefWrapper.Column.HangingIndentGroup, ReportDefWrapper.Column.HangingIndentReason});
+                    projectList.SetColumns(new ReportDefWrapper.Column[] { ReportDefWrapper.Column.UserGroup, ReportDefWrapper.Column.Name, ReportDefWrapper.Column.CreatedTime, ReportDefWrapper.Column.DueTime, ReportDefWrapper.Column.AssigneesList, ReportDefWrapper.Column.NeedAcknowledgeList, ReportDefWrapper.Column.Memo});
                     projectList.SetCustomFieldNames(null);
                     Text = "BriroLin Filtered Projects";
                 }
@@ -169,7 +169,7 @@ namespace BriroLin.Reports
         {
             InitializeComponent();
             Icon = GlobalIcons.WindowIcon;
-            projectList.IncludeIf = ReportDefWrapper.InclusionCriterion.All;
+            projectList.IncludeIf = ReportDefWrapper.InclusionCriterion.IncludeAll;
             projectList.ProjectOpenRequested += new EventHandler(projectList_ProjectOpenRequested);
             overdueCountUpdateTimer.Tick += new EventHandler(overdueCountUpdateTimer_Tick);
             // Overdue status changes with the clock even when no project changes, so the count is
@@ -581,7 +581,7 @@ namespace BriroLin.Reports
             this.projectList.ShowOverdueColor = true;
             this.projectList.ShowUpdatedColor = true;
             this.projectList.Size = new System.Drawing.Size(693, 455);
-            this.projectList.SortColumn = MiddleManagerWrapper.ReportDefWrapper.Column.Group;
+            this.projectList.SortColumn = MiddleManagerWrapper.ReportDefWrapper.Column.UserGroup;
             this.projectList.TabIndex = 1000;
             // 
             // saveReportButton

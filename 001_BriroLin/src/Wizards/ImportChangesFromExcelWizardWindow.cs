@@ -744,15 +744,15 @@ namespace BriroLin.Wizards
                     string str3 = "Memo";
                     range.GetType().InvokeMember("Value", System.Reflection.BindingFlags.SetProperty, null, range, new object[] { str3 });
                 }
-                else if (columnsExported[i] >= ReportDefWrapper.Column.DocumentField1 && columnsExported[i] <= ReportDefWrapper.Column.DocumentField40)
+                else if (columnsExported[i] >= ReportDefWrapper.Column.CustomField0 && columnsExported[i] <= ReportDefWrapper.Column.CustomField39)
                 {
-                    // Document fields are stored as a 0-based offset from DocumentField1, so
-                    // DocumentField1 becomes "_0" and DocumentField40 "_39"; this relies on those
+                    // Custom fields are stored as a 0-based offset from CustomField0, so
+                    // CustomField0 becomes "_0" and CustomField39 "_39"; this relies on those
                     // enum values being consecutive.
-                    string str3 = "_" + ((int)columnsExported[i] - (int)ReportDefWrapper.Column.DocumentField1);
+                    string str3 = "_" + ((int)columnsExported[i] - (int)ReportDefWrapper.Column.CustomField0);
                     range.GetType().InvokeMember("Value", System.Reflection.BindingFlags.SetProperty, null, range, new object[] { str3 });
                 }
-                else if (columnsExported[i] == ReportDefWrapper.Column.ID)
+                else if (columnsExported[i] == ReportDefWrapper.Column.ProjectID)
                 {
                     string str3 = "ID";
                     range.GetType().InvokeMember("Value", System.Reflection.BindingFlags.SetProperty, null, range, new object[] { str3 });

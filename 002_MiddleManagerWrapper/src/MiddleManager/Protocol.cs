@@ -59,6 +59,7 @@ namespace MiddleManager
         public List<ProjectDefinitionRecord> ProjectDefinitions = new List<ProjectDefinitionRecord>();
         public List<AssigneeGroupRecord> AssigneeGroups = new List<AssigneeGroupRecord>();
         public List<AttachableResourceRecord> Resources = new List<AttachableResourceRecord>();
+        public List<ReportDefRecord> ReportDefs = new List<ReportDefRecord>();
         /// <summary>
         /// The handles of the members handed out from this group, freed with it.
         /// </summary>
@@ -197,6 +198,11 @@ namespace MiddleManager
         public bool FilterTitle, FilterCreator, FilterUser, FilterDescription, FilterNotes, FilterMemo, FilterTopNotes;
         public bool FilterIsTurnedIn, FilterIsComplete, FilterCreatedDate, FilterDueDate;
         public List<bool> FilterCustomFields = new List<bool>();
+        /// <summary>
+        /// The text that the fields chosen by the Filter flags are searched for.
+        /// </summary>
+        public string SearchText = "";
+        public string ProjectDefinitionName, ProjectDefinitionGroup;
     }
 
     [Serializable]
@@ -205,6 +211,9 @@ namespace MiddleManager
         public ReportDef.InclusionCriterion IncludeIf;
         public bool IsActive;
         public FilterCriteriaRecord Criteria = new FilterCriteriaRecord();
+        public string Title = "", ReportHeader = "", ReportCategory = "", UserGroup = "";
+        public int[] Columns = new int[0];
+        public int[] ColumnWidths = new int[0];
     }
 
     [Serializable]

@@ -179,6 +179,14 @@ namespace MiddleManagerWrapper {
         }
 
         /// <summary>
+        /// The project's title after its parent's title, when the parent was fetched.
+        /// </summary>
+        public string GetProjectFullName(ProjectWrapper project) {
+            string parents = ProjectTitle(project.ParentID);
+            return parents == "" ? project.Title : parents + " / " + project.Title;
+        }
+
+        /// <summary>
         /// The user's roles on the project; the caller disposes the set.
         /// </summary>
         public UserRoleSetWrapper GetEffectiveRole(ProjectWrapper project, string user) {

@@ -7,7 +7,7 @@ namespace MiddleManagerWrapper
     /// Owns the native ReportDef behind wrappedDef. Dispose deletes it at most once, and a null
     /// pointer is skipped.
     /// </summary>
-    public class ReportDefWrapper : IDisposable {
+    public partial class ReportDefWrapper : IDisposable {
         private bool isDeleted = false;
         public unsafe ReportDef *wrappedDef;
 

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Runtime.Serialization;
 using MiddleManager;
 using MiddleManagerDll;
@@ -289,5 +290,80 @@ namespace MiddleManagerWrapper
 		/// Whether the resource may be attached now; an inactive one may not.
 		/// </summary>
 		public bool IsAttachable => Record.IsAttachable;
+	}
+}
+
+namespace MiddleManagerWrapper
+{
+	public partial class FilterCriteriaWrapper
+	{
+		/// <summary>
+		/// Criteria that let every project through.
+		/// </summary>
+		public unsafe FilterCriteriaWrapper () : this(Module1.NewHandle<FilterCriteria>(new FilterCriteriaRecord()))
+		{
+		}
+
+		internal unsafe FilterCriteriaRecord Record => Module1.Get<FilterCriteriaRecord>(crit);
+
+		/// <summary>
+		/// An independent copy that the caller owns.
+		/// </summary>
+		public unsafe FilterCriteriaWrapper Copy ()
+		{
+			return new FilterCriteriaWrapper(Module1.NewHandle<FilterCriteria>(Module1.Copy(Record)));
+		}
+
+		/// <summary>
+		/// The text that the fields chosen by the Filter flags are searched for.
+		/// </summary>
+		public string SearchText
+		{
+			get { return Record.SearchText; }
+			set { Record.SearchText = value ?? ""; }
+		}
+
+		/// <summary>
+		/// The project type the projects must have; null for any.
+		/// </summary>
+		public string ProjectDefinitionName
+		{
+			get { return Record.ProjectDefinitionName; }
+			set { Record.ProjectDefinitionName = value; }
+		}
+
+		public string ProjectDefinitionGroup
+		{
+			get { return Record.ProjectDefinitionGroup; }
+			set { Record.ProjectDefinitionGroup = value; }
+		}
+	}
+
+	public partial class ReportDefWrapper
+	{
+		internal unsafe ReportDefWrapper (ReportDefRecord definition)
+		{
+			wrappedDef = Module1.NewHandle<ReportDef>(definition);
+		}
+
+		internal unsafe ReportDefRecord Record => Module1.Get<ReportDefRecord>(wrappedDef);
+
+		public string Title => Record.Title;
+		public string ReportHeader => Record.ReportHeader;
+		public string ReportCategory => Record.ReportCategory;
+		/// <summary>
+		/// The group the definition is saved in.
+		/// </summary>
+		public string UserGroup => Record.UserGroup;
+
+		public Column[] GetSelectedColumns ()
+		{
+			return Record.Columns.Select(c => (Column)c).ToArray();
+		}
+
+		public int[] GetColumnWidths ()
+		{
+			return (int[])Record.ColumnWidths.Clone();
+		}
 	}
 }

@@ -262,7 +262,7 @@ namespace MiddleManagerWrapper
 		}
 	}
 
-	public class FilterCriteriaWrapper : IDisposable {
+	public partial class FilterCriteriaWrapper : IDisposable {
 		private bool isDeleted;
 		public unsafe FilterCriteria* crit;
 
