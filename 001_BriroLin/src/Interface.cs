@@ -282,6 +282,14 @@ namespace BriroLin
             window.Show();
         }
 
+        private void changeUsersAndRolesMenuItem_Click(object sender, EventArgs e)
+        {
+            BriroLin.Wizards.ChooseUsersAndRolesWizardWindow window = new BriroLin.Wizards.ChooseUsersAndRolesWizardWindow();
+            window.OwningInterface = this;
+            window.Manager = manager;
+            window.Show();
+        }
+
         private List<BriroLin.Reports.ReportWindow> reportWindows = new List<BriroLin.Reports.ReportWindow>();
 
         /// <summary>
@@ -406,6 +414,7 @@ namespace BriroLin
             this.projectMenu = new System.Windows.Forms.ToolStripMenuItem();
             this.groupsMenu = new System.Windows.Forms.ToolStripMenuItem();
             this.calendarMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.changeUsersAndRolesMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.reportsMenu = new System.Windows.Forms.ToolStripMenuItem();
             this.newProjectMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.listsSplitContainer = new System.Windows.Forms.SplitContainer();
@@ -467,7 +476,8 @@ namespace BriroLin
             // 
             this.projectMenu.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.newProjectMenuItem,
-            this.calendarMenuItem});
+            this.calendarMenuItem,
+            this.changeUsersAndRolesMenuItem});
             this.projectMenu.Name = "projectMenu";
             this.projectMenu.Text = "&Project";
             // 
@@ -482,6 +492,12 @@ namespace BriroLin
             this.calendarMenuItem.Name = "calendarMenuItem";
             this.calendarMenuItem.Text = "&Calendar...";
             this.calendarMenuItem.Click += new System.EventHandler(this.calendarMenuItem_Click);
+            // 
+            // changeUsersAndRolesMenuItem
+            // 
+            this.changeUsersAndRolesMenuItem.Name = "changeUsersAndRolesMenuItem";
+            this.changeUsersAndRolesMenuItem.Text = "Change &Users and Roles...";
+            this.changeUsersAndRolesMenuItem.Click += new System.EventHandler(this.changeUsersAndRolesMenuItem_Click);
             // 
             // reportsMenu
             // 
@@ -599,6 +615,7 @@ namespace BriroLin
         private System.Windows.Forms.ToolStripMenuItem projectMenu;
         private System.Windows.Forms.ToolStripMenuItem groupsMenu;
         private System.Windows.Forms.ToolStripMenuItem calendarMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem changeUsersAndRolesMenuItem;
         private System.Windows.Forms.ToolStripMenuItem reportsMenu;
         private System.Windows.Forms.ToolStripMenuItem newProjectMenuItem;
         private System.Windows.Forms.SplitContainer listsSplitContainer;

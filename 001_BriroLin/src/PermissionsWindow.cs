@@ -226,7 +226,8 @@ namespace BriroLin
         }
 
         /// <summary>
-        /// Adds the contact chosen, or the user name typed, as a worker.
+        /// Adds the contact chosen, or the user name typed, as a worker; with no rights where the
+        /// rights ticked are applied to the projects' roles.
         /// </summary>
         private void addButton_Click(object sender, EventArgs e)
         {
@@ -237,7 +238,7 @@ namespace BriroLin
             if (contact >= 0)
                 user = contactIds[contact];
             if (!users.Contains(user))
-                AddUser(user, new UserRoleWrapper(savedRoles["Worker"]));
+                AddUser(user, settingExactPermissionsMode ? new UserRoleWrapper(savedRoles["Worker"]) : new UserRoleWrapper());
             usersList.ClearSelected();
             usersList.SelectedIndex = users.IndexOf(user);
             userBox.Text = "";

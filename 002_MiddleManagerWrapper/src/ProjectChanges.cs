@@ -259,3 +259,28 @@ internal class GanttChartChange : ProjectChange
         return project;
     }
 }
+
+/// <summary>
+/// New assignees and roles. A user taken off stays a reader, with no rights.
+/// </summary>
+[Serializable]
+internal class ReassignChange : ProjectChange
+{
+    readonly System.Collections.Generic.List<AssigneeRecord> assignees;
+
+    internal ReassignChange(System.Collections.Generic.List<AssigneeRecord> assignees)
+    {
+        this.assignees = assignees;
+    }
+
+    internal override ProjectRecord Apply(ProjectRecord project, NativeManager manager)
+    {
+        System.Collections.Generic.List<string> readers = manager.Readers(project);
+        project.Assignees = Module1.Copy(assignees);
+        foreach (string reader in readers)
+            if (!manager.Readers(project).Contains(reader))
+                project.Assignees.Add(new AssigneeRecord { Key = reader, Role = new RoleRecord() });
+        manager.MarkUpdated(project, UserRoleRight.AcknowledgesUpdates);
+        return project;
+    }
+}

@@ -366,6 +366,18 @@ namespace MiddleManagerWrapper {
             Update(project, new ProjectTypeChange(projectType, projectTypeGroup));
         }
 
+        /// <summary>
+        /// Replaces the project's assignees and their roles; an empty role leaves the user only
+        /// reading the project. Needs the right to change roles.
+        /// </summary>
+        public void Reassign(ProjectWrapper project, string[] assignees, UserRoleWrapper[] roles) {
+            Require(project, UserRoleRight.CanChangeRoles, "change its roles");
+            List<AssigneeRecord> assigned = new List<AssigneeRecord>();
+            for (int i = 0; i < assignees.Length; i++)
+                assigned.Add(new AssigneeRecord { Key = assignees[i], Role = Module1.Copy(roles[i].Record) });
+            Update(project, new ReassignChange(assigned));
+        }
+
         public void ChangeDueDate(ProjectWrapper project, DateTime dueDate) {
             Require(project, UserRoleRight.CanChangeDueDate, "change its due date");
             Update(project, new UpdateFieldChange(new[] { "DueTime" }, new[] { Module1.ToNativeTime(dueDate).ToString() }));

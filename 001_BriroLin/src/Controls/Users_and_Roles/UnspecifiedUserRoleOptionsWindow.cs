@@ -1,0 +1,94 @@
+using System;
+using System.Windows.Forms;
+
+namespace BriroLin.Controls.Users_and_Roles
+{
+    /// <summary>
+    /// What setting roles does to the users who were not chosen: nothing, or make them read-only.
+    /// </summary>
+    public class UnspecifiedUserRoleOptionsWindow : Form
+    {
+        public UnspecifiedUserRoleOptionsWindow()
+        {
+            InitializeComponent();
+            Icon = GlobalIcons.WindowIcon;
+        }
+
+        public bool RemoveUnspecifiedUsers
+        {
+            get { return addOption.Checked; }
+        }
+
+        #region Windows Form Designer generated code
+
+        private void InitializeComponent()
+        {
+            this.setOption = new System.Windows.Forms.RadioButton();
+            this.addOption = new System.Windows.Forms.RadioButton();
+            this.okButton = new System.Windows.Forms.Button();
+            this.cancelButton = new System.Windows.Forms.Button();
+            this.SuspendLayout();
+            // 
+            // setOption
+            // 
+            this.setOption.AutoSize = true;
+            this.setOption.Checked = true;
+            this.setOption.Location = new System.Drawing.Point(12, 12);
+            this.setOption.Name = "setOption";
+            this.setOption.TabIndex = 0;
+            this.setOption.TabStop = true;
+            this.setOption.Text = "Leave the roles of the other users as they are";
+            // 
+            // addOption
+            // 
+            this.addOption.AutoSize = true;
+            this.addOption.Location = new System.Drawing.Point(12, 36);
+            this.addOption.Name = "addOption";
+            this.addOption.TabIndex = 1;
+            this.addOption.Text = "Change all other users to read-only";
+            // 
+            // okButton
+            // 
+            this.okButton.DialogResult = System.Windows.Forms.DialogResult.OK;
+            this.okButton.Location = new System.Drawing.Point(216, 68);
+            this.okButton.Name = "okButton";
+            this.okButton.Size = new System.Drawing.Size(75, 23);
+            this.okButton.TabIndex = 3;
+            this.okButton.Text = "Next >>";
+            // 
+            // cancelButton
+            // 
+            this.cancelButton.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            this.cancelButton.Location = new System.Drawing.Point(297, 68);
+            this.cancelButton.Name = "cancelButton";
+            this.cancelButton.Size = new System.Drawing.Size(75, 23);
+            this.cancelButton.TabIndex = 4;
+            this.cancelButton.Text = "Cancel";
+            // 
+            // UnspecifiedUserRoleOptionsWindow
+            // 
+            this.AcceptButton = this.okButton;
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.CancelButton = this.cancelButton;
+            this.ClientSize = new System.Drawing.Size(384, 103);
+            this.Controls.Add(this.cancelButton);
+            this.Controls.Add(this.okButton);
+            this.Controls.Add(this.addOption);
+            this.Controls.Add(this.setOption);
+            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
+            this.Name = "UnspecifiedUserRoleOptionsWindow";
+            this.Text = "Other Users";
+            this.ResumeLayout(false);
+            this.PerformLayout();
+
+        }
+
+        #endregion
+
+        private System.Windows.Forms.RadioButton setOption;
+        private System.Windows.Forms.RadioButton addOption;
+        private System.Windows.Forms.Button okButton;
+        private System.Windows.Forms.Button cancelButton;
+    }
+}
