@@ -287,6 +287,7 @@ namespace BriroLin
             BriroLin.Wizards.ChooseUsersAndRolesWizardWindow window = new BriroLin.Wizards.ChooseUsersAndRolesWizardWindow();
             window.OwningInterface = this;
             window.Manager = manager;
+            window.FormClosed += delegate { RefreshLists(); };
             window.Show();
         }
 

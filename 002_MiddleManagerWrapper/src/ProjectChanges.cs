@@ -261,7 +261,7 @@ internal class GanttChartChange : ProjectChange
 }
 
 /// <summary>
-/// New assignees and roles. A user taken off stays a reader, with no rights.
+/// New assignees and roles. A user given an empty role is taken off.
 /// </summary>
 [Serializable]
 internal class ReassignChange : ProjectChange
@@ -275,11 +275,8 @@ internal class ReassignChange : ProjectChange
 
     internal override ProjectRecord Apply(ProjectRecord project, NativeManager manager)
     {
-        System.Collections.Generic.List<string> readers = manager.Readers(project);
-        project.Assignees = Module1.Copy(assignees);
-        foreach (string reader in readers)
-            if (!manager.Readers(project).Contains(reader))
-                project.Assignees.Add(new AssigneeRecord { Key = reader, Role = new RoleRecord() });
+        // An empty role stands for removal.
+        project.Assignees = Module1.Copy(assignees).FindAll(a => System.Array.IndexOf(a.Role.Rights, true) >= 0);
         manager.MarkUpdated(project, UserRoleRight.AcknowledgesUpdates);
         return project;
     }

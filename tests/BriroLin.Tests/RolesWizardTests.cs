@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using BriroLin.Controls.Shared;
 using BriroLin.Controls.Users_and_Roles;
 using BriroLin.Projects;
 using BriroLin.Wizards;
@@ -73,7 +74,6 @@ namespace BriroLin.Tests
         {
             ChooseUsersAndRolesWizardWindow wizard = new ChooseUsersAndRolesWizardWindow();
             wizard.Manager = alice;
-            Dictionary<string, string> outcome = new Dictionary<string, string>();
             List<Func<bool>> steps = new List<Func<bool>>();
             steps.Add(() => { ((RadioButton)StartTests.Find(wizard, "changeRolesOption")).Checked = true; Click(wizard, "nextButton"); return true; });
             steps.Add(On<ChangePermissionWizardStartWindow>(w => { ((RadioButton)StartTests.Find(w, option)).Checked = true; Click(w, "okButton"); }));
@@ -89,6 +89,15 @@ namespace BriroLin.Tests
             }));
             if (option == "setOption")
                 steps.Add(On<UnspecifiedUserRoleOptionsWindow>(w => Click(w, "okButton")));
+            return Finish(wizard, steps, filter);
+        }
+
+        /// <summary>
+        /// Picks the projects whose title holds filter, confirms and reads each project's outcome.
+        /// </summary>
+        static Dictionary<string, string> Finish(ChooseUsersAndRolesWizardWindow wizard, List<Func<bool>> steps, string filter)
+        {
+            Dictionary<string, string> outcome = new Dictionary<string, string>();
             steps.Add(On<ChooseFilterWizardWindow>(w =>
             {
                 StartTests.Find(w, "userBox").Text = filter;
@@ -155,6 +164,28 @@ namespace BriroLin.Tests
                 Assert.True(own.CanEvaluate);
             using (UserRoleWrapper own = Role(shared, "alice"))
                 Assert.True(!own.CanEvaluate && own.CanChangeRoles && own.CanAddNotes);
+        }
+
+        [Fact]
+        public void RemoveUserTakesTheUserOffTheProjectsChosen()
+        {
+            string roof = Create("Roof", "alice", "bob");
+            string shed = Create("Shed", "alice", "bob");
+            ChooseUsersAndRolesWizardWindow wizard = new ChooseUsersAndRolesWizardWindow();
+            wizard.Manager = alice;
+            List<Func<bool>> steps = new List<Func<bool>>();
+            steps.Add(() => { Click(wizard, "nextButton"); return true; });
+            steps.Add(AnswerMessage());
+            steps.Add(On<MultipleRecipientsWindow>(w =>
+            {
+                StartTests.Find(w, "userBox").Text = "bob";
+                ((Button)StartTests.Find(w, "addButton")).PerformClick();
+                Click(w, "okButton");
+            }));
+            Assert.Equal("Success", Assert.Single(Finish(wizard, steps, "Roof")).Value);
+            Assert.Null(Role(roof, "bob"));
+            using (UserRoleWrapper bob = Role(shed, "bob"))
+                Assert.True(bob.CanEvaluate);
         }
     }
 }
