@@ -562,6 +562,32 @@ namespace BriroLin
         }
 
         /// <summary>
+        /// Makes a new project from this one with the parts chosen, and opens it.
+        /// </summary>
+        private void copyProjectMenuItem_Click(object sender, EventArgs e)
+        {
+            using (CopyProjectWindow window = new CopyProjectWindow())
+            {
+                if (window.ShowDialog(this) != DialogResult.OK)
+                    return;
+                CopyProjectOptions options = window.Options;
+                ProjectWrapper copy;
+                try
+                {
+                    copy = manager.CopyProject(project, options.CopyNotesAndProjectHistory, options.CopyChecklist, options.ClearChecklistItems,
+                        options.CopyGanttChart, options.CopyFieldValues, options.CopyUsersAndRoles);
+                }
+                catch (MCommunicationException ex)
+                {
+                    MessageBox.Show(this, "The project could not be copied.  The error was:\n\n" + ex.Message, "Could not copy project", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return;
+                }
+                owningInterface.NotifyThatProjectWasUpdated(new ProjectWrapper[] { copy });
+                owningInterface.OpenViewProjectWindow(copy, false);
+            }
+        }
+
+        /// <summary>
         /// Ticks and adds checklist items, as the role allows, and sends the list back.
         /// </summary>
         private void checklistMenuItem_Click(object sender, EventArgs e)
@@ -672,6 +698,7 @@ namespace BriroLin
             this.saveMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.addAttachmentMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.newChildProjectMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.copyProjectMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.checklistMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.acknowledgeMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.projectIdMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -712,6 +739,7 @@ namespace BriroLin
             this.projectTypeMenuItem,
             this.acknowledgeMenuItem,
             this.newChildProjectMenuItem,
+            this.copyProjectMenuItem,
             this.projectIdMenuItem,
             this.closeMenuItem});
             this.projectMenu.Name = "projectMenu";
@@ -766,6 +794,12 @@ namespace BriroLin
             this.newChildProjectMenuItem.Name = "newChildProjectMenuItem";
             this.newChildProjectMenuItem.Text = "New &Child Project...";
             this.newChildProjectMenuItem.Click += new System.EventHandler(this.newChildProjectMenuItem_Click);
+            // 
+            // copyProjectMenuItem
+            // 
+            this.copyProjectMenuItem.Name = "copyProjectMenuItem";
+            this.copyProjectMenuItem.Text = "C&opy Project...";
+            this.copyProjectMenuItem.Click += new System.EventHandler(this.copyProjectMenuItem_Click);
             // 
             // projectIdMenuItem
             // 
@@ -895,6 +929,7 @@ namespace BriroLin
         private System.Windows.Forms.ToolStripMenuItem saveMenuItem;
         private System.Windows.Forms.ToolStripMenuItem addAttachmentMenuItem;
         private System.Windows.Forms.ToolStripMenuItem newChildProjectMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem copyProjectMenuItem;
         private System.Windows.Forms.ToolStripMenuItem checklistMenuItem;
         private System.Windows.Forms.ToolStripMenuItem projectTypeMenuItem;
         private System.Windows.Forms.ToolStripMenuItem ganttChartMenuItem;

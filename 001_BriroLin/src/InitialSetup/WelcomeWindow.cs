@@ -113,6 +113,7 @@ namespace BriroLin.InitialSetup
             this.userFolderBox = new System.Windows.Forms.TextBox();
             this.finishButton = new System.Windows.Forms.Button();
             this.cancelButton = new System.Windows.Forms.Button();
+            this.ballGiver = new BriroLin.Projects.BallGiver();
             this.SuspendLayout();
             // 
             // welcomeLabel
@@ -249,12 +250,20 @@ namespace BriroLin.InitialSetup
             this.cancelButton.Text = "Cancel";
             this.cancelButton.Click += new System.EventHandler(this.cancelButton_Click);
             // 
+            // ballGiver
+            // 
+            this.ballGiver.Location = new System.Drawing.Point(12, 232);
+            this.ballGiver.Name = "ballGiver";
+            this.ballGiver.Size = new System.Drawing.Size(230, 36);
+            this.ballGiver.TabStop = false;
+            // 
             // WelcomeWindow
             // 
             this.AcceptButton = this.finishButton;
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(424, 275);
+            this.Controls.Add(this.ballGiver);
             this.Controls.Add(this.cancelButton);
             this.Controls.Add(this.finishButton);
             this.Controls.Add(this.userFolderBox);
@@ -284,6 +293,7 @@ namespace BriroLin.InitialSetup
         #endregion
 
         private System.Windows.Forms.Label welcomeLabel;
+        private BriroLin.Projects.BallGiver ballGiver;
         private System.Windows.Forms.RadioButton newAccountOption;
         private System.Windows.Forms.RadioButton existingAccountOption;
         private System.Windows.Forms.Label userNameLabel;

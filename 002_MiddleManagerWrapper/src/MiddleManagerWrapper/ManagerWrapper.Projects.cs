@@ -138,6 +138,42 @@ namespace MiddleManagerWrapper {
         }
 
         /// <summary>
+        /// A new project made from source, which takes each part that its flag asks for. Without the
+        /// users and roles the copier is its only user, with every right.
+        /// </summary>
+        public ProjectWrapper CopyProject(ProjectWrapper source, bool copyNotesAndProjectHistory, bool copyChecklist, bool clearChecklistItems,
+            bool copyGanttChart, bool copyFieldValues, bool copyUsersAndRoles) {
+            ProjectRecord project = Module1.Copy(source.Record);
+            project.ID = Guid.NewGuid().ToString("N").Substring(0, 12).ToUpperInvariant();
+            project.Version = 0;
+            project.Creator = UserName;
+            project.CreatedTime = DateTime.UtcNow;
+            project.IsTurnedIn = project.IsComplete = false;
+            project.RequestedExtension = 0;
+            project.Attachments.Clear();
+            project.Readers.Clear();
+            project.NeedsAcknowledge.Clear();
+            project.LastViewed.Clear();
+            if (!copyNotesAndProjectHistory)
+                project.Notes.Clear();
+            if (!copyChecklist)
+                project.Checklist.Clear();
+            else if (clearChecklistItems)
+                project.Checklist.ForEach(item => item.Checked = false);
+            if (!copyGanttChart)
+                project.GanttVersions.Clear();
+            if (!copyFieldValues)
+                project.Fields.Clear();
+            if (!copyUsersAndRoles) {
+                RoleRecord role = new RoleRecord();
+                for (int i = 0; i < role.Rights.Length; i++)
+                    role.Rights[i] = true;
+                project.Assignees = new List<AssigneeRecord> { new AssigneeRecord { Key = UserName, Role = role } };
+            }
+            return new ProjectWrapper(Native.Update(project.ID, new CreateProjectChange(project)));
+        }
+
+        /// <summary>
         /// Every project the user may read, as the server has them now; the caller disposes them.
         /// </summary>
         public ProjectWrapper[] LoadProjects() {
