@@ -334,7 +334,10 @@ namespace BriroLin
             if (definition == null)
                 report.ShowChooseFilterWindow();
             else
+            {
                 ProjectList.FillProjectList(manager, report.ProjectList);
+                report.NotifyThatProjectWasUpdated(new ProjectWrapper[0]);
+            }
         }
 
         private void newProjectMenuItem_Click(object sender, EventArgs e)

@@ -216,14 +216,20 @@ namespace BriroLin
                 listView.Columns[i].Text = GetColumnName(columns[i], customFieldNames);
         }
 
+        /// <summary>
+        /// A filled list is filled again, so its projects show in the new columns.
+        /// </summary>
         public void SetColumns(ReportDefWrapper.Column[] shownColumns)
         {
+            bool filled = listView.Items.Count > 0;
             columns = shownColumns;
             listView.Items.Clear();
             listView.Columns.Clear();
             foreach (ReportDefWrapper.Column column in columns)
                 listView.Columns.Add(GetColumnName(column, customFieldNames), 120);
             SortColumn = sortColumn;
+            if (filled && manager != null)
+                FillProjectList(manager, this);
         }
 
         public ReportDefWrapper.Column[] GetShownColumns()

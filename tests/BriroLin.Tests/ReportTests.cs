@@ -88,6 +88,20 @@ namespace BriroLin.Tests
         }
 
         [Fact]
+        public void AFilledListKeepsItsProjectsInNewColumns()
+        {
+            using (ProjectList list = new ProjectList())
+            {
+                list.Manager = alice;
+                list.IncludeIf = ReportDefWrapper.InclusionCriterion.IncludeAll;
+                list.SetColumns(new[] { ReportDefWrapper.Column.Name });
+                ProjectList.FillProjectList(alice, list);
+                list.SetColumns(new[] { ReportDefWrapper.Column.Name, ReportDefWrapper.Column.Memo });
+                Assert.Equal(3, list.DisplayedItemCount);
+            }
+        }
+
+        [Fact]
         public void ASavedDefinitionRoundTrips()
         {
             using (FilterCriteriaWrapper criteria = new FilterCriteriaWrapper())
