@@ -4,7 +4,8 @@ using System.Windows.Forms;
 namespace BriroLin.Controls.Users_and_Roles
 {
     /// <summary>
-    /// What setting roles does to the users who were not chosen: nothing, or make them read-only.
+    /// What setting roles does to the users who were not chosen: nothing, or give them an empty
+    /// role, which takes them off the projects.
     /// </summary>
     public class UnspecifiedUserRoleOptionsWindow : Form
     {
