@@ -100,8 +100,8 @@ namespace BriroLin.Tests
             Dictionary<string, string> outcome = new Dictionary<string, string>();
             steps.Add(On<ChooseFilterWizardWindow>(w =>
             {
-                StartTests.Find(w, "userBox").Text = filter;
-                ((Button)StartTests.Find(w, "addButton")).PerformClick();
+                StartTests.Find(w, "titleBox").Text = filter;
+                ((Button)StartTests.Find(w, "tickButton")).PerformClick();
                 Click(w, "okButton");
             }));
             steps.Add(On<ConfirmChangesWindow>(w => Click(w, "okButton")));

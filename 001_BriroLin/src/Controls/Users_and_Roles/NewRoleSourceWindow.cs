@@ -26,16 +26,16 @@ namespace BriroLin.Controls.Users_and_Roles
             {
                 manager = value;
                 ids.Clear();
-                usersBox.Items.Clear();
+                sourceBox.Items.Clear();
                 ids.Add(null);
-                usersBox.Items.Add("Start with no users");
+                sourceBox.Items.Add("Start with no users");
                 foreach (ProjectWrapper project in manager.LoadProjects())
                 {
                     ids.Add(project.ID);
-                    usersBox.Items.Add("The users and roles of " + manager.GetProjectFullName(project));
+                    sourceBox.Items.Add("The users and roles of " + manager.GetProjectFullName(project));
                     project.Dispose();
                 }
-                usersBox.SelectedIndex = 0;
+                sourceBox.SelectedIndex = 0;
             }
         }
 
@@ -47,7 +47,7 @@ namespace BriroLin.Controls.Users_and_Roles
             get
             {
                 Dictionary<string, UserRoleWrapper> roles = new Dictionary<string, UserRoleWrapper>();
-                string id = usersBox.SelectedIndex < 0 ? null : ids[usersBox.SelectedIndex];
+                string id = sourceBox.SelectedIndex < 0 ? null : ids[sourceBox.SelectedIndex];
                 using (ProjectWrapper project = id == null ? null : manager.GetProjectByID(id))
                 {
                     for (int i = 0; project != null && i < project.AssigneeCount; i++)
@@ -61,17 +61,17 @@ namespace BriroLin.Controls.Users_and_Roles
 
         private void InitializeComponent()
         {
-            this.usersBox = new System.Windows.Forms.ListBox();
+            this.sourceBox = new System.Windows.Forms.ListBox();
             this.okButton = new System.Windows.Forms.Button();
             this.cancelButton = new System.Windows.Forms.Button();
             this.SuspendLayout();
             // 
-            // usersBox
+            // sourceBox
             // 
-            this.usersBox.Location = new System.Drawing.Point(12, 12);
-            this.usersBox.Name = "usersBox";
-            this.usersBox.Size = new System.Drawing.Size(260, 214);
-            this.usersBox.TabIndex = 0;
+            this.sourceBox.Location = new System.Drawing.Point(12, 12);
+            this.sourceBox.Name = "sourceBox";
+            this.sourceBox.Size = new System.Drawing.Size(260, 214);
+            this.sourceBox.TabIndex = 0;
             // 
             // okButton
             // 
@@ -99,7 +99,7 @@ namespace BriroLin.Controls.Users_and_Roles
             this.ClientSize = new System.Drawing.Size(284, 301);
             this.Controls.Add(this.cancelButton);
             this.Controls.Add(this.okButton);
-            this.Controls.Add(this.usersBox);
+            this.Controls.Add(this.sourceBox);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
             this.Name = "NewRoleSourceWindow";
             this.Text = "Start From";
@@ -110,7 +110,7 @@ namespace BriroLin.Controls.Users_and_Roles
 
         #endregion
 
-        private System.Windows.Forms.ListBox usersBox;
+        private System.Windows.Forms.ListBox sourceBox;
         private System.Windows.Forms.Button okButton;
         private System.Windows.Forms.Button cancelButton;
     }

@@ -17,36 +17,36 @@ namespace BriroLin.Controls.Users_and_Roles
 
         public bool RemoveUnspecifiedUsers
         {
-            get { return addOption.Checked; }
+            get { return removeOption.Checked; }
         }
 
         #region Windows Form Designer generated code
 
         private void InitializeComponent()
         {
-            this.setOption = new System.Windows.Forms.RadioButton();
-            this.addOption = new System.Windows.Forms.RadioButton();
+            this.leaveOption = new System.Windows.Forms.RadioButton();
+            this.removeOption = new System.Windows.Forms.RadioButton();
             this.okButton = new System.Windows.Forms.Button();
             this.cancelButton = new System.Windows.Forms.Button();
             this.SuspendLayout();
             // 
-            // setOption
+            // leaveOption
             // 
-            this.setOption.AutoSize = true;
-            this.setOption.Checked = true;
-            this.setOption.Location = new System.Drawing.Point(12, 12);
-            this.setOption.Name = "setOption";
-            this.setOption.TabIndex = 0;
-            this.setOption.TabStop = true;
-            this.setOption.Text = "Leave the roles of the other users as they are";
+            this.leaveOption.AutoSize = true;
+            this.leaveOption.Checked = true;
+            this.leaveOption.Location = new System.Drawing.Point(12, 12);
+            this.leaveOption.Name = "leaveOption";
+            this.leaveOption.TabIndex = 0;
+            this.leaveOption.TabStop = true;
+            this.leaveOption.Text = "Leave the roles of the other users as they are";
             // 
-            // addOption
+            // removeOption
             // 
-            this.addOption.AutoSize = true;
-            this.addOption.Location = new System.Drawing.Point(12, 36);
-            this.addOption.Name = "addOption";
-            this.addOption.TabIndex = 1;
-            this.addOption.Text = "Change all other users to read-only";
+            this.removeOption.AutoSize = true;
+            this.removeOption.Location = new System.Drawing.Point(12, 36);
+            this.removeOption.Name = "removeOption";
+            this.removeOption.TabIndex = 1;
+            this.removeOption.Text = "Change all other users to read-only";
             // 
             // okButton
             // 
@@ -75,8 +75,8 @@ namespace BriroLin.Controls.Users_and_Roles
             this.ClientSize = new System.Drawing.Size(384, 103);
             this.Controls.Add(this.cancelButton);
             this.Controls.Add(this.okButton);
-            this.Controls.Add(this.addOption);
-            this.Controls.Add(this.setOption);
+            this.Controls.Add(this.removeOption);
+            this.Controls.Add(this.leaveOption);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
             this.Name = "UnspecifiedUserRoleOptionsWindow";
             this.Text = "Other Users";
@@ -87,8 +87,8 @@ namespace BriroLin.Controls.Users_and_Roles
 
         #endregion
 
-        private System.Windows.Forms.RadioButton setOption;
-        private System.Windows.Forms.RadioButton addOption;
+        private System.Windows.Forms.RadioButton leaveOption;
+        private System.Windows.Forms.RadioButton removeOption;
         private System.Windows.Forms.Button okButton;
         private System.Windows.Forms.Button cancelButton;
     }

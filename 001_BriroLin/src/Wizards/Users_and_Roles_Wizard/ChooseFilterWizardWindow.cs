@@ -28,12 +28,12 @@ namespace BriroLin.Wizards.Users_and_Roles_Wizard
                 manager = value;
                 ids.Clear();
                 titles.Clear();
-                usersBox.Items.Clear();
+                projectsBox.Items.Clear();
                 foreach (ProjectWrapper project in manager.LoadProjects())
                 {
                     ids.Add(project.ID);
                     titles.Add(project.Title);
-                    usersBox.Items.Add(manager.GetProjectFullName(project));
+                    projectsBox.Items.Add(manager.GetProjectFullName(project));
                     project.Dispose();
                 }
             }
@@ -44,7 +44,7 @@ namespace BriroLin.Wizards.Users_and_Roles_Wizard
         public string[] GetSelectedProjectIds()
         {
             List<string> selected = new List<string>();
-            foreach (int index in usersBox.CheckedIndices)
+            foreach (int index in projectsBox.CheckedIndices)
                 selected.Add(ids[index]);
             return selected.ToArray();
         }
@@ -52,46 +52,46 @@ namespace BriroLin.Wizards.Users_and_Roles_Wizard
         /// <summary>
         /// Ticks exactly the projects whose title contains the text, case aside.
         /// </summary>
-        private void addButton_Click(object sender, EventArgs e)
+        private void tickButton_Click(object sender, EventArgs e)
         {
             for (int i = 0; i < titles.Count; i++)
-                usersBox.SetItemChecked(i, titles[i].IndexOf(userBox.Text, StringComparison.OrdinalIgnoreCase) >= 0);
+                projectsBox.SetItemChecked(i, titles[i].IndexOf(titleBox.Text, StringComparison.OrdinalIgnoreCase) >= 0);
         }
 
         #region Windows Form Designer generated code
 
         private void InitializeComponent()
         {
-            this.usersBox = new System.Windows.Forms.CheckedListBox();
-            this.userBox = new System.Windows.Forms.TextBox();
-            this.addButton = new System.Windows.Forms.Button();
+            this.projectsBox = new System.Windows.Forms.CheckedListBox();
+            this.titleBox = new System.Windows.Forms.TextBox();
+            this.tickButton = new System.Windows.Forms.Button();
             this.okButton = new System.Windows.Forms.Button();
             this.cancelButton = new System.Windows.Forms.Button();
             this.SuspendLayout();
             // 
-            // usersBox
+            // projectsBox
             // 
-            this.usersBox.CheckOnClick = true;
-            this.usersBox.Location = new System.Drawing.Point(12, 12);
-            this.usersBox.Name = "usersBox";
-            this.usersBox.Size = new System.Drawing.Size(260, 214);
-            this.usersBox.TabIndex = 0;
+            this.projectsBox.CheckOnClick = true;
+            this.projectsBox.Location = new System.Drawing.Point(12, 12);
+            this.projectsBox.Name = "projectsBox";
+            this.projectsBox.Size = new System.Drawing.Size(260, 214);
+            this.projectsBox.TabIndex = 0;
             // 
-            // userBox
+            // titleBox
             // 
-            this.userBox.Location = new System.Drawing.Point(12, 234);
-            this.userBox.Name = "userBox";
-            this.userBox.Size = new System.Drawing.Size(179, 20);
-            this.userBox.TabIndex = 1;
+            this.titleBox.Location = new System.Drawing.Point(12, 234);
+            this.titleBox.Name = "titleBox";
+            this.titleBox.Size = new System.Drawing.Size(179, 20);
+            this.titleBox.TabIndex = 1;
             // 
-            // addButton
+            // tickButton
             // 
-            this.addButton.Location = new System.Drawing.Point(197, 232);
-            this.addButton.Name = "addButton";
-            this.addButton.Size = new System.Drawing.Size(75, 23);
-            this.addButton.TabIndex = 2;
-            this.addButton.Text = "Tick Title";
-            this.addButton.Click += new System.EventHandler(this.addButton_Click);
+            this.tickButton.Location = new System.Drawing.Point(197, 232);
+            this.tickButton.Name = "tickButton";
+            this.tickButton.Size = new System.Drawing.Size(75, 23);
+            this.tickButton.TabIndex = 2;
+            this.tickButton.Text = "Tick Title";
+            this.tickButton.Click += new System.EventHandler(this.tickButton_Click);
             // 
             // okButton
             // 
@@ -119,9 +119,9 @@ namespace BriroLin.Wizards.Users_and_Roles_Wizard
             this.ClientSize = new System.Drawing.Size(284, 301);
             this.Controls.Add(this.cancelButton);
             this.Controls.Add(this.okButton);
-            this.Controls.Add(this.addButton);
-            this.Controls.Add(this.userBox);
-            this.Controls.Add(this.usersBox);
+            this.Controls.Add(this.tickButton);
+            this.Controls.Add(this.titleBox);
+            this.Controls.Add(this.projectsBox);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
             this.Name = "ChooseFilterWizardWindow";
             this.Text = "- Choose Projects";
@@ -132,9 +132,9 @@ namespace BriroLin.Wizards.Users_and_Roles_Wizard
 
         #endregion
 
-        private System.Windows.Forms.CheckedListBox usersBox;
-        private System.Windows.Forms.TextBox userBox;
-        private System.Windows.Forms.Button addButton;
+        private System.Windows.Forms.CheckedListBox projectsBox;
+        private System.Windows.Forms.TextBox titleBox;
+        private System.Windows.Forms.Button tickButton;
         private System.Windows.Forms.Button okButton;
         private System.Windows.Forms.Button cancelButton;
     }
