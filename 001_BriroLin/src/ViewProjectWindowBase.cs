@@ -24,6 +24,11 @@ namespace BriroLin
         /// </summary>
         private DateTime lastViewedBefore = DateTime.MinValue;
         private bool allowAttachments = false;
+        /// <summary>
+        /// What each custom field showed when the project was shown: a field with no stored value
+        /// is sent only when the user changed this.
+        /// </summary>
+        private string[] shownFieldValues = new string[40];
 
         public event EventHandler ProjectChanged;
         public event EventHandler RolesChanged;
@@ -166,6 +171,8 @@ namespace BriroLin
             customFields.ActiveProjectDefinitionGroup = project.ProjectTypeGroup;
             customFields.ActiveProjectDefinition = projectType;
             customFields.SetFieldValues(FieldValues());
+            for (int i = 0; i < shownFieldValues.Length; i++)
+                shownFieldValues[i] = customFields.GetFieldValue(i);
         }
 
         /// <summary>
@@ -313,7 +320,7 @@ namespace BriroLin
                     for (int i = 0; i <= customFields.ActiveProjectDefinition.GetHighestUsedFieldNumber(); i++)
                     {
                         string value = customFields.GetFieldValue(i);
-                        if (value != null && value != (oldValues[i] ?? ""))
+                        if (value != null && value != (oldValues[i] ?? shownFieldValues[i]))
                         {
                             names.Add("_" + i);
                             values.Add(value);

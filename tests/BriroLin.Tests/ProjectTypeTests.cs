@@ -1,4 +1,5 @@
 using System;
+using BriroLin.Projects;
 using MiddleManagerWrapper;
 using Xunit;
 
@@ -64,6 +65,44 @@ namespace BriroLin.Tests
                     Assert.Equal("Rush", project.GetFieldValue("Memo"));
                     Assert.Contains("does not exist", Assert.Throws<ArgumentException>(() => project.GetFieldValue("_0")).Message);
                     Assert.Contains("does not exist", Assert.Throws<ArgumentException>(() => project.GetFieldValue("Colour")).Message);
+                }
+            }
+        }
+
+        [Fact]
+        public void TheProjectWindowSendsOnlyTheFieldsTheUserChanged()
+        {
+            using (ManagerWrapper alice = server.NewUser("alice"))
+            using (ManagerWrapper bob = server.NewUser("bob"))
+            {
+                using (ProjectDefinitionWrapper order = new ProjectDefinitionWrapper("Order"))
+                {
+                    order.AddCustomField("Paid", CustomFieldWrapper.FieldType.CheckBox, null, 10, 10);
+                    order.AddCustomField("Delivery", CustomFieldWrapper.FieldType.DateTime, null, 10, 50);
+                    order.AddCustomField("Customer", CustomFieldWrapper.FieldType.String, null, 10, 90);
+                    alice.SaveProjectDefinitions("alice", new[] { order });
+                }
+                string id;
+                using (UserRoleWrapper evaluator = ProjectListTests.Evaluator())
+                using (UserRoleWrapper worker = ProjectListTests.Worker())
+                {
+                    evaluator.CanUpdateFields = true;
+                    using (ProjectWrapper project = alice.CreateProject("Order 1", "", DateTime.Today, "Order", "alice", null, new[] { "alice", "bob" }, new[] { evaluator, worker }))
+                        id = project.ID;
+                }
+                ViewProjectWindow window = new ViewProjectWindow();
+                window.SetProject(null, alice, alice.GetProjectByID(id));
+                StartTests.Run(window, () =>
+                {
+                    ((CustomFields)StartTests.Find(window, "customFields")).SetFieldValues(new[] { null, null, "ACME" });
+                    window.Close();
+                    return true;
+                });
+                using (ProjectWrapper project = bob.GetProjectByID(id))
+                {
+                    Assert.Equal("ACME", project.GetFieldValue("_2"));
+                    Assert.Throws<ArgumentException>(() => project.GetFieldValue("_0"));
+                    Assert.Throws<ArgumentException>(() => project.GetFieldValue("_1"));
                 }
             }
         }
