@@ -25,8 +25,8 @@ namespace BriroLin
         private DateTime lastViewedBefore = DateTime.MinValue;
         private bool allowAttachments = false;
         /// <summary>
-        /// What each custom field showed when the project was shown: a field with no stored value
-        /// is sent only when the user changed this.
+        /// What each custom field showed when the project was shown, or was last sent: a field is
+        /// sent only when the user changed this.
         /// </summary>
         private string[] shownFieldValues = new string[40];
 
@@ -316,14 +316,14 @@ namespace BriroLin
                 }
                 if (customFields.ActiveProjectDefinition != null && customFields.FieldsEnabled)
                 {
-                    string[] oldValues = FieldValues();
                     for (int i = 0; i <= customFields.ActiveProjectDefinition.GetHighestUsedFieldNumber(); i++)
                     {
                         string value = customFields.GetFieldValue(i);
-                        if (value != null && value != (oldValues[i] ?? shownFieldValues[i]))
+                        if (value != null && value != shownFieldValues[i])
                         {
                             names.Add("_" + i);
                             values.Add(value);
+                            shownFieldValues[i] = value;
                         }
                     }
                 }
@@ -522,6 +522,7 @@ namespace BriroLin
                 MessageBox.Show(this, ex.Message, "Can't remove the attachment", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             ShowAttachments();
+            UpdateStatus();
         }
 
         private void projectControl_AttachmentVisibilityChanged(object sender, AttachmentVisibilityChangedEventArgs e)
@@ -535,6 +536,7 @@ namespace BriroLin
                 MessageBox.Show(this, ex.Message, "Can't change the attachment", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 ShowAttachments();
             }
+            UpdateStatus();
         }
 
         private void hierarchyControl_ProjectOpenRequested(object sender, ProjectHierarchyControl.ProjectOpenEventArgs e)

@@ -76,32 +76,40 @@ namespace BriroLin.Tests
             using (ManagerWrapper bob = server.NewUser("bob"))
             {
                 using (ProjectDefinitionWrapper order = new ProjectDefinitionWrapper("Order"))
+                using (ProjectDefinitionWrapper region = new ProjectDefinitionWrapper("Region"))
                 {
                     order.AddCustomField("Paid", CustomFieldWrapper.FieldType.CheckBox, null, 10, 10);
                     order.AddCustomField("Delivery", CustomFieldWrapper.FieldType.DateTime, null, 10, 50);
                     order.AddCustomField("Customer", CustomFieldWrapper.FieldType.String, null, 10, 90);
-                    alice.SaveProjectDefinitions("alice", new[] { order });
+                    region.AddCustomField("Region", CustomFieldWrapper.FieldType.String, null, 10, 10);
+                    alice.SaveProjectDefinitions("alice", new[] { order, region });
                 }
                 string id;
                 using (UserRoleWrapper evaluator = ProjectListTests.Evaluator())
                 using (UserRoleWrapper worker = ProjectListTests.Worker())
                 {
-                    evaluator.CanUpdateFields = true;
-                    using (ProjectWrapper project = alice.CreateProject("Order 1", "", DateTime.Today, "Order", "alice", null, new[] { "alice", "bob" }, new[] { evaluator, worker }))
+                    evaluator.CanUpdateFields = evaluator.CanChangeProjectType = true;
+                    using (ProjectWrapper project = alice.CreateProject("Order 1", "", DateTime.Today, "Region", "alice", null, new[] { "alice", "bob" }, new[] { evaluator, worker }))
+                    {
+                        // Shown in Order's check box, "South" is ticked: left alone, it stays.
+                        alice.UpdateField(project, new[] { "_0" }, new[] { "South" });
+                        alice.SetProjectType(project, "Order", "alice");
                         id = project.ID;
+                    }
                 }
                 ViewProjectWindow window = new ViewProjectWindow();
                 window.SetProject(null, alice, alice.GetProjectByID(id));
                 StartTests.Run(window, () =>
                 {
-                    ((CustomFields)StartTests.Find(window, "customFields")).SetFieldValues(new[] { null, null, "ACME" });
+                    CustomFields fields = (CustomFields)StartTests.Find(window, "customFields");
+                    fields.SetFieldValues(new[] { fields.GetFieldValue(0), fields.GetFieldValue(1), "ACME" });
                     window.Close();
                     return true;
                 });
                 using (ProjectWrapper project = bob.GetProjectByID(id))
                 {
                     Assert.Equal("ACME", project.GetFieldValue("_2"));
-                    Assert.Throws<ArgumentException>(() => project.GetFieldValue("_0"));
+                    Assert.Equal("South", project.GetFieldValue("_0"));
                     Assert.Throws<ArgumentException>(() => project.GetFieldValue("_1"));
                 }
             }

@@ -1,4 +1,5 @@
 using System;
+using System.Windows.Forms;
 using MiddleManagerWrapper;
 using Xunit;
 
@@ -175,6 +176,26 @@ namespace BriroLin.Tests
             using (ProjectWrapper project = Open(alice))
             using (AttachmentWrapper attachment = alice.GetAttachment(project, 0))
                 Assert.True(attachment.IsHidden);
+        }
+
+        [Fact]
+        public void TheProjectIdWindowOpensFromTheProjectMenu()
+        {
+            ViewProjectWindow window = new ViewProjectWindow();
+            window.SetProject(null, alice, Open(alice));
+            ToolStripMenuItem menu = (ToolStripMenuItem)((MenuStrip)StartTests.Find(window, "menuStrip")).Items[0];
+            StartTests.Run(window,
+                () => { window.BeginInvoke((MethodInvoker)delegate { menu.DropDownItems.Find("projectIdMenuItem", false)[0].PerformClick(); }); return true; },
+                () =>
+                {
+                    ProjectIdWindow idWindow = StartTests.Open<ProjectIdWindow>();
+                    if (idWindow == null)
+                        return false;
+                    Assert.Equal(projectId, StartTests.Find(idWindow, "idLabel").Text);
+                    idWindow.Close();
+                    return true;
+                },
+                () => { window.Close(); return true; });
         }
 
         [Fact]
