@@ -16,7 +16,7 @@ namespace BriroLin
 
         public string ItemName
         {
-            get { return noteBox.Text.Trim(); }
+            get { return itemNameBox.Text.Trim(); }
         }
 
         #region Windows Form Designer generated code
@@ -24,7 +24,7 @@ namespace BriroLin
         private void InitializeComponent()
         {
             this.promptLabel = new System.Windows.Forms.Label();
-            this.noteBox = new System.Windows.Forms.TextBox();
+            this.itemNameBox = new System.Windows.Forms.TextBox();
             this.okButton = new System.Windows.Forms.Button();
             this.cancelButton = new System.Windows.Forms.Button();
             this.SuspendLayout();
@@ -36,12 +36,12 @@ namespace BriroLin
             this.promptLabel.Size = new System.Drawing.Size(400, 18);
             this.promptLabel.Text = "The new item:";
             // 
-            // noteBox
+            // itemNameBox
             // 
-            this.noteBox.Location = new System.Drawing.Point(12, 30);
-            this.noteBox.Name = "noteBox";
-            this.noteBox.Size = new System.Drawing.Size(400, 20);
-            this.noteBox.TabIndex = 0;
+            this.itemNameBox.Location = new System.Drawing.Point(12, 30);
+            this.itemNameBox.Name = "itemNameBox";
+            this.itemNameBox.Size = new System.Drawing.Size(400, 20);
+            this.itemNameBox.TabIndex = 0;
             // 
             // okButton
             // 
@@ -70,7 +70,7 @@ namespace BriroLin
             this.ClientSize = new System.Drawing.Size(424, 95);
             this.Controls.Add(this.cancelButton);
             this.Controls.Add(this.okButton);
-            this.Controls.Add(this.noteBox);
+            this.Controls.Add(this.itemNameBox);
             this.Controls.Add(this.promptLabel);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
             this.Name = "NewChecklistItemWindow";
@@ -84,7 +84,7 @@ namespace BriroLin
         #endregion
 
         private System.Windows.Forms.Label promptLabel;
-        private System.Windows.Forms.TextBox noteBox;
+        private System.Windows.Forms.TextBox itemNameBox;
         private System.Windows.Forms.Button okButton;
         private System.Windows.Forms.Button cancelButton;
     }

@@ -16,8 +16,8 @@ namespace BriroLin.Groups
 
         public string EmailToInvite
         {
-            get { return noteBox.Text.Trim(); }
-            set { noteBox.Text = value; }
+            get { return emailBox.Text.Trim(); }
+            set { emailBox.Text = value; }
         }
 
         #region Windows Form Designer generated code
@@ -25,7 +25,7 @@ namespace BriroLin.Groups
         private void InitializeComponent()
         {
             this.promptLabel = new System.Windows.Forms.Label();
-            this.noteBox = new System.Windows.Forms.TextBox();
+            this.emailBox = new System.Windows.Forms.TextBox();
             this.okButton = new System.Windows.Forms.Button();
             this.cancelButton = new System.Windows.Forms.Button();
             this.SuspendLayout();
@@ -37,12 +37,12 @@ namespace BriroLin.Groups
             this.promptLabel.Size = new System.Drawing.Size(400, 18);
             this.promptLabel.Text = "E-mail (user name) of the new member:";
             // 
-            // noteBox
+            // emailBox
             // 
-            this.noteBox.Location = new System.Drawing.Point(12, 30);
-            this.noteBox.Name = "noteBox";
-            this.noteBox.Size = new System.Drawing.Size(400, 20);
-            this.noteBox.TabIndex = 0;
+            this.emailBox.Location = new System.Drawing.Point(12, 30);
+            this.emailBox.Name = "emailBox";
+            this.emailBox.Size = new System.Drawing.Size(400, 20);
+            this.emailBox.TabIndex = 0;
             // 
             // okButton
             // 
@@ -71,7 +71,7 @@ namespace BriroLin.Groups
             this.ClientSize = new System.Drawing.Size(424, 95);
             this.Controls.Add(this.cancelButton);
             this.Controls.Add(this.okButton);
-            this.Controls.Add(this.noteBox);
+            this.Controls.Add(this.emailBox);
             this.Controls.Add(this.promptLabel);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
             this.Name = "InviteNewMemberWindow";
@@ -85,7 +85,7 @@ namespace BriroLin.Groups
         #endregion
 
         private System.Windows.Forms.Label promptLabel;
-        private System.Windows.Forms.TextBox noteBox;
+        private System.Windows.Forms.TextBox emailBox;
         private System.Windows.Forms.Button okButton;
         private System.Windows.Forms.Button cancelButton;
     }
