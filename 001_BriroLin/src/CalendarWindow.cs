@@ -187,6 +187,8 @@ namespace BriroLin
 				g.SetClip(prevRegion, System.Drawing.Drawing2D.CombineMode.Replace);
 				g.DrawPath(borderPen, border);
 			}
+			prevRegion.Dispose();
+			border.Dispose();
 
 
 		}
@@ -633,7 +635,7 @@ namespace BriroLin
 						if (extraColumnText != null && extraColumnText.ContainsKey(projectIDs[i]))
 							item.SubItems.AddRange(extraColumnText[projectIDs[i]]);
 						else if (selectedColumns != null)
-							item.SubItems.AddRange(new string[selectedColumns.Length]);
+							item.SubItems.AddRange(Enumerable.Repeat("", selectedColumns.Length).ToArray());
 
 
 

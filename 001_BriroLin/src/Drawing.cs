@@ -10,9 +10,9 @@ namespace BriroLin
         // gets a path suitable for a rounded-corner rectangle.
         public static GraphicsPath GetRoundedRectangle(Rectangle rect, int insetSize)
         {
-            // Diameter is capped at 18 and by half the inset width. Example: a 100x30 rect with
-            // inset 2 gives min(28, min(18, 48)) = 18.
-            int cornerDiameter = Math.Min(rect.Height - insetSize / 2 - 1, Math.Min(18, (rect.Width - insetSize) / 2 - 1));
+            // Diameter is capped at 18, by the inset height and by half the inset width. Example: a
+            // 100x30 rect with inset 2 gives min(25, min(18, 48)) = 18.
+            int cornerDiameter = Math.Min(rect.Height - insetSize * 2 - 1, Math.Min(18, (rect.Width - insetSize) / 2 - 1));
             // Keeps every arc size positive even on very small rectangles.
             if( cornerDiameter <= 0)
             {

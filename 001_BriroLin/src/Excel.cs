@@ -23,8 +23,9 @@ namespace BriroLin
                 // of a null object failing later.
                 ExcelApp = Microsoft.VisualBasic.Interaction.CreateObject("Excel.Application", "");
                 excelType = ExcelApp.GetType();
-                // Sets AutomationSecurity to 1 on the new instance before any workbook is opened.
-                ExcelApp.GetType().InvokeMember("AutomationSecurity", System.Reflection.BindingFlags.SetProperty, null, ExcelApp, new object[] { 1 });
+                // Sets AutomationSecurity to 3 (force disable) on the new instance before any
+                // workbook is opened, so macros in an opened workbook never run.
+                ExcelApp.GetType().InvokeMember("AutomationSecurity", System.Reflection.BindingFlags.SetProperty, null, ExcelApp, new object[] { 3 });
             }
             catch (Exception ex)
             {

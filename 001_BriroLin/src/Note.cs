@@ -283,6 +283,7 @@ namespace BriroLin
 				iconW = icon.Width; iconH = icon.Height;
 			}
 			SizeF sf = graphics.MeasureString(text, font, noteWidth - iconW, stringFormat);
+			stringFormat.Dispose();
 			sf.Height = Math.Max(sf.Height, iconH);
 			return sf.Height;
 		}
@@ -387,9 +388,10 @@ namespace BriroLin
 							textBrush = Brushes.Blue;
 							f = underlinedFont;
 						}
-						g.DrawString(letters[index], f, textBrush, drawLoc);
+						g.DrawString(letters[index], f, textBrush, drawLoc, drawStringFormat);
 					}
 				}
+				drawStringFormat.Dispose();
 			}
 
 
@@ -478,11 +480,13 @@ namespace BriroLin
 				stringFormat.SetMeasurableCharacterRanges(characterRangesWebPage);
 
 				Region[] regionsWebPage = graphics.MeasureCharacterRanges(str, font, rect, stringFormat);
+				stringFormat.Dispose();
 
 				//add the loc's to the list
 				for (int regionIndex = 0; regionIndex < regionsWebPage.Length; regionIndex++)
 				{
 					RectangleF per = regionsWebPage[regionIndex].GetBounds(graphics);
+					regionsWebPage[regionIndex].Dispose();
 					// Characters that produce no visible region, such as a line break, come back
 					// as an empty box. They get a 2-pixel-wide placeholder: at the rect's top-left
 					// if first in the slice, otherwise just right of the previous box.

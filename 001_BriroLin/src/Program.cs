@@ -117,13 +117,14 @@ namespace BriroLin
                     {
                         try
                         {
-                            // Restart starts a new process and closes this one; the catch only
-                            // shows the message box.
+                            // Restart starts a new process and closes this one; if it fails, the
+                            // catch shows the message box and this one quits.
                             Application.Restart();
                         }
                         catch
                         {
                             MessageBox.Show("Could not restart.  Please restart manually.", "Restart failed.", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                            Environment.Exit(1);
                         }
                     }
                     else

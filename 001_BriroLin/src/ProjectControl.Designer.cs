@@ -435,7 +435,7 @@ namespace BriroLin
 
         public bool MemoAndTopNotesEnabled
         {
-            get { return memoBox.Enabled; }
+            get { return !memoBox.ReadOnly; }
             set
             {
                 Color memoBackColor = memoBox.BackColor;

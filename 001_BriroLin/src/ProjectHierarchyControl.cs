@@ -686,6 +686,7 @@ namespace BriroLin
 
         protected override void OnMouseUp(MouseEventArgs e)
         {
+            base.OnMouseUp(e);
             if (isExpanded)
             {
                 for (int i = 0; i < nodesToDraw.Count; i++)

@@ -16,8 +16,9 @@ namespace BriroLin {
 
         protected override void Dispose( bool disposing ) {
             // Roles are released only on explicit disposal, not from the finalizer path.
-            if( disposing && components != null) {
-                components.Dispose();
+            if( disposing ) {
+                if( components != null )
+                    components.Dispose();
                 foreach (UserRoleWrapper role in rolesByUser.Values) {
                     role.Dispose();
                 }

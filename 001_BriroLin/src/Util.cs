@@ -31,6 +31,8 @@ namespace BriroLin
                         // match in that group is returned.
                         if (defs[j].Name == defName)
                         {
+                            if (result != null)
+                                result.Dispose();
                             result = defs[j];
                         }
                         else

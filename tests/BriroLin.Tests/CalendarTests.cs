@@ -99,6 +99,8 @@ namespace BriroLin.Tests
                 book = Assert.Single(Directory.GetFiles(documents, "Book*.xls"), f => Array.IndexOf(before, f) < 0);
                 Excel excel = new Excel();
                 Assert.True(excel.StartExcel());
+                // 3 forces macros off before a workbook is opened.
+                Assert.Equal(3, excel.ExcelApp.GetType().GetProperty("AutomationSecurity").GetValue(excel.ExcelApp));
                 Assert.True(excel.OpenFile(book));
                 Assert.Equal(new[] { "Sheet1" }, excel.GetWorksheetNames());
                 object sheet = excel.GetWorksheet("Sheet1");

@@ -68,7 +68,7 @@ namespace BriroLin.Tests
         }
 
         [Fact]
-        public void SolveForGivesTheSolutionOfASquareSystem()
+        public void SolveForGivesTheSolutionOfASystemOfAnyShape()
         {
             // x + y = 3, 2x - y = 0
             Matrix2D system = new Matrix2D(new[] { new double[] { 1, 1 }, new double[] { 2, -1 } });
@@ -76,6 +76,15 @@ namespace BriroLin.Tests
             Assert.True(system.SolveFor(new Matrix2D(new double[] { 3, 0 }), out solution));
             Assert.Equal(1, solution.GetMatrix()[0][0], 9);
             Assert.Equal(2, solution.GetMatrix()[1][0], 9);
+            // x + y = 3, y + z = 2: one solution for each unknown, the free z taken as 0.
+            Matrix2D wide = new Matrix2D(new[] { new double[] { 1, 1, 0 }, new double[] { 0, 1, 1 } });
+            Assert.True(wide.SolveFor(new Matrix2D(new double[] { 3, 2 }), out solution));
+            Assert.Equal(new[] { 1.0, 2.0, 0.0 }, Array.ConvertAll(solution.GetMatrix(), row => row[0]));
+            // x + y = 3, 2x - y = 0, x = 1, and the same with x = 2, which no solution meets.
+            Matrix2D tall = new Matrix2D(new[] { new double[] { 1, 1 }, new double[] { 2, -1 }, new double[] { 1, 0 } });
+            Assert.True(tall.SolveFor(new Matrix2D(new double[] { 3, 0, 1 }), out solution));
+            Assert.Equal(new[] { 1.0, 2.0 }, Array.ConvertAll(solution.GetMatrix(), row => row[0]));
+            Assert.False(tall.SolveFor(new Matrix2D(new double[] { 3, 0, 2 }), out solution));
         }
 
         [Fact]

@@ -1,4 +1,7 @@
 using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using BriroLin.Gantt;
 using MiddleManagerWrapper;
 using Xunit;
@@ -62,6 +65,50 @@ namespace BriroLin.Tests
                         Assert.Equal("Design", name);
                     }
                 }
+            }
+        }
+
+        static void ClickRowMenu(GanttRowBar rowBar, int row, string item)
+        {
+            // The row the menu was opened on, as a right click sets it.
+            typeof(GanttRowBar).GetField("clickedRow", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(rowBar, row);
+            ContextMenu menu = (ContextMenu)typeof(GanttRowBar).GetField("contextMenu", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(rowBar);
+            menu.MenuItems.Cast<MenuItem>().Single(m => m.Text == item).PerformClick();
+        }
+
+        static void PressEscape(TextBox box)
+        {
+            typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { new KeyPressEventArgs((char)27) });
+        }
+
+        [Fact]
+        public void ARowIsRenamedOrRemovedFromItsMenu()
+        {
+            using (GanttChart chart = new GanttChart())
+            {
+                chart.AddLine("Design", DateTime.UtcNow.Date, DateTime.UtcNow.Date, "", new string[0], new string[0], GanttChartWrapper.ConfirmedState.Projected);
+                chart.AddLine("Build", DateTime.UtcNow.Date, DateTime.UtcNow.Date, "", new string[0], new string[0], GanttChartWrapper.ConfirmedState.Projected);
+                GanttRowBar rowBar = (GanttRowBar)StartTests.Find(chart, "rowBar");
+                GanttBar design = StartTests.Find(chart, "field").Controls.OfType<GanttBar>().First();
+
+                // Escape cancels the rename, and the next rename opens its own box.
+                ClickRowMenu(rowBar, 1, "Rename Row");
+                TextBox box = rowBar.Controls.OfType<TextBox>().Single();
+                PressEscape(box);
+                Assert.Empty(rowBar.Controls.OfType<TextBox>());
+                ClickRowMenu(rowBar, 0, "Rename Row");
+                box = rowBar.Controls.OfType<TextBox>().Single();
+                Assert.Equal("Design", box.Text);
+                PressEscape(box);
+
+                // A chart shown without chart data loses the row from the display alone, and the
+                // removed bar no longer listens for the type colours.
+                ClickRowMenu(rowBar, 0, "Remove Row");
+                Assert.Equal(1, chart.Rows);
+                Assert.Equal("Build", rowBar.GetLine(0));
+                Assert.True(design.IsDisposed);
+                Delegate colorListeners = (Delegate)typeof(GanttBar).GetField("typeColorChanged", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                Assert.DoesNotContain(design, colorListeners == null ? new object[0] : colorListeners.GetInvocationList().Select(d => d.Target));
             }
         }
 

@@ -1,4 +1,8 @@
 using System;
+using System.Globalization;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
 using BriroLin.Projects;
 using MiddleManagerWrapper;
 using Xunit;
@@ -66,6 +70,30 @@ namespace BriroLin.Tests
                     Assert.Contains("does not exist", Assert.Throws<ArgumentException>(() => project.GetFieldValue("_0")).Message);
                     Assert.Contains("does not exist", Assert.Throws<ArgumentException>(() => project.GetFieldValue("Colour")).Message);
                 }
+            }
+        }
+
+        [Fact]
+        public void AFieldEditorIsBuiltOnADayFirstCultureAndReplacedWhenItsTypeChanges()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("en-GB");
+            try
+            {
+                using (CustomField field = new CustomField())
+                {
+                    // No editor yet, so there is nothing to set.
+                    field.Value = "x";
+                    field.FieldType = CustomFieldWrapper.FieldType.DateTime;
+                    field.FieldType = CustomFieldWrapper.FieldType.String;
+                    Assert.Equal("01/01/1971", field.Value);
+                    Assert.Single(field.Controls.OfType<TextBox>());
+                    Assert.Empty(field.Controls.OfType<DateTimePicker>());
+                }
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
             }
         }
 

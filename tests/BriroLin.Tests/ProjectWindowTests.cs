@@ -1,5 +1,9 @@
 using System;
+using System.Drawing;
+using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
+using BriroLin.Projects;
 using MiddleManagerWrapper;
 using Xunit;
 
@@ -81,6 +85,11 @@ namespace BriroLin.Tests
         [Fact]
         public void FieldsChangeOnlyWithTheRight()
         {
+            using (ViewProjectWindow window = new ViewProjectWindow())
+            {
+                window.SetProject(null, alice, Open(alice));
+                Assert.False(((ProjectControl)StartTests.Find(window, "projectControl")).MemoAndTopNotesEnabled);
+            }
             using (ProjectWrapper project = Open(alice))
             {
                 Assert.Throws<UnauthorizedAccessException>(() => alice.UpdateField(project, new[] { "Memo" }, new[] { "Blue" }));
@@ -114,6 +123,12 @@ namespace BriroLin.Tests
                 Assert.True(bob.IsInToDoList(project));
                 bob.TurnIn(project, "Fixed");
             }
+            using (ViewProjectWindow window = new ViewProjectWindow())
+            {
+                window.SetProject(null, bob, Open(bob));
+                // The turn-in button sits above the panes.
+                Assert.Equal(0, window.Controls.GetChildIndex(StartTests.Find(window, "endProjectButton")));
+            }
             using (ProjectWrapper project = Open(alice))
             {
                 alice.RespondToTurnIn(project, true, "Great", false, 0);
@@ -137,6 +152,28 @@ namespace BriroLin.Tests
             }
             using (ProjectWrapper project = Open(bob))
                 Assert.Throws<UnauthorizedAccessException>(() => bob.RespondToTurnIn(project, true, "", false, 0));
+        }
+
+        static Note[] Notes(int count)
+        {
+            return Enumerable.Range(1, count).Select(i => new Note("alice - " + i, "Note " + i, "n" + i)).ToArray();
+        }
+
+        [Fact]
+        public void TheNotesScrollNoFurtherThanTheLastNote()
+        {
+            using (NotesBox box = new NotesBox { Size = new Size(300, 200) })
+            {
+                VScrollBar scroll = box.Controls.OfType<VScrollBar>().Single();
+                box.SetNotes(Notes(30));
+                for (int i = 0; i < 50; i++)
+                    typeof(Control).GetMethod("OnMouseWheel", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { new MouseEventArgs(MouseButtons.None, 0, 0, 0, -120) });
+                Assert.Equal(scroll.Maximum - scroll.LargeChange, scroll.Value);
+                // A shorter list that still fills the box shows its last page.
+                box.SetNotes(Notes(8));
+                Assert.True(scroll.Value > 0);
+                Assert.Equal(scroll.Maximum - scroll.LargeChange, scroll.Value);
+            }
         }
 
         [Fact]

@@ -153,8 +153,8 @@ namespace BriroLin.Gantt
                                 }
 
                                 availableResourcesBox.Items.Add(item);
-                                resources[j].Dispose();
                             }
+                            resources[j].Dispose();
                         }
                     }
                 }
@@ -339,6 +339,8 @@ namespace BriroLin.Gantt
                 // availableResourcesBox has a selected item.
                 using (MiddleManagerWrapper.AttachableResourceWrapper resource = manager.GetAttachableResource(((ResourceOption)(availableResourcesBox.SelectedItems[0].Tag)).ID))
                 {
+                    if (resource == null)
+                        return;
                     string originalName = resource.Name;
                     w.SetResource(resource);
                     if (w.ShowDialog() == DialogResult.OK)

@@ -65,6 +65,8 @@ namespace BriroLin.Gantt {
 				tooltip.Dispose();
 				tooltip = null;
 			}
+			// The static event would otherwise keep a removed bar alive.
+			GanttBar.TypeColorChanged -= new EventHandler(GanttBar_TypeColorChanged);
 
 			base.Dispose(disposing);
 		}

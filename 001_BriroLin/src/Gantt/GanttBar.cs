@@ -680,6 +680,7 @@ namespace BriroLin.Gantt {
 				using (SolidBrush slb = new SolidBrush(this.specularColor)) {
 					g.FillPath(slb, triangle);
 				}
+				triangle.Dispose();
 
 				if (drawLabel) {
 					// Draw the label if there is one.
@@ -708,6 +709,7 @@ namespace BriroLin.Gantt {
 							}
 
 							g.DrawString(s, this.Font, slb, r, sf);
+							sf.Dispose();
 
                             // Save the dimensions of the label rect.
                             if (saveLabelRect) {
@@ -721,8 +723,11 @@ namespace BriroLin.Gantt {
                             }
                         }
 						g.SetClip(r1, CombineMode.Replace);
+						r1.Dispose();
+						r2.Dispose();
                     }
 				}
+				gp.Dispose();
 			}
 		}
 

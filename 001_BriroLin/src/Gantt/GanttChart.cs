@@ -569,7 +569,8 @@ namespace BriroLin.Gantt
             // every place, to keep row i meaning the same item everywhere.
             rowBar.RemoveLine(e.Row);
             field.RemoveBar(e.Row);
-            chartData.RemoveItem(e.Row);
+            if(chartData != null)
+                chartData.RemoveItem(e.Row);
             dateBar.RemoveLine(e.Row);
             ChangesMade = true;
             if(ChartAltered != null)

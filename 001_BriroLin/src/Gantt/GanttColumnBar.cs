@@ -194,6 +194,8 @@ namespace BriroLin.Gantt
 				g.DrawString(firstDate.AddDays(i).ToString("ddd M / d"), this.Font, Brushes.Black, new PointF(0, 0), format);
 				g.RotateTransform(45);
 				g.TranslateTransform(-(left - destRect.Height + (this.Font.Height + 3)), -7);
+				format.Dispose();
+				cell.Dispose();
 			}
 
 			Rectangle drawR = destRect;
@@ -202,6 +204,7 @@ namespace BriroLin.Gantt
 			g.DrawRectangle(SystemPens.ControlDark, drawR);
 
 			g.SetClip(oldClip, System.Drawing.Drawing2D.CombineMode.Replace);
+			oldClip.Dispose();
 		}
 
 		protected override void OnPaint(PaintEventArgs e)

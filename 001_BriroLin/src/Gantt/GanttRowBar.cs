@@ -220,7 +220,11 @@ namespace BriroLin.Gantt
 		private void renamingBox_KeyPress(object sender, KeyPressEventArgs e)
 		{
 			if(e.KeyChar == (char)27)
+			{
 				renamingBox.LostFocus -= renamingBox_LostFocus;
+				Controls.Remove(renamingBox);
+				renamingBox = null;
+			}
 			if(e.KeyChar == '\r' || e.KeyChar == '\r')
 				renamingBox_LostFocus(this, null);
 		}
@@ -323,9 +327,11 @@ namespace BriroLin.Gantt
 					StringFormat stringFormat = new StringFormat();
 					stringFormat.LineAlignment = StringAlignment.Center;
 					g.DrawString(rowNames[y], this.Font, Brushes.Black, new RectangleF(drawRect.Left + 3, drawRect.Top, drawRect.Width, drawRect.Height), stringFormat);
+					stringFormat.Dispose();
 				}
 			}
 			g.SetClip(oldClip, System.Drawing.Drawing2D.CombineMode.Replace);
+			oldClip.Dispose();
 		}
 
 		protected override void OnPaint(PaintEventArgs e)

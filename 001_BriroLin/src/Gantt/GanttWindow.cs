@@ -181,7 +181,6 @@ namespace BriroLin.Gantt
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.CancelButton = this.closeButton;
             this.ClientSize = new System.Drawing.Size(784, 480);
             this.Controls.Add(this.ganttChart);
             this.Controls.Add(this.bottomPanel);

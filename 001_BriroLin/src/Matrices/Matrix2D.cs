@@ -135,7 +135,7 @@ namespace Matrices
         /// <summary>
         /// Gauss-Jordan elimination on copies, so this matrix and augment are left unchanged.
         /// Returns false when a zero pivot row still has a nonzero right-hand side; the solution
-        /// always has SizeM entries.
+        /// always has SizeN entries.
         /// </summary>
         public bool SolveFor(Matrix2D augment, out Matrix2D solution)
         {
@@ -208,7 +208,7 @@ namespace Matrices
                 }
             }
             bool result = true;
-            double[] array = new double[this.SizeM];
+            double[] array = new double[this.SizeN];
             // Back substitution from the last row; unknowns at indices past the pivot are taken
             // from values already set.
             for (int i = this.SizeM - 1; i >= 0; i--)
@@ -219,14 +219,15 @@ namespace Matrices
                     num4 -= matrix2D.Matrix[i][n] * array[n];
                 }
                 // With no pivot the unknown is set to 0, which is consistent only if the remaining
-                // value is also 0.
-                if (matrix2D.Matrix[i][i] == 0.0)
+                // value is also 0. A row past the last column has no unknown of its own.
+                if (i >= this.SizeN || matrix2D.Matrix[i][i] == 0.0)
                 {
                     if (num4 != 0.0)
                     {
                         result = false;
                     }
-                    array[i] = 0.0;
+                    if (i < this.SizeN)
+                        array[i] = 0.0;
                 }
                 else
                 {

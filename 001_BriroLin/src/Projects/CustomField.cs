@@ -31,7 +31,7 @@ namespace BriroLin.Projects
 
         /// <summary>
         /// Setting clears the editor's tooltip first so that a stale hover text does not outlive
-        /// the old value. The setter uses dataBox, which is null until FieldType is set.
+        /// the old value. Until FieldType is set there is no editor, and setting does nothing.
         /// </summary>
         public string Value
         {
@@ -41,7 +41,8 @@ namespace BriroLin.Projects
             }
             set
             {
-                tooltip.SetToolTip(dataBox, null);
+                if (dataBox != null)
+                    tooltip.SetToolTip(dataBox, null);
                 SetValue(value);
             }
         }
@@ -108,8 +109,8 @@ namespace BriroLin.Projects
 
         /// <summary>
         /// Reads the old value before the new editor replaces dataBox, then writes it back, so a
-        /// field switched from text to checkbox keeps "x" as checked. The old editor is not removed
-        /// from Controls, so earlier editors stay in the control.
+        /// field switched from text to checkbox keeps "x" as checked. The old editor is removed
+        /// from Controls and disposed.
         /// </summary>
         private void UpdateFieldType()
         {
@@ -133,8 +134,8 @@ namespace BriroLin.Projects
                     {
                         Format = DateTimePickerFormat.Custom,
                         CustomFormat = "MM/dd/yyyy",
-                        MinDate = DateTime.Parse("1/1/1971"),
-                        MaxDate = DateTime.Parse("12/31/2030")
+                        MinDate = new DateTime(1971, 1, 1),
+                        MaxDate = new DateTime(2030, 12, 31)
                     };
                     newBox.Size = new Size(100, newBox.Height);
                     newBox.Enabled = FieldEnabled;
@@ -183,6 +184,11 @@ namespace BriroLin.Projects
                     break;
             }
             newBox.Location = new Point(titleLabel.Left, titleLabel.Bottom);
+            if (dataBox != null)
+            {
+                Controls.Remove(dataBox);
+                dataBox.Dispose();
+            }
             dataBox = newBox;
             Controls.Add(newBox);
             // The width covers the wider of the title and the editor plus the label's left margin.
@@ -204,8 +210,7 @@ namespace BriroLin.Projects
         }
 
         /// <summary>
-        /// The stored copy is sorted, but a live combo is refilled from the unsorted input. A live
-        /// combo therefore shows caller order until the type is rebuilt.
+        /// The stored copy is sorted, and a live combo is refilled from it.
         /// </summary>
         public void SetComboBoxOptions(string[] options)
         {
@@ -216,8 +221,8 @@ namespace BriroLin.Projects
             if (fieldType == CustomFieldWrapper.FieldType.ComboBox)
             {
                 (dataBox as ComboBox).Items.Clear();
-                for (int i = 0; i < options.Length; i ++)
-                    (dataBox as ComboBox).Items.Add(options[i]);
+                for (int i = 0; i < comboBoxOptions.Length; i ++)
+                    (dataBox as ComboBox).Items.Add(comboBoxOptions[i]);
             }
         }
 
@@ -327,9 +332,9 @@ namespace BriroLin.Projects
             }
             else if (check != null)
             {
-                // Any value other than null or a single space counts as checked, including "" and
+                // Any value other than null, "" or a single space counts as checked, including
                 // "no".
-                if (value == null || value == " ")
+                if (string.IsNullOrEmpty(value) || value == " ")
                     check.Checked = false;
                 else
                     check.Checked = true;

@@ -231,7 +231,7 @@ namespace BriroLin.Projects
             Row row;
 
             // Get Column Positions
-            for(int i = fieldsLeft; i <= fieldsRight - columnWidth; i += columnWidth)
+            for(int i = fieldsLeft; i < fieldsRight; i += columnWidth)
             {
                col = new Column();
                col.Left = i;
@@ -240,7 +240,7 @@ namespace BriroLin.Projects
             }
 
             // Get Row Positions
-            for(int i = fieldsTop; i <= fieldsBottom - rowHeight; i += rowHeight)
+            for(int i = fieldsTop; i < fieldsBottom; i += rowHeight)
             {
                row = new Row();
                row.Bottom = i + rowHeight;

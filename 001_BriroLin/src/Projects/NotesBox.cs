@@ -314,9 +314,10 @@ namespace BriroLin.Projects
         {
             base.OnMouseWheel(e);
             // One wheel notch (delta 120) scrolls 40 pixels. The value is clamped to the bar's
-            // Minimum and Maximum because the scroll bar throws on values outside that range.
+            // Minimum and the last page's top, Maximum - LargeChange, as CalculateHeight clamps it;
+            // the scroll bar throws on values outside its range.
             if (e.Delta < 0)
-                scroll.Value = Math.Min(scroll.Value - e.Delta / 3, scroll.Maximum);
+                scroll.Value = Math.Max(scroll.Minimum, Math.Min(scroll.Value - e.Delta / 3, scroll.Maximum - scroll.LargeChange));
             else
                 scroll.Value = Math.Max(scroll.Value - e.Delta / 3, scroll.Minimum);
         }
@@ -442,13 +443,15 @@ namespace BriroLin.Projects
                 // the list changes while the menu is open.
                 if (noteIndex != HoveredOverNoteIndex)
                     flagMenuItem.Visible = false;
-                else if (openContextMenuForNote == -1 || openContextMenuForNote > notes.Count)
+                else if (openContextMenuForNote == -1 || openContextMenuForNote >= notes.Count)
                     flagMenuItem.Visible = false;
                 else if (notes[openContextMenuForNote].RequestId != null && allowFlagNotes)
                 {
                     flagMenuItem.Visible = true;
                     contextMenuDisplayedForNote = notes[openContextMenuForNote];
                 }
+                else
+                    flagMenuItem.Visible = false;
             }
         }
         private void flag_Clicked(object sender, EventArgs e)
@@ -901,7 +904,7 @@ namespace BriroLin.Projects
                     EnforceMaximumNotes();
                     DoWordLayout();
                     CalculateHeight();
-                    scroll.Value = Math.Max(scroll.Minimum, Math.Min(scroll.Maximum, scrollVal));
+                    scroll.Value = Math.Max(scroll.Minimum, Math.Min(scroll.Maximum - scroll.LargeChange, scrollVal));
                 }
                 Invalidate();
             };
@@ -1115,8 +1118,8 @@ namespace BriroLin.Projects
 
 
         /// <summary>
-        /// Returns the first note, in index order, that overlaps the visible area, and how far the
-        /// view top is below that note's top. Both outputs are -1 when none overlaps.
+        /// Returns the first shown note, in index order, that overlaps the visible area, and how far
+        /// the view top is below that note's top. Both outputs are -1 when none overlaps.
         /// </summary>
         internal void GetCurrentlyViewedNote(out int noteIndex, out int pixelsFromTopOfNote)
         {
@@ -1124,6 +1127,8 @@ namespace BriroLin.Projects
             {
                 for (int i = 0; i < notes.Count; i++)
                 {
+                    if (notes[i].IsHidden)
+                        continue;
                     Rectangle bounds = notes[i].GetBounds(g, Font);
                     if (bounds.Bottom > scroll.Value && bounds.Top < scroll.Value + this.Height)
                     {

@@ -185,8 +185,9 @@ namespace BriroLin.Projects
                 throbTimer = new Timer();
                 throbTimer.Tick += new EventHandler(this.throbTimer_Tick);
             }
-            // The first tick waits for the initial delay; later ticks switch to the frame rate.
-            throbTimer.Interval = (int)(throbInitialDelayInSeconds * 1000.0F);
+            // The first tick waits for the initial delay, at least 1 ms as the timer needs; later
+            // ticks switch to the frame rate.
+            throbTimer.Interval = Math.Max(1, (int)(throbInitialDelayInSeconds * 1000.0F));
             this.isStarted = true;
             throbTimer.Start();
 
@@ -256,6 +257,7 @@ namespace BriroLin.Projects
             if (stop)
             {
                 throbTimer.Stop();
+                this.isStarted = false;
             }
             // The first frame of each set still runs at the delay interval, so the switch to the
             // per-frame interval happens one tick into the set.

@@ -272,6 +272,7 @@ namespace BriroLin.Reports
                 // Closes the filter window so it does not outlive the report it edits.
                 chooseFilterWindow.Close();
             }
+            overdueCountUpdateTimer.Dispose();
             base.OnClosed(e);
         }
 

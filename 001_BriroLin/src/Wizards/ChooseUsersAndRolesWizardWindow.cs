@@ -473,12 +473,12 @@ namespace BriroLin.Wizards {
                                         results.Add("Failed: " + ex.Message);
                                     }
                                 }
-                                // Roles whose assignee is a key in rolesByUser are left alone,
-                                // because those objects are shared across projects and disposed by
-                                // HandleChangeRoles. All other roles were created for this
-                                // project.
+                                // The roles taken from rolesByUser are left alone, because those
+                                // objects are shared across projects and disposed by
+                                // HandleChangeRoles. All other roles, merged and intersected ones
+                                // among them, were created for this project.
                                 for (int j = 0; j < roles.Count; j++) {
-                                    if (!rolesByUser.ContainsKey(assignees[j])) {
+                                    if (!rolesByUser.ContainsKey(assignees[j]) || !ReferenceEquals(roles[j], rolesByUser[assignees[j]])) {
                                         roles[j].Dispose();
                                     }
                                 }
