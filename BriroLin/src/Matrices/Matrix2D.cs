@@ -122,12 +122,12 @@ namespace Matrices
             {
                 for (int h = 0; h < mat.SizeN; h++)
                 {
-                    double num = 0.0;
+                    double sum = 0.0;
                     for (int k = 0; k < this.SizeN; k++)
                     {
-                        num += this.Matrix[t][k] * mat.Matrix[k][h];
+                        sum += this.Matrix[t][k] * mat.Matrix[k][h];
                     }
-                    matrix2D.Matrix[t][h] = num;
+                    matrix2D.Matrix[t][h] = sum;
                 }
             }
             return matrix2D;
@@ -149,93 +149,93 @@ namespace Matrices
                 throw
               new ArgumentException("Can not solve - augment is not an Mx1 matrix.");
             }
-            int num;
+            int pivotCount;
             // Only the square part can hold pivots, e.g. 3 for a 3 by 5 matrix.
             if (this.SizeM < this.SizeN)
             {
-                num = this.SizeM;
+                pivotCount = this.SizeM;
             }
             else
             {
-                num = this.SizeN;
+                pivotCount = this.SizeN;
             }
-            Matrix2D matrix2D = new Matrix2D(this.Matrix);
-            Matrix2D matrix2D2 = new Matrix2D(augment.Matrix);
-            for (int i = 0; i < num; i++)
+            Matrix2D reduced = new Matrix2D(this.Matrix);
+            Matrix2D rightSide = new Matrix2D(augment.Matrix);
+            for (int i = 0; i < pivotCount; i++)
             {
                 // A zero pivot is replaced by swapping in a lower row, with the matching augment
                 // entries swapped so the equations stay paired.
-                if (matrix2D.Matrix[i][i] == 0.0)
+                if (reduced.Matrix[i][i] == 0.0)
                 {
                     for (int t = i + 1; t < this.SizeM; t++)
                     {
-                        if (matrix2D.Matrix[t][i] != 0.0)
+                        if (reduced.Matrix[t][i] != 0.0)
                         {
                             for (int j = i; j < this.SizeN; j++)
                             {
-                                double num2 = matrix2D.Matrix[i][j];
-                                matrix2D.Matrix[i][j] = matrix2D.Matrix[t][j];
-                                matrix2D.Matrix[t][j] = num2;
+                                double swapped = reduced.Matrix[i][j];
+                                reduced.Matrix[i][j] = reduced.Matrix[t][j];
+                                reduced.Matrix[t][j] = swapped;
                             }
-                            double swap = matrix2D2.Matrix[i][0];
-                            matrix2D2.Matrix[i][0] = matrix2D2.Matrix[t][0];
-                            matrix2D2.Matrix[t][0] = swap;
+                            double swap = rightSide.Matrix[i][0];
+                            rightSide.Matrix[i][0] = rightSide.Matrix[t][0];
+                            rightSide.Matrix[t][0] = swap;
                         }
                     }
                 }
                 // Scales the pivot row to a leading 1, then clears the pivot column from every
                 // other row, above and below.
-                if (matrix2D.Matrix[i][i] != 0.0)
+                if (reduced.Matrix[i][i] != 0.0)
                 {
-                    double num3 = matrix2D.Matrix[i][i];
+                    double pivot = reduced.Matrix[i][i];
                     for (int k = 0; k < this.SizeN; k++)
                     {
-                        matrix2D.Matrix[i][k] /= num3;
+                        reduced.Matrix[i][k] /= pivot;
                     }
-                    matrix2D2.Matrix[i][0] /= num3;
+                    rightSide.Matrix[i][0] /= pivot;
                     for (int l = 0; l < this.SizeM; l++)
                     {
                         if (l != i)
                         {
-                            double num2 = -matrix2D.Matrix[l][i];
+                            double factor = -reduced.Matrix[l][i];
                             for (int m = i; m < this.SizeN; m++)
                             {
-                                matrix2D.Matrix[l][m] += num2 * matrix2D.Matrix[i][m];
+                                reduced.Matrix[l][m] += factor * reduced.Matrix[i][m];
                             }
-                            matrix2D2.Matrix[l][0] += num2 * matrix2D2.Matrix[i][0];
+                            rightSide.Matrix[l][0] += factor * rightSide.Matrix[i][0];
                         }
                     }
                 }
             }
             bool result = true;
-            double[] array = new double[this.SizeN];
+            double[] values = new double[this.SizeN];
             // Back substitution from the last row; unknowns at indices past the pivot are taken
             // from values already set.
             for (int i = this.SizeM - 1; i >= 0; i--)
             {
-                double num4 = matrix2D2.Matrix[i][0];
+                double remaining = rightSide.Matrix[i][0];
                 for (int n = this.SizeN - 1; n > i; n--)
                 {
-                    num4 -= matrix2D.Matrix[i][n] * array[n];
+                    remaining -= reduced.Matrix[i][n] * values[n];
                 }
                 // With no pivot the unknown is set to 0, which is consistent only if the remaining
                 // value is also 0. A row past the last column has no unknown of its own.
-                if (i >= this.SizeN || matrix2D.Matrix[i][i] == 0.0)
+                if (i >= this.SizeN || reduced.Matrix[i][i] == 0.0)
                 {
-                    if (num4 != 0.0)
+                    if (remaining != 0.0)
                     {
                         result = false;
                     }
                     if (i < this.SizeN)
-                        array[i] = 0.0;
+                        values[i] = 0.0;
                 }
                 else
                 {
-                    num4 /= matrix2D.Matrix[i][i];
-                    array[i] = num4;
+                    remaining /= reduced.Matrix[i][i];
+                    values[i] = remaining;
                 }
             }
-            solution = new Matrix2D(array);
+            solution = new Matrix2D(values);
             return result;
         }
         public double[][] GetMatrix()
