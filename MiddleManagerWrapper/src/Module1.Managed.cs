@@ -43,7 +43,7 @@ internal partial class Module1
             GCHandle.FromIntPtr((IntPtr)handle).Free();
     }
 
-    internal unsafe static void AttachmentPtr_delete(boost.tb* p, uint flags) { FreeHandle(p, flags); }
+    internal unsafe static void AttachmentPtr_delete(boost.AttachmentPtr* p, uint flags) { FreeHandle(p, flags); }
     internal unsafe static void DeleteAttachableResource(AttachableResource* p, uint flags) { FreeHandle(p, flags); }
     internal unsafe static void DeleteFilterCriteria(FilterCriteria* p, uint flags) { FreeHandle(p, flags); }
     internal unsafe static void DeleteLocalProjectInfo(LocalProjectInfo* p, uint flags) { FreeHandle(p, flags); }
@@ -171,7 +171,7 @@ internal partial class Module1
 
     #region Attachment and log entry
 
-    internal unsafe static Attachment* AttachmentPtr_get(boost.tb* p) { return (Attachment*)p; }
+    internal unsafe static Attachment* AttachmentPtr_get(boost.AttachmentPtr* p) { return (Attachment*)p; }
     internal unsafe static double pidal_Attachment_get_CreatedTime(Attachment* p) { return Get<AttachmentRecord>(p).CreatedTime; }
     internal unsafe static void pidal_Attachment_set_CreatedTime(Attachment* p, double value) { Get<AttachmentRecord>(p).CreatedTime = value; }
     internal unsafe static int pidal_Attachment_GetDataSize(Attachment* p) { byte[] data = Get<AttachmentRecord>(p).Data; return data == null ? 0 : data.Length; }

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Drawing;
 using System.Windows.Forms;
-using System.Runtime.InteropServices;
 
 namespace MiddleManagerWrapper
 {
@@ -102,9 +101,7 @@ namespace MiddleManagerWrapper
 
         public bool SavePassword
         {
-            [return: MarshalAs(UnmanagedType.U1)]
             get { return savePassword; }
-            [param: MarshalAs(UnmanagedType.U1)]
             set { savePassword = value; }
         }
 
@@ -116,18 +113,14 @@ namespace MiddleManagerWrapper
 
         public bool UseDefaultServer
         {
-            [return: MarshalAs(UnmanagedType.U1)]
             get { return useDefaultServer; }
-            [param: MarshalAs(UnmanagedType.U1)]
             set { useDefaultServer = value; }
         }
 
 
         public bool ShowTurnInUsage
         {
-            [return: MarshalAs(UnmanagedType.U1)]
             get { return showTurnInUsage; }
-            [param: MarshalAs(UnmanagedType.U1)]
             set { showTurnInUsage = value; }
         }
         public int GanttColumnWidth
@@ -234,10 +227,9 @@ namespace MiddleManagerWrapper
         /// </summary>
         public static string DefaultConfigFile { get { return Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\Example Vendor\\Example Suite\\" + "MMConfig.txt"; } }
 
-        [return: MarshalAs(UnmanagedType.U1)]
         public bool Load(string configFile)
         {
-            StreamReader FILE = null;
+            StreamReader reader = null;
             bool success = false;
             string line;
 
@@ -247,11 +239,11 @@ namespace MiddleManagerWrapper
             }
             else
             {
-                FILE = new StreamReader(configFile);
+                reader = new StreamReader(configFile);
                 try
                 {
                     int versionNo = 0;
-                    string firstLine = FILE.ReadLine();
+                    string firstLine = reader.ReadLine();
                     // A first line that fails to parse leaves versionNo at 0, which marks an
                     // unversioned file whose first line is the user name itself.
                     Int32.TryParse(firstLine, out versionNo);
@@ -265,19 +257,19 @@ namespace MiddleManagerWrapper
 
                     if (versionNo != 0)
                     {
-                        userName = FILE.ReadLine();
+                        userName = reader.ReadLine();
                     }
                     if (userName != null)
                     {
 
-                        string saveOrNot = FILE.ReadLine();
+                        string saveOrNot = reader.ReadLine();
                         if (saveOrNot != null)
                         {
                             if (saveOrNot == "Yes")
                             {
                                 // The hash line is only present when the flag line is "Yes"; any
                                 // flag other than "Yes" or "No" fails the load.
-                                passwordHash = FILE.ReadLine();
+                                passwordHash = reader.ReadLine();
                                 if (passwordHash != null)
                                 {
                                     savePassword = true;
@@ -299,10 +291,10 @@ namespace MiddleManagerWrapper
                                 return success;
                             }
 
-                            server = FILE.ReadLine();
+                            server = reader.ReadLine();
                             if (server != null)
                             {
-                                line = FILE.ReadLine();
+                                line = reader.ReadLine();
                                 if (line != null)
                                 {
                                     // A port that is missing, unparsable or 0 fails the load, so 0
@@ -310,10 +302,10 @@ namespace MiddleManagerWrapper
                                     Int32.TryParse(line, out port);
                                     if (port != 0)
                                     {
-                                        userFolder = FILE.ReadLine();
+                                        userFolder = reader.ReadLine();
                                         if (userFolder != null)
                                         {
-                                            string defaultServerLine = FILE.ReadLine();
+                                            string defaultServerLine = reader.ReadLine();
                                             // Anything other than the exact marker, including end
                                             // of file, means false; the next flag below defaults
                                             // the other way, to true.
@@ -326,7 +318,7 @@ namespace MiddleManagerWrapper
                                                 useDefaultServer = false;
                                             }
 
-                                            string showTurnInOverdueFlagLine = FILE.ReadLine();
+                                            string showTurnInOverdueFlagLine = reader.ReadLine();
                                             if (showTurnInOverdueFlagLine == "Don'tShowTurnInUsage")
                                             {
                                                 showTurnInUsage = false;
@@ -358,26 +350,26 @@ namespace MiddleManagerWrapper
                                                 // TryParse writes 0 on failure or end of file, so a
                                                 // truncated version-2+ file still loads with zeros
                                                 // for the missing values.
-                                                Int32.TryParse(FILE.ReadLine(), out ganttColumnWidthType);
-                                                Int32.TryParse(FILE.ReadLine(), out mainWindowWidth);
-                                                Int32.TryParse(FILE.ReadLine(), out mainWindowHeight);
-                                                Int32.TryParse(FILE.ReadLine(), out projectWindowWidth);
-                                                Int32.TryParse(FILE.ReadLine(), out projectWindowHeight);
-                                                Int32.TryParse(FILE.ReadLine(), out projectWindowNotesDividerLocation);
-                                                Int32.TryParse(FILE.ReadLine(), out projectWindowAttachmentDividerLocation);
-                                                Int32.TryParse(FILE.ReadLine(), out projectWindowDescriptionAndTopNotesDividerLocation);
-                                                Int32.TryParse(FILE.ReadLine(), out ganttWindowWidth);
-                                                Int32.TryParse(FILE.ReadLine(), out ganttWindowHeight);
-                                                Int32.TryParse(FILE.ReadLine(), out showGroupAcknowledgeWindowFlag);
-                                                Int32.TryParse(FILE.ReadLine(), out requestExtensionWindowX);
-                                                Int32.TryParse(FILE.ReadLine(), out requestExtensionWindowY);
+                                                Int32.TryParse(reader.ReadLine(), out ganttColumnWidthType);
+                                                Int32.TryParse(reader.ReadLine(), out mainWindowWidth);
+                                                Int32.TryParse(reader.ReadLine(), out mainWindowHeight);
+                                                Int32.TryParse(reader.ReadLine(), out projectWindowWidth);
+                                                Int32.TryParse(reader.ReadLine(), out projectWindowHeight);
+                                                Int32.TryParse(reader.ReadLine(), out projectWindowNotesDividerLocation);
+                                                Int32.TryParse(reader.ReadLine(), out projectWindowAttachmentDividerLocation);
+                                                Int32.TryParse(reader.ReadLine(), out projectWindowDescriptionAndTopNotesDividerLocation);
+                                                Int32.TryParse(reader.ReadLine(), out ganttWindowWidth);
+                                                Int32.TryParse(reader.ReadLine(), out ganttWindowHeight);
+                                                Int32.TryParse(reader.ReadLine(), out showGroupAcknowledgeWindowFlag);
+                                                Int32.TryParse(reader.ReadLine(), out requestExtensionWindowX);
+                                                Int32.TryParse(reader.ReadLine(), out requestExtensionWindowY);
 
                                                 // Order here must match Save exactly, since fields
                                                 // are matched purely by line position.
                                                 if (versionNo >= 3)
                                                 {
-                                                    Int32.TryParse(FILE.ReadLine(), out projectWindowPreferedX);
-                                                    Int32.TryParse(FILE.ReadLine(), out projectWindowPreferedY);
+                                                    Int32.TryParse(reader.ReadLine(), out projectWindowPreferedX);
+                                                    Int32.TryParse(reader.ReadLine(), out projectWindowPreferedY);
                                                 }
 
                                                 if (versionNo >= 4)
@@ -393,7 +385,7 @@ namespace MiddleManagerWrapper
                                                         int r = defaultR;
                                                         int g = defaultG;
                                                         int b = defaultB;
-                                                        string rgbLine = FILE.ReadLine();
+                                                        string rgbLine = reader.ReadLine();
                                                         if (rgbLine != null)
                                                         {
                                                             char[] delim = { ',' };
@@ -469,7 +461,7 @@ namespace MiddleManagerWrapper
                 }
                 finally
                 {
-                    FILE.Dispose();
+                    reader.Dispose();
                 }
             }
             return success;
@@ -484,64 +476,64 @@ namespace MiddleManagerWrapper
                 Directory.CreateDirectory(Path.GetDirectoryName(configFile));
             }
 
-            StreamWriter FILE = null;
+            StreamWriter writer = null;
             Color color;
             int i;
             // The StreamWriter overwrites any existing file, so a failure part-way leaves a
             // truncated file that Load reads with zeroed defaults.
-            FILE = new StreamWriter(configFile);
+            writer = new StreamWriter(configFile);
             try
             {
                 // Version 4 layout: every field below is always written, so files saved here never
                 // take the older-version paths in Load.
-                FILE.WriteLine(4);
-                FILE.WriteLine(userName);
+                writer.WriteLine(4);
+                writer.WriteLine(userName);
                 if (savePassword)
                 {
-                    FILE.WriteLine("Yes");
-                    FILE.WriteLine(passwordHash);
+                    writer.WriteLine("Yes");
+                    writer.WriteLine(passwordHash);
                 }
                 else
                 {
                     // No hash line follows "No", matching Load, which reads the server next in
                     // that case.
-                    FILE.WriteLine("No");
+                    writer.WriteLine("No");
                 }
-                FILE.WriteLine(server);
-                FILE.WriteLine(port);
-                FILE.WriteLine(userFolder);
+                writer.WriteLine(server);
+                writer.WriteLine(port);
+                writer.WriteLine(userFolder);
                 if (useDefaultServer)
                 {
-                    FILE.WriteLine("UseDefaultServer");
+                    writer.WriteLine("UseDefaultServer");
                 }
                 else
                 {
-                    FILE.WriteLine("Don'tUseDefaultServer");
+                    writer.WriteLine("Don'tUseDefaultServer");
                 }
 
                 if (showTurnInUsage)
                 {
-                    FILE.WriteLine("ShowTurnInUsage");
+                    writer.WriteLine("ShowTurnInUsage");
                 }
                 else
                 {
-                    FILE.WriteLine("Don'tShowTurnInUsage");
+                    writer.WriteLine("Don'tShowTurnInUsage");
                 }
-                FILE.WriteLine(ganttColumnWidthType);
-                FILE.WriteLine(mainWindowWidth);
-                FILE.WriteLine(mainWindowHeight);
-                FILE.WriteLine(projectWindowWidth);
-                FILE.WriteLine(projectWindowHeight);
-                FILE.WriteLine(projectWindowNotesDividerLocation);
-                FILE.WriteLine(projectWindowAttachmentDividerLocation);
-                FILE.WriteLine(projectWindowDescriptionAndTopNotesDividerLocation);
-                FILE.WriteLine(ganttWindowWidth);
-                FILE.WriteLine(ganttWindowHeight);
-                FILE.WriteLine(showGroupAcknowledgeWindowFlag);
-                FILE.WriteLine(requestExtensionWindowX);
-                FILE.WriteLine(requestExtensionWindowY);
-                FILE.WriteLine(projectWindowPreferedX);
-                FILE.WriteLine(projectWindowPreferedY);
+                writer.WriteLine(ganttColumnWidthType);
+                writer.WriteLine(mainWindowWidth);
+                writer.WriteLine(mainWindowHeight);
+                writer.WriteLine(projectWindowWidth);
+                writer.WriteLine(projectWindowHeight);
+                writer.WriteLine(projectWindowNotesDividerLocation);
+                writer.WriteLine(projectWindowAttachmentDividerLocation);
+                writer.WriteLine(projectWindowDescriptionAndTopNotesDividerLocation);
+                writer.WriteLine(ganttWindowWidth);
+                writer.WriteLine(ganttWindowHeight);
+                writer.WriteLine(showGroupAcknowledgeWindowFlag);
+                writer.WriteLine(requestExtensionWindowX);
+                writer.WriteLine(requestExtensionWindowY);
+                writer.WriteLine(projectWindowPreferedX);
+                writer.WriteLine(projectWindowPreferedY);
 
                 int COLOR_COUNT = 4;
                 for (i = 0; i < COLOR_COUNT; i++)
@@ -564,12 +556,12 @@ namespace MiddleManagerWrapper
                     }
                     // Only R, G and B are stored; alpha is dropped and Load rebuilds each colour
                     // as fully opaque.
-                    FILE.WriteLine(color.R + "," + color.G + "," + color.B);
+                    writer.WriteLine(color.R + "," + color.G + "," + color.B);
                 }
             }
             finally
             {
-                FILE.Dispose();
+                writer.Dispose();
             }
         }
     }

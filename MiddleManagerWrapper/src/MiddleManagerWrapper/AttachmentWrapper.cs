@@ -10,9 +10,9 @@ namespace MiddleManagerWrapper
     /// </summary>
     public unsafe class AttachmentWrapper : IDisposable {
         private bool isDeleted = false;
-        public unsafe boost.tb *WrappedAttachment = null;
+        public unsafe boost.AttachmentPtr *WrappedAttachment = null;
 
-        internal unsafe AttachmentWrapper(AttachmentRecord attachment) { WrappedAttachment = Module1.NewHandle<boost.tb>(attachment); }
+        internal unsafe AttachmentWrapper(AttachmentRecord attachment) { WrappedAttachment = Module1.NewHandle<boost.AttachmentPtr>(attachment); }
 
         internal unsafe AttachmentRecord Record { get { return Module1.Get<AttachmentRecord>(WrappedAttachment); } }
 

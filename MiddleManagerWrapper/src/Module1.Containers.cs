@@ -102,7 +102,7 @@ internal partial class Module1
 
 	internal unsafe static amb* nps(gi* a, amb* b)
 	{
-		nsh(b, (tb*)(*(int*)((nint)a + 16L)), (_Container_base_aux*)a);
+		nsh(b, (AttachmentPtr*)(*(int*)((nint)a + 16L)), (_Container_base_aux*)a);
 		amb* result = b;
 		return result;
 	}
@@ -140,7 +140,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static void npw(gi* a, tb* _First, tb* _Last)
+	internal unsafe static void npw(gi* a, AttachmentPtr* _First, AttachmentPtr* _Last)
 	{
 		nxx(_First, _Last, (amj*)((nint)a + 8L));
 	}
@@ -153,8 +153,8 @@ internal partial class Module1
 	{
 		if (*(int*)((nint)a + 12L) != 0)
 		{
-			npw(a, (tb*)(*(int*)((nint)a + 12L)), (tb*)(*(int*)((nint)a + 16L)));
-			ntf((amj*)((nint)a + 8L), (tb*)(*(int*)((nint)a + 12L)), (uint)((*(int*)((nint)a + 20L) - *(int*)((nint)a + 12L)) / 8));
+			npw(a, (AttachmentPtr*)(*(int*)((nint)a + 12L)), (AttachmentPtr*)(*(int*)((nint)a + 16L)));
+			ntf((amj*)((nint)a + 8L), (AttachmentPtr*)(*(int*)((nint)a + 12L)), (uint)((*(int*)((nint)a + 20L) - *(int*)((nint)a + 12L)) / 8));
 		}
 		*(int*)((nint)a + 12L) = 0;
 		*(int*)((nint)a + 16L) = 0;
@@ -165,10 +165,10 @@ internal partial class Module1
 	/// Fills _Count copies of _Val starting at _Ptr and returns the position just past them; 5
 	/// elements of 8 bytes give _Ptr + 40.
 	/// </summary>
-	internal unsafe static tb* npy(gi* a, tb* _Ptr, uint _Count, tb* _Val)
+	internal unsafe static AttachmentPtr* npy(gi* a, AttachmentPtr* _Ptr, uint _Count, AttachmentPtr* _Val)
 	{
 		nxy(_Ptr, _Count, _Val, (amj*)((nint)a + 8L));
-		tb* result = (tb*)((nint)_Ptr + unchecked((int)(_Count * 8)));
+		AttachmentPtr* result = (AttachmentPtr*)((nint)_Ptr + unchecked((int)(_Count * 8)));
 		return result;
 	}
 
@@ -658,7 +658,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static amb* nsh(amb* a, tb* _Ptr, _Container_base_aux* _Pvector)
+	internal unsafe static amb* nsh(amb* a, AttachmentPtr* _Ptr, _Container_base_aux* _Pvector)
 	{
 		nur((alp*)(nint)a, _Ptr, _Pvector);
 		return a;
@@ -806,14 +806,14 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static void ntf(amj* a, tb* _Ptr, uint __unnamed001)
+	internal unsafe static void ntf(amj* a, AttachmentPtr* _Ptr, uint __unnamed001)
 	{
 		delete(_Ptr);
 	}
 
-	internal unsafe static tb* ntg(amj* a, uint _Count)
+	internal unsafe static AttachmentPtr* ntg(amj* a, uint _Count)
 	{
-		tb* result = nyl(_Count, 0);
+		AttachmentPtr* result = nyl(_Count, 0);
 		return result;
 	}
 
@@ -1029,7 +1029,7 @@ internal partial class Module1
 	/// The pointer may equal last (offset 16), so an end iterator is accepted. Anything outside
 	/// [first, last] or a null container is reported.
 	/// </summary>
-	internal unsafe static alp* nur(alp* a, tb* _Ptr, _Container_base_aux* _Pvector)
+	internal unsafe static alp* nur(alp* a, AttachmentPtr* _Ptr, _Container_base_aux* _Pvector)
 	{
 		nvs((anv*)(nint)a);
 		if (_Pvector == null || (uint)(*(int*)((nint)_Pvector + 12L)) > (nuint)_Ptr || !((nuint)_Ptr <= (uint)(*(int*)((nint)_Pvector + 16L))))

@@ -1,4 +1,3 @@
-using System.Runtime.InteropServices;
 using MiddleManagerDll;
 using System;
 namespace MiddleManagerWrapper {
@@ -18,11 +17,11 @@ namespace MiddleManagerWrapper {
         unsafe void DisposeMImpl(){
             if (isDeleted==false){
                 if(profiler!=null){
-                    Module1.DeleteProfiler(profiler,(byte)1);
+                    Module1.DeleteProfiler(profiler,1u);
                 }               
             }
         }
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]bool disposingExplicit){
+        protected virtual void Dispose(bool disposingExplicit){
             if (disposingExplicit) {
                 //Among other things, ensure that the CLI wrapper doesn't try to delete the Profiler a second time
                 DisposeImpl();

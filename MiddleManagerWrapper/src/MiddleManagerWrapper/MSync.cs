@@ -1,4 +1,3 @@
-using System.Runtime.InteropServices;
 using MiddleManagerDll;
 using System;
 namespace MiddleManagerWrapper {
@@ -25,11 +24,11 @@ namespace MiddleManagerWrapper {
         unsafe void DisposeMImpl(){
             if (isDeleted==false){
                 if(sync!=null){
-                    Module1.DeleteSync(sync,(byte)1);
+                    Module1.DeleteSync(sync,1u);
                 }               
             }
         }
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]bool disposingExplicit){
+        protected virtual void Dispose(bool disposingExplicit){
             if (disposingExplicit) {
                 //Among other things, ensure that the CLI wrapper doesn't try to delete the Sync a second time
                 DisposeImpl();

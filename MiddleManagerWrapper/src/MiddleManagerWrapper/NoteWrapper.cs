@@ -1,4 +1,3 @@
-using System.Runtime.InteropServices;
 using MiddleManagerDll;
 using System;
 using MiddleManager;
@@ -31,37 +30,27 @@ namespace MiddleManagerWrapper {
         /// </summary>
         public unsafe DateTime Timestamp {
             get{
-                DateTime result = Module1.ConvertDateDataToTime(Module1.GetDateTime(WrappedNote));
-                return result;
+                return Module1.ConvertDateDataToTime(Module1.GetDateTime(WrappedNote));
             }
         }
         public unsafe DateTime ServerReceivedTimestamp {
             get{
-                DateTime result = Module1.ConvertDateDataToTime(Module1.GetServerReceivedDateTime(WrappedNote));
-                return result;
+                return Module1.ConvertDateDataToTime(Module1.GetServerReceivedDateTime(WrappedNote));
             }
         }
-        /// <summary>
-        /// The native result comes back as a one-byte bool.
-        /// </summary>
         public unsafe bool IsNotification {
-            [return: MarshalAs(UnmanagedType.U1)]
             get{
-                bool result = Module1.GetIsNotification(WrappedNote);
-                return result;
+                return Module1.GetIsNotification(WrappedNote);
             }
         }
         public unsafe bool IsStale {
-            [return: MarshalAs(UnmanagedType.U1)]
             get{
-                bool result = Module1.GetIsStale(WrappedNote);
-                return result;
+                return Module1.GetIsStale(WrappedNote);
             }
         }
         public unsafe int FlagNumber {
             get{
-                int result = Module1.GetFlagNumber(WrappedNote);
-                return result;
+                return Module1.GetFlagNumber(WrappedNote);
             }
         }
         //Called explicitly
@@ -75,11 +64,11 @@ namespace MiddleManagerWrapper {
         unsafe void DisposeMImpl(){
             if (isDeleted==false){
                 if(WrappedNote!=null){
-                    Module1.DeleteNote(WrappedNote,(byte)1);
+                    Module1.DeleteNote(WrappedNote,1u);
                 }               
             }
         }
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]bool disposingExplicit){
+        protected virtual void Dispose(bool disposingExplicit){
             if (disposingExplicit) {
                 //Among other things, ensure that the CLI wrapper doesn't try to delete the Note a second time
                 DisposeImpl();

@@ -1,5 +1,5 @@
 // The library's own half, written in C#: each native type is an opaque handle. A pointer of one
-// of these types is a GCHandle to the managed object that holds its data (see Module1.Handles.cs).
+// of these types is a GCHandle to the managed object that holds its data (see Module1.Managed.cs).
 namespace MiddleManagerDll
 {
     public struct Manager { }
@@ -43,5 +43,5 @@ namespace boost
     /// <summary>
     /// The shared pointer to an attachment that AttachmentWrapper holds.
     /// </summary>
-    public struct tb { }
+    public struct AttachmentPtr { }
 }

@@ -1,4 +1,3 @@
-using System.Runtime.InteropServices;
 using MiddleManagerDll;
 using System;
 namespace MiddleManagerWrapper {
@@ -29,11 +28,11 @@ namespace MiddleManagerWrapper {
         unsafe void DisposeMImpl(){
             if (isDeleted==false){
                 if(WrappedInfo!=null){
-                    Module1.DeleteTransferableUserInfo(WrappedInfo,(byte)1);
+                    Module1.DeleteTransferableUserInfo(WrappedInfo,1u);
                 }               
             }
         }
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]bool disposingExplicit){
+        protected virtual void Dispose(bool disposingExplicit){
             if (disposingExplicit) {
                 //Among other things, ensure that the CLI wrapper doesn't try to delete the TransferableUserInfo a second time
                 DisposeImpl();

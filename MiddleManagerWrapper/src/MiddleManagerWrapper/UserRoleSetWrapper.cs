@@ -1,4 +1,3 @@
-using System.Runtime.InteropServices;
 using MiddleManagerDll;
 using System;
 using System.Collections.Generic;
@@ -47,11 +46,11 @@ namespace MiddleManagerWrapper {
         unsafe void DisposeMImpl(){
             if (isDeleted==false){
                 if(roleSet!=null){
-                    Module1.DeleteUserRoleSet(roleSet,(byte)1);
+                    Module1.DeleteUserRoleSet(roleSet,1u);
                 }               
             }
         }
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]bool disposingExplicit){
+        protected virtual void Dispose(bool disposingExplicit){
             if (disposingExplicit) {
                 //Among other things, ensure that the CLI wrapper doesn't try to delete the UserRoleSet a second time
                 DisposeImpl();

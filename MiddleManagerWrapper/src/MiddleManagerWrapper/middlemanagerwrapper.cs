@@ -196,7 +196,7 @@ namespace MiddleManagerWrapper
 		/// <summary>
 		/// Indicates whether an extension date was requested
 		/// </summary>
-		public unsafe bool ExtensionRequested => Module1.GetRequestedExtension(WrappedProject) == 0L ? false : true;
+		public unsafe bool ExtensionRequested => Module1.GetRequestedExtension(WrappedProject) != 0L;
 
 		/// <summary>
 		/// Indicates whether a specific extension date, not just one of the values 0 or 1, was requested
