@@ -65,8 +65,8 @@ namespace BriroLin
             {
                 object workbooksObject = excelType.InvokeMember("Workbooks", BindingFlags.GetProperty,
                     null, ExcelApp, null);
-                object[] paramaters = new object[] { fileName };
-                workbooksObject.GetType().InvokeMember("Open", BindingFlags.InvokeMethod, null, workbooksObject, paramaters);
+                object[] parameters = new object[] { fileName };
+                workbooksObject.GetType().InvokeMember("Open", BindingFlags.InvokeMethod, null, workbooksObject, parameters);
 
                 // Book is taken as item 1 of the Workbooks collection, not from the return value
                 // of Open, so it is the opened file only when no other workbook is open in this
@@ -149,10 +149,10 @@ namespace BriroLin
 
         public void SetProperty(object obj, string property, bool value)
         {
-            object[] paramaters = new object[] { value };
+            object[] parameters = new object[] { value };
             // Every call is a late-bound member lookup on the target object, so a misspelt
             // property name fails only at run time.
-            excelType.InvokeMember(property, BindingFlags.SetProperty, null, obj, paramaters);
+            excelType.InvokeMember(property, BindingFlags.SetProperty, null, obj, parameters);
         }
 
         public void CallFunction(object obj, string function)

@@ -250,8 +250,8 @@ namespace BriroLin.Projects
 
             // Get Column/Row Location
             Dictionary<string, Point> locations = new Dictionary<string, Point>();
-            // col2 indexes rows in the first loop and columns in the second.
-            int centerX, centerY, col2;
+            // gridIndex counts rows in the first loop and columns in the second.
+            int centerX, centerY, gridIndex;
             Point location;
             for(int i = 0; i < fields.Count; ++i)
             {
@@ -264,21 +264,21 @@ namespace BriroLin.Projects
                location = new Point(0, 0);
                
                // Row positions
-               for(col2 = 0; col2 < gridRows.Count; ++col2)
+               for(gridIndex = 0; gridIndex < gridRows.Count; ++gridIndex)
                {
-                  if(centerY >= gridRows[col2].Top && centerY <= gridRows[col2].Bottom)
+                  if(centerY >= gridRows[gridIndex].Top && centerY <= gridRows[gridIndex].Bottom)
                   {
-                     location = new Point(location.X, col2);
+                     location = new Point(location.X, gridIndex);
                      break;
                   }
                }
 
                // Column positions
-               for(col2 = 0; col2 < gridColumns.Count; ++col2)
+               for(gridIndex = 0; gridIndex < gridColumns.Count; ++gridIndex)
                {
-                  if(centerX >= gridColumns[col2].Left && centerX <= gridColumns[col2].Right)
+                  if(centerX >= gridColumns[gridIndex].Left && centerX <= gridColumns[gridIndex].Right)
                   {
-                     location = new Point(col2, location.Y);
+                     location = new Point(gridIndex, location.Y);
                      break;
                   }
                }

@@ -722,14 +722,14 @@ namespace BriroLin.Wizards
             range1.GetType().InvokeMember("Value", System.Reflection.BindingFlags.SetProperty, null, range1, new object[] { version });
 
 
-            string str1 = "This worksheet contains information needed by BriroLin to";
-            string str2 = "re-import updated data from the report.  Do not alter this worksheet.";
+            string noticeLine1 = "This worksheet contains information needed by BriroLin to";
+            string noticeLine2 = "re-import updated data from the report.  Do not alter this worksheet.";
 
             range = excel.GetRange(worksheet, "A1");
-            range.GetType().InvokeMember("Value", System.Reflection.BindingFlags.SetProperty, null, range, new object[]{str1});
+            range.GetType().InvokeMember("Value", System.Reflection.BindingFlags.SetProperty, null, range, new object[]{noticeLine1});
 
             range = excel.GetRange(worksheet, "A2");
-            range.GetType().InvokeMember("Value", System.Reflection.BindingFlags.SetProperty, null, range, new object[] { str2 });
+            range.GetType().InvokeMember("Value", System.Reflection.BindingFlags.SetProperty, null, range, new object[] { noticeLine2 });
 
             range = excel.GetRange(worksheet, "A3");
             range.GetType().InvokeMember("Value", System.Reflection.BindingFlags.SetProperty, null, range, new object[] { reportSheetName });
@@ -741,21 +741,21 @@ namespace BriroLin.Wizards
 
                 if (columnsExported[i] == ReportDefWrapper.Column.Memo)
                 {
-                    string str3 = "Memo";
-                    range.GetType().InvokeMember("Value", System.Reflection.BindingFlags.SetProperty, null, range, new object[] { str3 });
+                    string storageName = "Memo";
+                    range.GetType().InvokeMember("Value", System.Reflection.BindingFlags.SetProperty, null, range, new object[] { storageName });
                 }
                 else if (columnsExported[i] >= ReportDefWrapper.Column.CustomField0 && columnsExported[i] <= ReportDefWrapper.Column.CustomField39)
                 {
                     // Custom fields are stored as a 0-based offset from CustomField0, so
                     // CustomField0 becomes "_0" and CustomField39 "_39"; this relies on those
                     // enum values being consecutive.
-                    string str3 = "_" + ((int)columnsExported[i] - (int)ReportDefWrapper.Column.CustomField0);
-                    range.GetType().InvokeMember("Value", System.Reflection.BindingFlags.SetProperty, null, range, new object[] { str3 });
+                    string storageName = "_" + ((int)columnsExported[i] - (int)ReportDefWrapper.Column.CustomField0);
+                    range.GetType().InvokeMember("Value", System.Reflection.BindingFlags.SetProperty, null, range, new object[] { storageName });
                 }
                 else if (columnsExported[i] == ReportDefWrapper.Column.ProjectID)
                 {
-                    string str3 = "ID";
-                    range.GetType().InvokeMember("Value", System.Reflection.BindingFlags.SetProperty, null, range, new object[] { str3 });
+                    string storageName = "ID";
+                    range.GetType().InvokeMember("Value", System.Reflection.BindingFlags.SetProperty, null, range, new object[] { storageName });
                 }
             }
 
