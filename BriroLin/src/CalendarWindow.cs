@@ -286,7 +286,7 @@ namespace BriroLin
 
 				MiddleManagerWrapper.AttachableResourceWrapper[] attachableResourceList = manager.GetAttachableResourceList();
 				Dictionary<string, string> confirmOutputPerResource = new Dictionary<string, string>();
-				Dictionary<string, bool> attachablity = new Dictionary<string, bool>();
+				Dictionary<string, bool> attachability = new Dictionary<string, bool>();
 				Dictionary<string, string> altGroupNameOfResources = new Dictionary<string, string>();
 
 				// Only resources belonging to groups where the current user is an active member
@@ -305,7 +305,7 @@ namespace BriroLin
 								{
 									altGroupNameOfResources.Add(attachableResourceList[i].Id, groupName + "/" + attachableResourceList[i].Name);
 									confirmOutputPerResource.Add(attachableResourceList[i].Id, "");
-									attachablity.Add(attachableResourceList[i].Id, attachableResourceList[i].IsAttachable);
+									attachability.Add(attachableResourceList[i].Id, attachableResourceList[i].IsAttachable);
 								}
 							}
 						}
@@ -485,7 +485,7 @@ namespace BriroLin
 
 					// A resource is listed if it can be attached or has at least one event in the
 					// range.
-					if (attachablity[resourceID] || currConfirm != "")
+					if (attachability[resourceID] || currConfirm != "")
 					{
 						ListViewItem newItem = new ListViewItem(new string[] { "", displayGroupName });
 						newItem.Tag = resourceID;
@@ -870,20 +870,20 @@ namespace BriroLin
 		private System.Windows.Forms.ColumnHeader timeHeader;
 		private System.Windows.Forms.Button refreshButton;
 		private System.Windows.Forms.ColumnHeader resourcesHeader;
-		private System.Windows.Forms.Label label1;
+		private System.Windows.Forms.Label resourceAvailabilityLabel;
 		private System.Windows.Forms.CheckBox showCreationAndDueDates;
 		private System.Windows.Forms.CheckBox showOnlyConfirmedEvents;
 		private System.Windows.Forms.ColumnHeader confirmedHeader;
 		private System.Windows.Forms.ListView resourceAvailabilityBox;
-		private System.Windows.Forms.ColumnHeader columnHeader1;
-		private System.Windows.Forms.ColumnHeader columnHeader2;
-		private System.Windows.Forms.Label label2;
+		private System.Windows.Forms.ColumnHeader scheduleHeader;
+		private System.Windows.Forms.ColumnHeader resourceHeader;
+		private System.Windows.Forms.Label unconfirmedLegendLabel;
 		private System.Windows.Forms.Button exportListButton;
 		private System.Windows.Forms.Button selectColumnsButton;
 		private System.Windows.Forms.CheckBox showGroupForPrimaryGroupResources;
 		private System.Windows.Forms.PictureBox unconfirmedSampleBox;
 		private System.Windows.Forms.PictureBox confirmedSampleBox;
-		private System.Windows.Forms.Label label3;
+		private System.Windows.Forms.Label confirmedLegendLabel;
 		private System.Windows.Forms.ColumnHeader eventHeader;
 		private System.Windows.Forms.CheckBox showEventsWithoutResources;
 		private System.Windows.Forms.CheckBox showEventsOnlyforSelectedResources;
@@ -929,19 +929,19 @@ namespace BriroLin
 			this.resourcesHeader = new System.Windows.Forms.ColumnHeader();
 			this.confirmedHeader = new System.Windows.Forms.ColumnHeader();
 			this.refreshButton = new System.Windows.Forms.Button();
-			this.label1 = new System.Windows.Forms.Label();
+			this.resourceAvailabilityLabel = new System.Windows.Forms.Label();
 			this.showCreationAndDueDates = new System.Windows.Forms.CheckBox();
 			this.showOnlyConfirmedEvents = new System.Windows.Forms.CheckBox();
 			this.resourceAvailabilityBox = new System.Windows.Forms.ListView();
-			this.columnHeader1 = new System.Windows.Forms.ColumnHeader();
-			this.columnHeader2 = new System.Windows.Forms.ColumnHeader();
-			this.label2 = new System.Windows.Forms.Label();
+			this.scheduleHeader = new System.Windows.Forms.ColumnHeader();
+			this.resourceHeader = new System.Windows.Forms.ColumnHeader();
+			this.unconfirmedLegendLabel = new System.Windows.Forms.Label();
 			this.exportListButton = new System.Windows.Forms.Button();
 			this.selectColumnsButton = new System.Windows.Forms.Button();
 			this.showGroupForPrimaryGroupResources = new System.Windows.Forms.CheckBox();
 			this.unconfirmedSampleBox = new System.Windows.Forms.PictureBox();
 			this.confirmedSampleBox = new System.Windows.Forms.PictureBox();
-			this.label3 = new System.Windows.Forms.Label();
+			this.confirmedLegendLabel = new System.Windows.Forms.Label();
 			this.showEventsWithoutResources = new System.Windows.Forms.CheckBox();
 			this.showEventsOnlyforSelectedResources = new System.Windows.Forms.CheckBox();
 			projectNameHeader = new System.Windows.Forms.ColumnHeader();
@@ -1020,15 +1020,15 @@ namespace BriroLin
 			this.refreshButton.UseVisualStyleBackColor = true;
 			this.refreshButton.Click += new System.EventHandler(this.refreshButton_Click);
 			// 
-			// label1
+			// resourceAvailabilityLabel
 			// 
-			this.label1.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-			this.label1.AutoSize = true;
-			this.label1.Location = new System.Drawing.Point(633, 218);
-			this.label1.Name = "label1";
-			this.label1.Size = new System.Drawing.Size(105, 13);
-			this.label1.TabIndex = 4;
-			this.label1.Text = "Resource Availability";
+			this.resourceAvailabilityLabel.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+			this.resourceAvailabilityLabel.AutoSize = true;
+			this.resourceAvailabilityLabel.Location = new System.Drawing.Point(633, 218);
+			this.resourceAvailabilityLabel.Name = "resourceAvailabilityLabel";
+			this.resourceAvailabilityLabel.Size = new System.Drawing.Size(105, 13);
+			this.resourceAvailabilityLabel.TabIndex = 4;
+			this.resourceAvailabilityLabel.Text = "Resource Availability";
 			// 
 			// showCreationAndDueDates
 			// 
@@ -1060,8 +1060,8 @@ namespace BriroLin
 			this.resourceAvailabilityBox.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
             | System.Windows.Forms.AnchorStyles.Right)));
 			this.resourceAvailabilityBox.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] {
-            this.columnHeader1,
-            this.columnHeader2});
+            this.scheduleHeader,
+            this.resourceHeader});
 			this.resourceAvailabilityBox.FullRowSelect = true;
 			this.resourceAvailabilityBox.Location = new System.Drawing.Point(633, 234);
 			this.resourceAvailabilityBox.Name = "resourceAvailabilityBox";
@@ -1070,25 +1070,25 @@ namespace BriroLin
 			this.resourceAvailabilityBox.UseCompatibleStateImageBehavior = false;
 			this.resourceAvailabilityBox.View = System.Windows.Forms.View.Details;
 			// 
-			// columnHeader1
+			// scheduleHeader
 			// 
-			this.columnHeader1.Text = "Schedule";
-			this.columnHeader1.Width = 77;
+			this.scheduleHeader.Text = "Schedule";
+			this.scheduleHeader.Width = 77;
 			// 
-			// columnHeader2
+			// resourceHeader
 			// 
-			this.columnHeader2.Text = "Resource";
-			this.columnHeader2.Width = 173;
+			this.resourceHeader.Text = "Resource";
+			this.resourceHeader.Width = 173;
 			// 
-			// label2
+			// unconfirmedLegendLabel
 			// 
-			this.label2.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-			this.label2.AutoSize = true;
-			this.label2.Location = new System.Drawing.Point(705, 450);
-			this.label2.Name = "label2";
-			this.label2.Size = new System.Drawing.Size(161, 13);
-			this.label2.TabIndex = 8;
-			this.label2.Text = " = Unconfirmed event scheduled";
+			this.unconfirmedLegendLabel.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+			this.unconfirmedLegendLabel.AutoSize = true;
+			this.unconfirmedLegendLabel.Location = new System.Drawing.Point(705, 450);
+			this.unconfirmedLegendLabel.Name = "unconfirmedLegendLabel";
+			this.unconfirmedLegendLabel.Size = new System.Drawing.Size(161, 13);
+			this.unconfirmedLegendLabel.TabIndex = 8;
+			this.unconfirmedLegendLabel.Text = " = Unconfirmed event scheduled";
 			// 
 			// exportListButton
 			// 
@@ -1142,15 +1142,15 @@ namespace BriroLin
 			this.confirmedSampleBox.TabIndex = 10002;
 			this.confirmedSampleBox.TabStop = false;
 			// 
-			// label3
+			// confirmedLegendLabel
 			// 
-			this.label3.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-			this.label3.AutoSize = true;
-			this.label3.Location = new System.Drawing.Point(705, 475);
-			this.label3.Name = "label3";
-			this.label3.Size = new System.Drawing.Size(148, 13);
-			this.label3.TabIndex = 8;
-			this.label3.Text = " = Confirmed event scheduled";
+			this.confirmedLegendLabel.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+			this.confirmedLegendLabel.AutoSize = true;
+			this.confirmedLegendLabel.Location = new System.Drawing.Point(705, 475);
+			this.confirmedLegendLabel.Name = "confirmedLegendLabel";
+			this.confirmedLegendLabel.Size = new System.Drawing.Size(148, 13);
+			this.confirmedLegendLabel.TabIndex = 8;
+			this.confirmedLegendLabel.Text = " = Confirmed event scheduled";
 			// 
 			// showEventsWithoutResources
 			// 
@@ -1188,12 +1188,12 @@ namespace BriroLin
 			this.Controls.Add(this.showGroupForPrimaryGroupResources);
 			this.Controls.Add(this.selectColumnsButton);
 			this.Controls.Add(this.exportListButton);
-			this.Controls.Add(this.label3);
-			this.Controls.Add(this.label2);
+			this.Controls.Add(this.confirmedLegendLabel);
+			this.Controls.Add(this.unconfirmedLegendLabel);
 			this.Controls.Add(this.resourceAvailabilityBox);
 			this.Controls.Add(this.showOnlyConfirmedEvents);
 			this.Controls.Add(this.showCreationAndDueDates);
-			this.Controls.Add(this.label1);
+			this.Controls.Add(this.resourceAvailabilityLabel);
 			this.Controls.Add(this.refreshButton);
 			this.Controls.Add(this.scheduleBox);
 			this.Controls.Add(this.calendar);

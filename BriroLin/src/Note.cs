@@ -322,9 +322,9 @@ namespace BriroLin
 		{
 			DrawText(g, font, 0, 0, bounds);
 		}
-		public void DrawText(Graphics g, Font font, int xOffsetfromLocation, int yOffsetFromLocation, Rectangle bounds)
+		public void DrawText(Graphics g, Font font, int xOffsetFromLocation, int yOffsetFromLocation, Rectangle bounds)
 		{
-			DrawText(g, font, new Point(Location.X + xOffsetfromLocation, Location.Y + yOffsetFromLocation), bounds);
+			DrawText(g, font, new Point(Location.X + xOffsetFromLocation, Location.Y + yOffsetFromLocation), bounds);
 		}
 		/// <summary>
 		/// Draws the text with location as the note's top-left. The stored letter boxes are

@@ -41,7 +41,7 @@ namespace BriroLin
             this.components = new System.ComponentModel.Container();
             this.mainPanel = new System.Windows.Forms.Panel();
             this.readOnlyDueAtBox = new System.Windows.Forms.TextBox();
-            this.label4 = new System.Windows.Forms.Label();
+            this.memoLabel = new System.Windows.Forms.Label();
             this.memoBox = new System.Windows.Forms.TextBox();
             this.statusPanel = new System.Windows.Forms.Panel();
             this.statusLabel = new System.Windows.Forms.Label();
@@ -52,15 +52,15 @@ namespace BriroLin
             this.attachmentsHeaderLabel = new System.Windows.Forms.Label();
             this.descriptionTopNotesSplitContainer = new System.Windows.Forms.SplitContainer();
             this.descriptionBox = new System.Windows.Forms.TextBox();
-            this.label2 = new System.Windows.Forms.Label();
-            this.label5 = new System.Windows.Forms.Label();
+            this.descriptionLabel = new System.Windows.Forms.Label();
+            this.topNotesLabel = new System.Windows.Forms.Label();
             this.topNotesBox = new System.Windows.Forms.TextBox();
             this.highlightUpdates = new System.Windows.Forms.CheckBox();
             this.showUserNotesOnlyBox = new System.Windows.Forms.CheckBox();
             this.notesBox = new BriroLin.Projects.NotesBox();
-            this.label3 = new System.Windows.Forms.Label();
+            this.notesLabel = new System.Windows.Forms.Label();
             this.dueDatePicker = new System.Windows.Forms.DateTimePicker();
-            this.label1 = new System.Windows.Forms.Label();
+            this.dueDateLabel = new System.Windows.Forms.Label();
             this.tooltip = new System.Windows.Forms.ToolTip(this.components);
             this.mainPanel.SuspendLayout();
             this.statusPanel.SuspendLayout();
@@ -78,12 +78,12 @@ namespace BriroLin
             // mainPanel
             // 
             this.mainPanel.Controls.Add(this.readOnlyDueAtBox);
-            this.mainPanel.Controls.Add(this.label4);
+            this.mainPanel.Controls.Add(this.memoLabel);
             this.mainPanel.Controls.Add(this.memoBox);
             this.mainPanel.Controls.Add(this.statusPanel);
             this.mainPanel.Controls.Add(this.notesDescriptionSplitContainer);
             this.mainPanel.Controls.Add(this.dueDatePicker);
-            this.mainPanel.Controls.Add(this.label1);
+            this.mainPanel.Controls.Add(this.dueDateLabel);
             this.mainPanel.Dock = System.Windows.Forms.DockStyle.Fill;
             this.mainPanel.Location = new System.Drawing.Point(0, 0);
             this.mainPanel.Name = "mainPanel";
@@ -97,14 +97,14 @@ namespace BriroLin
             this.readOnlyDueAtBox.Size = new System.Drawing.Size(147, 20);
             this.readOnlyDueAtBox.TabIndex = 30;
             // 
-            // label4
+            // memoLabel
             // 
-            this.label4.AutoSize = true;
-            this.label4.Location = new System.Drawing.Point(-1, 4);
-            this.label4.Name = "label4";
-            this.label4.Size = new System.Drawing.Size(36, 13);
-            this.label4.TabIndex = 29;
-            this.label4.Text = "Memo";
+            this.memoLabel.AutoSize = true;
+            this.memoLabel.Location = new System.Drawing.Point(-1, 4);
+            this.memoLabel.Name = "memoLabel";
+            this.memoLabel.Size = new System.Drawing.Size(36, 13);
+            this.memoLabel.TabIndex = 29;
+            this.memoLabel.Text = "Memo";
             // 
             // memoBox
             // 
@@ -154,7 +154,7 @@ namespace BriroLin
             this.notesDescriptionSplitContainer.Panel2.Controls.Add(this.highlightUpdates);
             this.notesDescriptionSplitContainer.Panel2.Controls.Add(this.showUserNotesOnlyBox);
             this.notesDescriptionSplitContainer.Panel2.Controls.Add(this.notesBox);
-            this.notesDescriptionSplitContainer.Panel2.Controls.Add(this.label3);
+            this.notesDescriptionSplitContainer.Panel2.Controls.Add(this.notesLabel);
             this.notesDescriptionSplitContainer.Size = new System.Drawing.Size(576, 513);
             this.notesDescriptionSplitContainer.SplitterDistance = 201;
             this.notesDescriptionSplitContainer.TabIndex = 27;
@@ -226,11 +226,11 @@ namespace BriroLin
             // descriptionTopNotesSplitContainer.Panel1
             // 
             this.descriptionTopNotesSplitContainer.Panel1.Controls.Add(this.descriptionBox);
-            this.descriptionTopNotesSplitContainer.Panel1.Controls.Add(this.label2);
+            this.descriptionTopNotesSplitContainer.Panel1.Controls.Add(this.descriptionLabel);
             // 
             // descriptionTopNotesSplitContainer.Panel2
             // 
-            this.descriptionTopNotesSplitContainer.Panel2.Controls.Add(this.label5);
+            this.descriptionTopNotesSplitContainer.Panel2.Controls.Add(this.topNotesLabel);
             this.descriptionTopNotesSplitContainer.Panel2.Controls.Add(this.topNotesBox);
             this.descriptionTopNotesSplitContainer.Size = new System.Drawing.Size(576, 150);
             this.descriptionTopNotesSplitContainer.SplitterDistance = 293;
@@ -248,23 +248,23 @@ namespace BriroLin
             this.descriptionBox.Size = new System.Drawing.Size(290, 132);
             this.descriptionBox.TabIndex = 2;
             // 
-            // label2
+            // descriptionLabel
             // 
-            this.label2.AutoSize = true;
-            this.label2.Location = new System.Drawing.Point(3, 0);
-            this.label2.Name = "label2";
-            this.label2.Size = new System.Drawing.Size(60, 13);
-            this.label2.TabIndex = 9;
-            this.label2.Text = "Description";
+            this.descriptionLabel.AutoSize = true;
+            this.descriptionLabel.Location = new System.Drawing.Point(3, 0);
+            this.descriptionLabel.Name = "descriptionLabel";
+            this.descriptionLabel.Size = new System.Drawing.Size(60, 13);
+            this.descriptionLabel.TabIndex = 9;
+            this.descriptionLabel.Text = "Description";
             // 
-            // label5
+            // topNotesLabel
             // 
-            this.label5.AutoSize = true;
-            this.label5.Location = new System.Drawing.Point(3, 0);
-            this.label5.Name = "label5";
-            this.label5.Size = new System.Drawing.Size(57, 13);
-            this.label5.TabIndex = 5;
-            this.label5.Text = "Top Notes";
+            this.topNotesLabel.AutoSize = true;
+            this.topNotesLabel.Location = new System.Drawing.Point(3, 0);
+            this.topNotesLabel.Name = "topNotesLabel";
+            this.topNotesLabel.Size = new System.Drawing.Size(57, 13);
+            this.topNotesLabel.TabIndex = 5;
+            this.topNotesLabel.Text = "Top Notes";
             // 
             // topNotesBox
             // 
@@ -327,14 +327,14 @@ namespace BriroLin
             this.notesBox.TabIndex = 11;
             this.notesBox.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.notesBox_KeyPress);
             // 
-            // label3
+            // notesLabel
             // 
-            this.label3.AutoSize = true;
-            this.label3.Location = new System.Drawing.Point(3, 5);
-            this.label3.Name = "label3";
-            this.label3.Size = new System.Drawing.Size(35, 13);
-            this.label3.TabIndex = 10;
-            this.label3.Text = "Notes";
+            this.notesLabel.AutoSize = true;
+            this.notesLabel.Location = new System.Drawing.Point(3, 5);
+            this.notesLabel.Name = "notesLabel";
+            this.notesLabel.Size = new System.Drawing.Size(35, 13);
+            this.notesLabel.TabIndex = 10;
+            this.notesLabel.Text = "Notes";
             // 
             // dueDatePicker
             // 
@@ -346,14 +346,14 @@ namespace BriroLin
             this.dueDatePicker.Size = new System.Drawing.Size(147, 20);
             this.dueDatePicker.TabIndex = 23;
             // 
-            // label1
+            // dueDateLabel
             // 
-            this.label1.AutoSize = true;
-            this.label1.Location = new System.Drawing.Point(-1, 28);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(53, 13);
-            this.label1.TabIndex = 24;
-            this.label1.Text = "Due Date";
+            this.dueDateLabel.AutoSize = true;
+            this.dueDateLabel.Location = new System.Drawing.Point(-1, 28);
+            this.dueDateLabel.Name = "dueDateLabel";
+            this.dueDateLabel.Size = new System.Drawing.Size(53, 13);
+            this.dueDateLabel.TabIndex = 24;
+            this.dueDateLabel.Text = "Due Date";
             // 
             // ProjectControl
             // 
@@ -386,7 +386,7 @@ namespace BriroLin
         #endregion
 
         private System.Windows.Forms.Panel mainPanel;
-        private System.Windows.Forms.Label label4;
+        private System.Windows.Forms.Label memoLabel;
         private System.Windows.Forms.TextBox memoBox;
         private System.Windows.Forms.Panel statusPanel;
         private System.Windows.Forms.Label statusLabel;
@@ -395,17 +395,17 @@ namespace BriroLin
         private System.Windows.Forms.Label attachmentsHeaderLabel;
         private System.Windows.Forms.TextBox descriptionBox;
         private BriroLin.Projects.NotesBox notesBox;
-        private System.Windows.Forms.Label label3;
+        private System.Windows.Forms.Label notesLabel;
         private System.Windows.Forms.DateTimePicker dueDatePicker;
-        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.Label dueDateLabel;
         private System.Windows.Forms.CheckBox showUserNotesOnlyBox;
         private System.Windows.Forms.TextBox readOnlyDueAtBox;
         private System.Windows.Forms.CheckBox highlightUpdates;
         private System.Windows.Forms.ToolTip tooltip;
         private System.Windows.Forms.SplitContainer descriptionTopNotesSplitContainer;
-        private System.Windows.Forms.Label label5;
+        private System.Windows.Forms.Label topNotesLabel;
         private System.Windows.Forms.TextBox topNotesBox;
-        private System.Windows.Forms.Label label2;
+        private System.Windows.Forms.Label descriptionLabel;
         private BriroLin.Projects.AttachmentControl attachmentControl;
         private System.Windows.Forms.LinkLabel toggleHiddenAttachmentsLink;
 

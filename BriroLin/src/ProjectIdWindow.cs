@@ -49,7 +49,7 @@ namespace BriroLin
         }
         private IContainer components;
         private TextBox idLabel;
-        private Label label1;
+        private Label explanationLabel;
         private Button closeButton;
         public string ProjectID
         {
@@ -95,7 +95,7 @@ namespace BriroLin
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ProjectIdWindow));
             this.idLabel = new System.Windows.Forms.TextBox();
-            this.label1 = new System.Windows.Forms.Label();
+            this.explanationLabel = new System.Windows.Forms.Label();
             this.closeButton = new System.Windows.Forms.Button();
             this.SuspendLayout();
             // 
@@ -108,14 +108,14 @@ namespace BriroLin
             this.idLabel.Size = new System.Drawing.Size(291, 20);
             this.idLabel.TabIndex = 0;
             // 
-            // label1
+            // explanationLabel
             // 
-            this.label1.AutoSize = true;
-            this.label1.Location = new System.Drawing.Point(12, 9);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(291, 26);
-            this.label1.TabIndex = 1;
-            this.label1.Text = "This Project ID is used to uniquely identify this project.\r\nIt may be necessary if" +
+            this.explanationLabel.AutoSize = true;
+            this.explanationLabel.Location = new System.Drawing.Point(12, 9);
+            this.explanationLabel.Name = "explanationLabel";
+            this.explanationLabel.Size = new System.Drawing.Size(291, 26);
+            this.explanationLabel.TabIndex = 1;
+            this.explanationLabel.Text = "This Project ID is used to uniquely identify this project.\r\nIt may be necessary if" +
     " diagnosing a problem with this project.";
             // 
             // closeButton
@@ -136,7 +136,7 @@ namespace BriroLin
             this.CancelButton = this.closeButton;
             this.ClientSize = new System.Drawing.Size(319, 98);
             this.Controls.Add(this.closeButton);
-            this.Controls.Add(this.label1);
+            this.Controls.Add(this.explanationLabel);
             this.Controls.Add(this.idLabel);
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.Name = "ProjectIdWindow";

@@ -13,10 +13,10 @@ namespace BriroLin
     {
         private IContainer components;
         private ListView list;
-        private Label label1;
+        private Label questionLabel;
         private Button reopenButton;
         private Button dontReopenButton;
-        private ColumnHeader columnHeader1;
+        private ColumnHeader titleHeader;
 
         public ProjectsOpenOnLastExitWindow()
         {
@@ -67,8 +67,8 @@ namespace BriroLin
         private void InitializeComponent()
         {
             this.list = new ListView();
-            this.columnHeader1 = new ColumnHeader();
-            this.label1 = new Label();
+            this.titleHeader = new ColumnHeader();
+            this.questionLabel = new Label();
             this.reopenButton = new Button();
             this.dontReopenButton = new Button();
             this.SuspendLayout();
@@ -76,7 +76,7 @@ namespace BriroLin
             // list
             // 
             this.list.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
-            this.list.Columns.AddRange(new ColumnHeader[] { this.columnHeader1 });
+            this.list.Columns.AddRange(new ColumnHeader[] { this.titleHeader });
             this.list.FullRowSelect = true;
             this.list.HeaderStyle = ColumnHeaderStyle.None;
             this.list.Location = new Point(12, 12);
@@ -86,19 +86,19 @@ namespace BriroLin
             this.list.UseCompatibleStateImageBehavior = false;
             this.list.View = View.Details;
             // 
-            // columnHeader1
+            // titleHeader
             // 
-            this.columnHeader1.Width = 439;
+            this.titleHeader.Width = 439;
             // 
-            // label1
+            // questionLabel
             // 
-            this.label1.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
-            this.label1.AutoSize = true;
-            this.label1.Location = new Point(12, 237);
-            this.label1.Name = "label1";
-            this.label1.Size = new Size(435, 13);
-            this.label1.TabIndex = 1;
-            this.label1.Text = "These projects were open when BriroLin quit.  Do you want to open them now?";
+            this.questionLabel.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
+            this.questionLabel.AutoSize = true;
+            this.questionLabel.Location = new Point(12, 237);
+            this.questionLabel.Name = "questionLabel";
+            this.questionLabel.Size = new Size(435, 13);
+            this.questionLabel.TabIndex = 1;
+            this.questionLabel.Text = "These projects were open when BriroLin quit.  Do you want to open them now?";
             // 
             // reopenButton
             // 
@@ -132,7 +132,7 @@ namespace BriroLin
             this.ClientSize = new Size(501, 288);
             this.Controls.Add(this.dontReopenButton);
             this.Controls.Add(this.reopenButton);
-            this.Controls.Add(this.label1);
+            this.Controls.Add(this.questionLabel);
             this.Controls.Add(this.list);
             this.Name = "ProjectsOpenOnLastExitWindow";
             this.Text = "Projects you had open when we saw you last";

@@ -155,7 +155,7 @@ namespace BriroLin.Tests
             string shared = Create("Job shared", "alice", "bob");
             Dictionary<string, string> outcome = ChangeRoles("limitOption", "alice", control =>
             {
-                foreach (CheckBox box in StartTests.Find(control, "panel1").Controls.OfType<CheckBox>())
+                foreach (CheckBox box in StartTests.Find(control, "permissionsPanel").Controls.OfType<CheckBox>())
                     box.Checked = box.Name != "canEvaluate";
             }, "Job");
             Assert.StartsWith("Failed: No remaining user would have Can Evaluate", outcome["Job alone"]);

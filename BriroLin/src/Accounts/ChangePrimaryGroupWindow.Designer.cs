@@ -30,7 +30,7 @@ namespace BriroLin.Accounts
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ChangePrimaryGroupWindow));
             this.availableGroupsBox = new System.Windows.Forms.ListBox();
-            this.label1 = new System.Windows.Forms.Label();
+            this.availableGroupsLabel = new System.Windows.Forms.Label();
             this.setPrimaryGroupForLabel = new System.Windows.Forms.Label();
             this.setPrimaryGroupButton = new System.Windows.Forms.Button();
             this.SuspendLayout();
@@ -47,14 +47,14 @@ namespace BriroLin.Accounts
             this.availableGroupsBox.TabIndex = 0;
             this.availableGroupsBox.SelectedIndexChanged += new System.EventHandler(this.availableGroupsBox_SelectedIndexChanged);
             // 
-            // label1
+            // availableGroupsLabel
             // 
-            this.label1.AutoSize = true;
-            this.label1.Location = new System.Drawing.Point(12, 43);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(140, 13);
-            this.label1.TabIndex = 1;
-            this.label1.Text = "Groups available to this user";
+            this.availableGroupsLabel.AutoSize = true;
+            this.availableGroupsLabel.Location = new System.Drawing.Point(12, 43);
+            this.availableGroupsLabel.Name = "availableGroupsLabel";
+            this.availableGroupsLabel.Size = new System.Drawing.Size(140, 13);
+            this.availableGroupsLabel.TabIndex = 1;
+            this.availableGroupsLabel.Text = "Groups available to this user";
             // 
             // setPrimaryGroupForLabel
             // 
@@ -84,7 +84,7 @@ namespace BriroLin.Accounts
             this.ClientSize = new System.Drawing.Size(241, 225);
             this.Controls.Add(this.setPrimaryGroupButton);
             this.Controls.Add(this.setPrimaryGroupForLabel);
-            this.Controls.Add(this.label1);
+            this.Controls.Add(this.availableGroupsLabel);
             this.Controls.Add(this.availableGroupsBox);
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.Name = "ChangePrimaryGroupWindow";
@@ -97,7 +97,7 @@ namespace BriroLin.Accounts
         #endregion
 
         private System.Windows.Forms.ListBox availableGroupsBox;
-        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.Label availableGroupsLabel;
         private System.Windows.Forms.Label setPrimaryGroupForLabel;
         private System.Windows.Forms.Button setPrimaryGroupButton;
     }

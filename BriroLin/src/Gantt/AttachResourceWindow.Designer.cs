@@ -29,11 +29,11 @@ namespace BriroLin.Gantt
         private void InitializeComponent()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(AttachResourceWindow));
-            this.resourcesUsedBytThisEventBox = new System.Windows.Forms.GroupBox();
+            this.resourcesUsedByThisEventBox = new System.Windows.Forms.GroupBox();
             this.attachedList = new System.Windows.Forms.ListView();
-            this.columnHeader4 = new System.Windows.Forms.ColumnHeader();
-            this.columnHeader3 = new System.Windows.Forms.ColumnHeader();
-            this.columnHeader6 = new System.Windows.Forms.ColumnHeader();
+            this.attachedResourceHeader = new System.Windows.Forms.ColumnHeader();
+            this.attachedGroupHeader = new System.Windows.Forms.ColumnHeader();
+            this.attachedCommentHeader = new System.Windows.Forms.ColumnHeader();
             this.removeResourceButton = new System.Windows.Forms.Button();
             this.okButton = new System.Windows.Forms.Button();
             this.cancelButton = new System.Windows.Forms.Button();
@@ -41,30 +41,30 @@ namespace BriroLin.Gantt
             this.availableResourcesGroupBox = new System.Windows.Forms.GroupBox();
             this.editResourceButton = new System.Windows.Forms.Button();
             this.availableResourcesBox = new System.Windows.Forms.ListView();
-            this.columnHeader2 = new System.Windows.Forms.ColumnHeader();
-            this.columnHeader1 = new System.Windows.Forms.ColumnHeader();
-            this.columnHeader5 = new System.Windows.Forms.ColumnHeader();
+            this.availableResourceHeader = new System.Windows.Forms.ColumnHeader();
+            this.availableGroupHeader = new System.Windows.Forms.ColumnHeader();
+            this.availableCommentHeader = new System.Windows.Forms.ColumnHeader();
             this.createNewResourceButton = new System.Windows.Forms.Button();
             this.splitContainer = new System.Windows.Forms.SplitContainer();
             this.showInactiveResourcesOption = new System.Windows.Forms.CheckBox();
-            this.resourcesUsedBytThisEventBox.SuspendLayout();
+            this.resourcesUsedByThisEventBox.SuspendLayout();
             this.availableResourcesGroupBox.SuspendLayout();
             this.splitContainer.Panel1.SuspendLayout();
             this.splitContainer.Panel2.SuspendLayout();
             this.splitContainer.SuspendLayout();
             this.SuspendLayout();
             // 
-            // resourcesUsedBytThisEventBox
+            // resourcesUsedByThisEventBox
             // 
-            this.resourcesUsedBytThisEventBox.Controls.Add(this.attachedList);
-            this.resourcesUsedBytThisEventBox.Controls.Add(this.removeResourceButton);
-            this.resourcesUsedBytThisEventBox.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.resourcesUsedBytThisEventBox.Location = new System.Drawing.Point(0, 0);
-            this.resourcesUsedBytThisEventBox.Name = "resourcesUsedBytThisEventBox";
-            this.resourcesUsedBytThisEventBox.Size = new System.Drawing.Size(322, 379);
-            this.resourcesUsedBytThisEventBox.TabIndex = 2000;
-            this.resourcesUsedBytThisEventBox.TabStop = false;
-            this.resourcesUsedBytThisEventBox.Text = "Resources Used By This Event";
+            this.resourcesUsedByThisEventBox.Controls.Add(this.attachedList);
+            this.resourcesUsedByThisEventBox.Controls.Add(this.removeResourceButton);
+            this.resourcesUsedByThisEventBox.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.resourcesUsedByThisEventBox.Location = new System.Drawing.Point(0, 0);
+            this.resourcesUsedByThisEventBox.Name = "resourcesUsedByThisEventBox";
+            this.resourcesUsedByThisEventBox.Size = new System.Drawing.Size(322, 379);
+            this.resourcesUsedByThisEventBox.TabIndex = 2000;
+            this.resourcesUsedByThisEventBox.TabStop = false;
+            this.resourcesUsedByThisEventBox.Text = "Resources Used By This Event";
             // 
             // attachedList
             // 
@@ -72,9 +72,9 @@ namespace BriroLin.Gantt
             | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
             this.attachedList.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] {
-            this.columnHeader4,
-            this.columnHeader3,
-            this.columnHeader6});
+            this.attachedResourceHeader,
+            this.attachedGroupHeader,
+            this.attachedCommentHeader});
             this.attachedList.FullRowSelect = true;
             this.attachedList.HideSelection = false;
             this.attachedList.Location = new System.Drawing.Point(6, 32);
@@ -87,19 +87,19 @@ namespace BriroLin.Gantt
             this.attachedList.View = System.Windows.Forms.View.Details;
             this.attachedList.ColumnClick += new System.Windows.Forms.ColumnClickEventHandler(this.resourcesBox_ColumnClick);
             // 
-            // columnHeader4
+            // attachedResourceHeader
             // 
-            this.columnHeader4.Text = "Resource";
-            this.columnHeader4.Width = 105;
+            this.attachedResourceHeader.Text = "Resource";
+            this.attachedResourceHeader.Width = 105;
             // 
-            // columnHeader3
+            // attachedGroupHeader
             // 
-            this.columnHeader3.Text = "Group";
+            this.attachedGroupHeader.Text = "Group";
             // 
-            // columnHeader6
+            // attachedCommentHeader
             // 
-            this.columnHeader6.Text = "Comment";
-            this.columnHeader6.Width = 104;
+            this.attachedCommentHeader.Text = "Comment";
+            this.attachedCommentHeader.Width = 104;
             // 
             // removeResourceButton
             // 
@@ -177,9 +177,9 @@ namespace BriroLin.Gantt
             | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
             this.availableResourcesBox.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] {
-            this.columnHeader2,
-            this.columnHeader1,
-            this.columnHeader5});
+            this.availableResourceHeader,
+            this.availableGroupHeader,
+            this.availableCommentHeader});
             this.availableResourcesBox.FullRowSelect = true;
             this.availableResourcesBox.HideSelection = false;
             this.availableResourcesBox.Location = new System.Drawing.Point(6, 32);
@@ -193,19 +193,19 @@ namespace BriroLin.Gantt
             this.availableResourcesBox.DoubleClick += new System.EventHandler(this.availableResourcesBox_DoubleClick);
             this.availableResourcesBox.ColumnClick += new System.Windows.Forms.ColumnClickEventHandler(this.resourcesBox_ColumnClick);
             // 
-            // columnHeader2
+            // availableResourceHeader
             // 
-            this.columnHeader2.Text = "Resource";
-            this.columnHeader2.Width = 110;
+            this.availableResourceHeader.Text = "Resource";
+            this.availableResourceHeader.Width = 110;
             // 
-            // columnHeader1
+            // availableGroupHeader
             // 
-            this.columnHeader1.Text = "Group";
+            this.availableGroupHeader.Text = "Group";
             // 
-            // columnHeader5
+            // availableCommentHeader
             // 
-            this.columnHeader5.Text = "Comment";
-            this.columnHeader5.Width = 151;
+            this.availableCommentHeader.Text = "Comment";
+            this.availableCommentHeader.Width = 151;
             // 
             // createNewResourceButton
             // 
@@ -233,7 +233,7 @@ namespace BriroLin.Gantt
             // 
             // splitContainer.Panel2
             // 
-            this.splitContainer.Panel2.Controls.Add(this.resourcesUsedBytThisEventBox);
+            this.splitContainer.Panel2.Controls.Add(this.resourcesUsedByThisEventBox);
             this.splitContainer.Panel2MinSize = 0;
             this.splitContainer.Size = new System.Drawing.Size(631, 379);
             this.splitContainer.SplitterDistance = 305;
@@ -267,7 +267,7 @@ namespace BriroLin.Gantt
             this.MinimumSize = new System.Drawing.Size(490, 358);
             this.Name = "AttachResourceWindow";
             this.Text = "Attach / Remove Resource";
-            this.resourcesUsedBytThisEventBox.ResumeLayout(false);
+            this.resourcesUsedByThisEventBox.ResumeLayout(false);
             this.availableResourcesGroupBox.ResumeLayout(false);
             this.splitContainer.Panel1.ResumeLayout(false);
             this.splitContainer.Panel2.ResumeLayout(false);
@@ -279,7 +279,7 @@ namespace BriroLin.Gantt
 
         #endregion
 
-        private System.Windows.Forms.GroupBox resourcesUsedBytThisEventBox;
+        private System.Windows.Forms.GroupBox resourcesUsedByThisEventBox;
         private System.Windows.Forms.Button okButton;
         private System.Windows.Forms.Button cancelButton;
         private System.Windows.Forms.Button addResourceButton;
@@ -287,15 +287,15 @@ namespace BriroLin.Gantt
         private System.Windows.Forms.GroupBox availableResourcesGroupBox;
         private System.Windows.Forms.Button createNewResourceButton;
         private System.Windows.Forms.ListView attachedList;
-        private System.Windows.Forms.ColumnHeader columnHeader3;
-        private System.Windows.Forms.ColumnHeader columnHeader4;
+        private System.Windows.Forms.ColumnHeader attachedGroupHeader;
+        private System.Windows.Forms.ColumnHeader attachedResourceHeader;
         private System.Windows.Forms.ListView availableResourcesBox;
-        private System.Windows.Forms.ColumnHeader columnHeader1;
-        private System.Windows.Forms.ColumnHeader columnHeader2;
+        private System.Windows.Forms.ColumnHeader availableGroupHeader;
+        private System.Windows.Forms.ColumnHeader availableResourceHeader;
         private System.Windows.Forms.SplitContainer splitContainer;
         private System.Windows.Forms.Button editResourceButton;
         private System.Windows.Forms.CheckBox showInactiveResourcesOption;
-        private System.Windows.Forms.ColumnHeader columnHeader6;
-        private System.Windows.Forms.ColumnHeader columnHeader5;
+        private System.Windows.Forms.ColumnHeader attachedCommentHeader;
+        private System.Windows.Forms.ColumnHeader availableCommentHeader;
     }
 }

@@ -393,7 +393,7 @@ namespace BriroLin.Gantt
 
 			if (!isEditingEvent)
 			{
-				resourcesUsedBytThisEventBox.Visible = false;
+				resourcesUsedByThisEventBox.Visible = false;
 				addResourceButton.Visible = false;
 				okButton.Visible = false;
 				cancelButton.Visible = false;
@@ -404,7 +404,7 @@ namespace BriroLin.Gantt
 			}
 			else
 			{
-				resourcesUsedBytThisEventBox.Visible = true;
+				resourcesUsedByThisEventBox.Visible = true;
 				addResourceButton.Visible = true;
 				okButton.Visible = true;
 				cancelButton.Visible = true;

@@ -932,8 +932,8 @@ namespace BriroLin.Gantt {
 		}
 
 		// Gets the left and right edge of all the bars to the right of this bar... not including this bar.
-		private void GetAllLaterBars(out List<int> indicesOfBarsAtOrAfterLeftEdege, out List<int> indicesOfBarsAtOrAfterRightEdge) {
-			indicesOfBarsAtOrAfterLeftEdege = new List<int>();
+		private void GetAllLaterBars(out List<int> indicesOfBarsAtOrAfterLeftEdge, out List<int> indicesOfBarsAtOrAfterRightEdge) {
+			indicesOfBarsAtOrAfterLeftEdge = new List<int>();
 			indicesOfBarsAtOrAfterRightEdge = new List<int>();
 			GanttField gf = this.Parent as GanttField;
 			if (gf != null) {
@@ -955,7 +955,7 @@ namespace BriroLin.Gantt {
 						}
 						if (l >= this.LeftEdge) {
 							// At this bars left edge or to the right of it.
-							indicesOfBarsAtOrAfterLeftEdege.Add(i);
+							indicesOfBarsAtOrAfterLeftEdge.Add(i);
 						}
 					}
 				}

@@ -28,32 +28,32 @@ namespace BriroLin.Gantt
         /// </summary>
         private void InitializeComponent()
         {
-            this.panel1 = new System.Windows.Forms.Panel();
+            this.chartPanel = new System.Windows.Forms.Panel();
             this.horizontalScroll = new System.Windows.Forms.HScrollBar();
             this.verticalScroll = new System.Windows.Forms.VScrollBar();
             this.dateBar = new GanttRowBar();
             this.rowBar = new GanttRowBar();
             this.columnBar = new GanttColumnBar();
             this.field = new GanttField();
-            this.panel1.SuspendLayout();
+            this.chartPanel.SuspendLayout();
             this.SuspendLayout();
             // 
-            // panel1
+            // chartPanel
             // 
-            this.panel1.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
+            this.chartPanel.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
                         | System.Windows.Forms.AnchorStyles.Left)
                         | System.Windows.Forms.AnchorStyles.Right)));
-            this.panel1.AutoScroll = true;
-            this.panel1.Controls.Add(this.dateBar);
-            this.panel1.Controls.Add(this.horizontalScroll);
-            this.panel1.Controls.Add(this.verticalScroll);
-            this.panel1.Controls.Add(this.rowBar);
-            this.panel1.Controls.Add(this.columnBar);
-            this.panel1.Controls.Add(this.field);
-            this.panel1.Location = new System.Drawing.Point(0, 3);
-            this.panel1.Name = "panel1";
-            this.panel1.Size = new System.Drawing.Size(762, 431);
-            this.panel1.TabIndex = 0;
+            this.chartPanel.AutoScroll = true;
+            this.chartPanel.Controls.Add(this.dateBar);
+            this.chartPanel.Controls.Add(this.horizontalScroll);
+            this.chartPanel.Controls.Add(this.verticalScroll);
+            this.chartPanel.Controls.Add(this.rowBar);
+            this.chartPanel.Controls.Add(this.columnBar);
+            this.chartPanel.Controls.Add(this.field);
+            this.chartPanel.Location = new System.Drawing.Point(0, 3);
+            this.chartPanel.Name = "chartPanel";
+            this.chartPanel.Size = new System.Drawing.Size(762, 431);
+            this.chartPanel.TabIndex = 0;
             // 
             // horizontalScroll
             // 
@@ -141,17 +141,17 @@ namespace BriroLin.Gantt
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.Controls.Add(this.panel1);
+            this.Controls.Add(this.chartPanel);
             this.Name = "GanttChart";
             this.Size = new System.Drawing.Size(765, 434);
-            this.panel1.ResumeLayout(false);
+            this.chartPanel.ResumeLayout(false);
             this.ResumeLayout(false);
 
         }
 
         #endregion
 
-        private System.Windows.Forms.Panel panel1;
+        private System.Windows.Forms.Panel chartPanel;
         private GanttField field;
         private GanttColumnBar columnBar;
         private GanttRowBar rowBar;

@@ -34,9 +34,9 @@ partial class ManageGroupWindow
 		System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ManageGroupWindow));
 		this.closeButton = new System.Windows.Forms.Button();
 		this.currentMembersBox = new System.Windows.Forms.ListView();
-		this.columnHeader2 = new System.Windows.Forms.ColumnHeader();
-		this.label1 = new System.Windows.Forms.Label();
-		this.label2 = new System.Windows.Forms.Label();
+		this.memberHeader = new System.Windows.Forms.ColumnHeader();
+		this.currentMembersLabel = new System.Windows.Forms.Label();
+		this.groupLabel = new System.Windows.Forms.Label();
 		this.groupNameLabel = new System.Windows.Forms.Label();
 		this.privsPanel = new System.Windows.Forms.Panel();
 		this.updateAssigneeGroups = new System.Windows.Forms.CheckBox();
@@ -48,8 +48,8 @@ partial class ManageGroupWindow
 		this.canChangeUsersBox = new System.Windows.Forms.CheckBox();
 		this.updateProjectTypesBox = new System.Windows.Forms.CheckBox();
 		this.outstandingInvitationsBox = new System.Windows.Forms.ListView();
-		this.columnHeader1 = new System.Windows.Forms.ColumnHeader();
-		this.label4 = new System.Windows.Forms.Label();
+		this.invitedUserHeader = new System.Windows.Forms.ColumnHeader();
+		this.outstandingInvitationsLabel = new System.Windows.Forms.Label();
 		this.inviteNewMemberButton = new System.Windows.Forms.Button();
 		this.cancelInvitationButton = new System.Windows.Forms.Button();
 		this.privsPanel.SuspendLayout();
@@ -73,7 +73,7 @@ partial class ManageGroupWindow
 					| System.Windows.Forms.AnchorStyles.Left)
 					| System.Windows.Forms.AnchorStyles.Right)));
 		this.currentMembersBox.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] {
-			this.columnHeader2});
+			this.memberHeader});
 		this.currentMembersBox.FullRowSelect = true;
 		this.currentMembersBox.HeaderStyle = System.Windows.Forms.ColumnHeaderStyle.None;
 		this.currentMembersBox.HideSelection = false;
@@ -86,27 +86,27 @@ partial class ManageGroupWindow
 		this.currentMembersBox.View = System.Windows.Forms.View.Details;
 		this.currentMembersBox.SelectedIndexChanged += new System.EventHandler(this.currentMembersBox_SelectedIndexChanged);
 		// 
-		// columnHeader2
+		// memberHeader
 		// 
-		this.columnHeader2.Text = "User";
+		this.memberHeader.Text = "User";
 		// 
-		// label1
+		// currentMembersLabel
 		// 
-		this.label1.AutoSize = true;
-		this.label1.Location = new System.Drawing.Point(12, 33);
-		this.label1.Name = "label1";
-		this.label1.Size = new System.Drawing.Size(87, 13);
-		this.label1.TabIndex = 3;
-		this.label1.Text = "Current Members";
+		this.currentMembersLabel.AutoSize = true;
+		this.currentMembersLabel.Location = new System.Drawing.Point(12, 33);
+		this.currentMembersLabel.Name = "currentMembersLabel";
+		this.currentMembersLabel.Size = new System.Drawing.Size(87, 13);
+		this.currentMembersLabel.TabIndex = 3;
+		this.currentMembersLabel.Text = "Current Members";
 		// 
-		// label2
+		// groupLabel
 		// 
-		this.label2.AutoSize = true;
-		this.label2.Location = new System.Drawing.Point(12, 9);
-		this.label2.Name = "label2";
-		this.label2.Size = new System.Drawing.Size(39, 13);
-		this.label2.TabIndex = 4;
-		this.label2.Text = "Group:";
+		this.groupLabel.AutoSize = true;
+		this.groupLabel.Location = new System.Drawing.Point(12, 9);
+		this.groupLabel.Name = "groupLabel";
+		this.groupLabel.Size = new System.Drawing.Size(39, 13);
+		this.groupLabel.TabIndex = 4;
+		this.groupLabel.Text = "Group:";
 		// 
 		// groupNameLabel
 		// 
@@ -229,7 +229,7 @@ partial class ManageGroupWindow
 		// 
 		this.outstandingInvitationsBox.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
 		this.outstandingInvitationsBox.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] {
-			this.columnHeader1});
+			this.invitedUserHeader});
 		this.outstandingInvitationsBox.FullRowSelect = true;
 		this.outstandingInvitationsBox.HeaderStyle = System.Windows.Forms.ColumnHeaderStyle.None;
 		this.outstandingInvitationsBox.Location = new System.Drawing.Point(15, 242);
@@ -241,19 +241,19 @@ partial class ManageGroupWindow
 		this.outstandingInvitationsBox.View = System.Windows.Forms.View.Details;
 		this.outstandingInvitationsBox.SelectedIndexChanged += new System.EventHandler(this.outstandingInvitationsBox_SelectedIndexChanged);
 		// 
-		// columnHeader1
+		// invitedUserHeader
 		// 
-		this.columnHeader1.Text = "User";
+		this.invitedUserHeader.Text = "User";
 		// 
-		// label4
+		// outstandingInvitationsLabel
 		// 
-		this.label4.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
-		this.label4.AutoSize = true;
-		this.label4.Location = new System.Drawing.Point(12, 226);
-		this.label4.Name = "label4";
-		this.label4.Size = new System.Drawing.Size(115, 13);
-		this.label4.TabIndex = 8;
-		this.label4.Text = "Outstanding Invitations";
+		this.outstandingInvitationsLabel.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+		this.outstandingInvitationsLabel.AutoSize = true;
+		this.outstandingInvitationsLabel.Location = new System.Drawing.Point(12, 226);
+		this.outstandingInvitationsLabel.Name = "outstandingInvitationsLabel";
+		this.outstandingInvitationsLabel.Size = new System.Drawing.Size(115, 13);
+		this.outstandingInvitationsLabel.TabIndex = 8;
+		this.outstandingInvitationsLabel.Text = "Outstanding Invitations";
 		// 
 		// inviteNewMemberButton
 		// 
@@ -285,12 +285,12 @@ partial class ManageGroupWindow
 		this.ClientSize = new System.Drawing.Size(619, 377);
 		this.Controls.Add(this.cancelInvitationButton);
 		this.Controls.Add(this.inviteNewMemberButton);
-		this.Controls.Add(this.label4);
+		this.Controls.Add(this.outstandingInvitationsLabel);
 		this.Controls.Add(this.outstandingInvitationsBox);
 		this.Controls.Add(this.privsPanel);
 		this.Controls.Add(this.groupNameLabel);
-		this.Controls.Add(this.label2);
-		this.Controls.Add(this.label1);
+		this.Controls.Add(this.groupLabel);
+		this.Controls.Add(this.currentMembersLabel);
 		this.Controls.Add(this.currentMembersBox);
 		this.Controls.Add(this.closeButton);
 		this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
@@ -307,15 +307,15 @@ partial class ManageGroupWindow
 	
 	private System.Windows.Forms.Button closeButton;
 	private System.Windows.Forms.ListView currentMembersBox;
-	private System.Windows.Forms.Label label1;
-	private System.Windows.Forms.Label label2;
+	private System.Windows.Forms.Label currentMembersLabel;
+	private System.Windows.Forms.Label groupLabel;
 	private System.Windows.Forms.Label groupNameLabel;
 	private System.Windows.Forms.Panel privsPanel;
 	private System.Windows.Forms.ListView outstandingInvitationsBox;
-	private System.Windows.Forms.Label label4;
+	private System.Windows.Forms.Label outstandingInvitationsLabel;
 	private System.Windows.Forms.Button inviteNewMemberButton;
-	private System.Windows.Forms.ColumnHeader columnHeader1;
-	private System.Windows.Forms.ColumnHeader columnHeader2;
+	private System.Windows.Forms.ColumnHeader invitedUserHeader;
+	private System.Windows.Forms.ColumnHeader memberHeader;
 	private System.Windows.Forms.CheckBox canChangeContactsBox;
 	private System.Windows.Forms.CheckBox canChangePreferencesBox;
 	private System.Windows.Forms.CheckBox canChangeResourcesBox;

@@ -13,12 +13,12 @@ namespace BriroLin.Projects
 	public class AcknowledgeForGroupWindow : System.Windows.Forms.Form
 	{
 		private System.ComponentModel.IContainer components;
-		private System.Windows.Forms.Label label1;
+		private System.Windows.Forms.Label explanationLabel;
 		private System.Windows.Forms.ListView groupListBox;
 		private System.Windows.Forms.Button okButton;
 		private System.Windows.Forms.Button cancelButton;
 		private System.Windows.Forms.CheckBox showForSingleGroupOption;
-		private System.Windows.Forms.ColumnHeader columnHeader1;
+		private System.Windows.Forms.ColumnHeader groupNameHeader;
 		private System.Windows.Forms.ColumnHeader columnHeader2;
 
 		private MiddleManagerWrapper.ManagerWrapper manager;
@@ -42,22 +42,22 @@ namespace BriroLin.Projects
 		private void InitializeComponent()
 		{
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(AcknowledgeForGroupWindow));
-			this.label1 = new System.Windows.Forms.Label();
+			this.explanationLabel = new System.Windows.Forms.Label();
 			this.groupListBox = new System.Windows.Forms.ListView();
 			this.okButton = new System.Windows.Forms.Button();
 			this.cancelButton = new System.Windows.Forms.Button();
 			this.showForSingleGroupOption = new System.Windows.Forms.CheckBox();
-			this.columnHeader1 = new System.Windows.Forms.ColumnHeader();
+			this.groupNameHeader = new System.Windows.Forms.ColumnHeader();
 			this.columnHeader2 = new System.Windows.Forms.ColumnHeader();
 			this.SuspendLayout();
 			// 
-			// label1
+			// explanationLabel
 			// 
-			this.label1.Location = new System.Drawing.Point(12, 9);
-			this.label1.Name = "label1";
-			this.label1.Size = new System.Drawing.Size(375, 57);
-			this.label1.TabIndex = 0;
-			this.label1.Text = "This will remove the \"updated\" (pink or yellow) status from this project for the " +
+			this.explanationLabel.Location = new System.Drawing.Point(12, 9);
+			this.explanationLabel.Name = "explanationLabel";
+			this.explanationLabel.Size = new System.Drawing.Size(375, 57);
+			this.explanationLabel.TabIndex = 0;
+			this.explanationLabel.Text = "This will remove the \"updated\" (pink or yellow) status from this project for the " +
 				"selected group(s).  Other members of the selected group(s) will no longer see thi" +
 				"s project as updated.";
 			// 
@@ -67,7 +67,7 @@ namespace BriroLin.Projects
 				| System.Windows.Forms.AnchorStyles.Left) 
 				| System.Windows.Forms.AnchorStyles.Right));
 			this.groupListBox.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] {
-																							this.columnHeader1,
+																							this.groupNameHeader,
 																							this.columnHeader2});
 			this.groupListBox.FullRowSelect = true;
 			this.groupListBox.HeaderStyle = System.Windows.Forms.ColumnHeaderStyle.None;
@@ -124,7 +124,7 @@ namespace BriroLin.Projects
 			this.Controls.Add(this.cancelButton);
 			this.Controls.Add(this.okButton);
 			this.Controls.Add(this.groupListBox);
-			this.Controls.Add(this.label1);
+			this.Controls.Add(this.explanationLabel);
 			this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
 			this.MaximizeBox = false;
 			this.MinimizeBox = false;

@@ -993,15 +993,15 @@ namespace BriroLin.Projects
             }
             if (doTopTrick)
             {
-                Rectangle botrect = new Rectangle(0, 0, Width, Padding.Top + 3);
+                Rectangle topRect = new Rectangle(0, 0, Width, Padding.Top + 3);
                 using (SolidBrush brush = new SolidBrush(throbTransparentColor))
-                    e.Graphics.FillRectangle(brush, botrect);
+                    e.Graphics.FillRectangle(brush, topRect);
             }
             if (doBottomTrick)
             {
-                Rectangle topRect = new Rectangle(0, ClientRectangle.Height - Padding.Bottom - 3, Width, Padding.Bottom + 3);
+                Rectangle bottomRect = new Rectangle(0, ClientRectangle.Height - Padding.Bottom - 3, Width, Padding.Bottom + 3);
                 using (SolidBrush brush = new SolidBrush(throbTransparentColor))
-                    e.Graphics.FillRectangle(brush, topRect);
+                    e.Graphics.FillRectangle(brush, bottomRect);
             }
 
             for (int i = 0; i < notes.Count; i++)

@@ -3,12 +3,12 @@ namespace BriroLin.Projects {
     private System.ComponentModel.IContainer components = null;
 
     private void InitializeComponent() {
-      this.groupBox1 = new System.Windows.Forms.GroupBox();
-      this.panel1 = new System.Windows.Forms.Panel();
+      this.rolesGroupBox = new System.Windows.Forms.GroupBox();
+      this.permissionsPanel = new System.Windows.Forms.Panel();
       this.canChangeProjectTitle = new System.Windows.Forms.CheckBox();
       this.canChangeProjectType = new System.Windows.Forms.CheckBox();
       this.canUpgradeProject = new System.Windows.Forms.CheckBox();
-      this.header5 = new System.Windows.Forms.Label();
+      this.projectBehaviorHeader = new System.Windows.Forms.Label();
       this.canChangeDueDate = new System.Windows.Forms.CheckBox();
       this.canUpdateFields = new System.Windows.Forms.CheckBox();
       this.canAddNotes = new System.Windows.Forms.CheckBox();
@@ -21,65 +21,65 @@ namespace BriroLin.Projects {
       this.receivesOverdueAlerts = new System.Windows.Forms.CheckBox();
       this.canChangeRoles = new System.Windows.Forms.CheckBox();
       this.acknowledgesUpdates = new System.Windows.Forms.CheckBox();
-      this.header3 = new System.Windows.Forms.Label();
+      this.workerHeader = new System.Windows.Forms.Label();
       this.canTurnIn = new System.Windows.Forms.CheckBox();
       this.canEvaluate = new System.Windows.Forms.CheckBox();
-      this.header4 = new System.Windows.Forms.Label();
+      this.administratorHeader = new System.Windows.Forms.Label();
       this.canAttachFiles = new System.Windows.Forms.CheckBox();
       this.canOpenAttachments = new System.Windows.Forms.CheckBox();
-      this.header2 = new System.Windows.Forms.Label();
-      this.header1 = new System.Windows.Forms.Label();
+      this.manualPermissionsHeader = new System.Windows.Forms.Label();
+      this.savedRolesHeader = new System.Windows.Forms.Label();
       this.roleOptionsBox = new System.Windows.Forms.ListBox();
-      this.groupBox1.SuspendLayout();
-      this.panel1.SuspendLayout();
+      this.rolesGroupBox.SuspendLayout();
+      this.permissionsPanel.SuspendLayout();
       this.SuspendLayout();
       // 
-      // groupBox1
+      // rolesGroupBox
       // 
-      this.groupBox1.Controls.Add(this.panel1);
-      this.groupBox1.Controls.Add(this.header2);
-      this.groupBox1.Controls.Add(this.header1);
-      this.groupBox1.Controls.Add(this.roleOptionsBox);
-      this.groupBox1.Dock = System.Windows.Forms.DockStyle.Fill;
-      this.groupBox1.Location = new System.Drawing.Point(0, 0);
-      this.groupBox1.Name = "groupBox1";
-      this.groupBox1.Size = new System.Drawing.Size(285, 452);
-      this.groupBox1.TabIndex = 5;
-      this.groupBox1.TabStop = false;
-      this.groupBox1.Text = "Roles / Permissions";
+      this.rolesGroupBox.Controls.Add(this.permissionsPanel);
+      this.rolesGroupBox.Controls.Add(this.manualPermissionsHeader);
+      this.rolesGroupBox.Controls.Add(this.savedRolesHeader);
+      this.rolesGroupBox.Controls.Add(this.roleOptionsBox);
+      this.rolesGroupBox.Dock = System.Windows.Forms.DockStyle.Fill;
+      this.rolesGroupBox.Location = new System.Drawing.Point(0, 0);
+      this.rolesGroupBox.Name = "rolesGroupBox";
+      this.rolesGroupBox.Size = new System.Drawing.Size(285, 452);
+      this.rolesGroupBox.TabIndex = 5;
+      this.rolesGroupBox.TabStop = false;
+      this.rolesGroupBox.Text = "Roles / Permissions";
       // 
-      // panel1
+      // permissionsPanel
       // 
-      this.panel1.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
+      this.permissionsPanel.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
                   | System.Windows.Forms.AnchorStyles.Left)
                   | System.Windows.Forms.AnchorStyles.Right)));
-      this.panel1.AutoScroll = true;
-      this.panel1.Controls.Add(this.canChangeProjectTitle);
-      this.panel1.Controls.Add(this.canChangeProjectType);
-      this.panel1.Controls.Add(this.canUpgradeProject);
-      this.panel1.Controls.Add(this.header5);
-      this.panel1.Controls.Add(this.canChangeDueDate);
-      this.panel1.Controls.Add(this.canUpdateFields);
-      this.panel1.Controls.Add(this.canAddNotes);
-      this.panel1.Controls.Add(this.canUpdateGanttChart);
-      this.panel1.Controls.Add(this.canAccessProject);
-      this.panel1.Controls.Add(this.acknowledgesCompletion);
-      this.panel1.Controls.Add(this.acknowledgesTurnIn);
-      this.panel1.Controls.Add(this.isWorker);
-      this.panel1.Controls.Add(this.canUpdateChecklist);
-      this.panel1.Controls.Add(this.receivesOverdueAlerts);
-      this.panel1.Controls.Add(this.canChangeRoles);
-      this.panel1.Controls.Add(this.acknowledgesUpdates);
-      this.panel1.Controls.Add(this.header3);
-      this.panel1.Controls.Add(this.canTurnIn);
-      this.panel1.Controls.Add(this.canEvaluate);
-      this.panel1.Controls.Add(this.header4);
-      this.panel1.Controls.Add(this.canAttachFiles);
-      this.panel1.Controls.Add(this.canOpenAttachments);
-      this.panel1.Location = new System.Drawing.Point(6, 159);
-      this.panel1.Name = "panel1";
-      this.panel1.Size = new System.Drawing.Size(273, 287);
-      this.panel1.TabIndex = 50;
+      this.permissionsPanel.AutoScroll = true;
+      this.permissionsPanel.Controls.Add(this.canChangeProjectTitle);
+      this.permissionsPanel.Controls.Add(this.canChangeProjectType);
+      this.permissionsPanel.Controls.Add(this.canUpgradeProject);
+      this.permissionsPanel.Controls.Add(this.projectBehaviorHeader);
+      this.permissionsPanel.Controls.Add(this.canChangeDueDate);
+      this.permissionsPanel.Controls.Add(this.canUpdateFields);
+      this.permissionsPanel.Controls.Add(this.canAddNotes);
+      this.permissionsPanel.Controls.Add(this.canUpdateGanttChart);
+      this.permissionsPanel.Controls.Add(this.canAccessProject);
+      this.permissionsPanel.Controls.Add(this.acknowledgesCompletion);
+      this.permissionsPanel.Controls.Add(this.acknowledgesTurnIn);
+      this.permissionsPanel.Controls.Add(this.isWorker);
+      this.permissionsPanel.Controls.Add(this.canUpdateChecklist);
+      this.permissionsPanel.Controls.Add(this.receivesOverdueAlerts);
+      this.permissionsPanel.Controls.Add(this.canChangeRoles);
+      this.permissionsPanel.Controls.Add(this.acknowledgesUpdates);
+      this.permissionsPanel.Controls.Add(this.workerHeader);
+      this.permissionsPanel.Controls.Add(this.canTurnIn);
+      this.permissionsPanel.Controls.Add(this.canEvaluate);
+      this.permissionsPanel.Controls.Add(this.administratorHeader);
+      this.permissionsPanel.Controls.Add(this.canAttachFiles);
+      this.permissionsPanel.Controls.Add(this.canOpenAttachments);
+      this.permissionsPanel.Location = new System.Drawing.Point(6, 159);
+      this.permissionsPanel.Name = "permissionsPanel";
+      this.permissionsPanel.Size = new System.Drawing.Size(273, 287);
+      this.permissionsPanel.TabIndex = 50;
       // 
       // canChangeProjectTitle
       // 
@@ -114,14 +114,14 @@ namespace BriroLin.Projects {
       this.canUpgradeProject.UseVisualStyleBackColor = true;
       this.canUpgradeProject.CheckedChanged += new System.EventHandler(this.roleOption_CheckedChanged);
       // 
-      // header5
+      // projectBehaviorHeader
       // 
-      this.header5.AutoSize = true;
-      this.header5.Location = new System.Drawing.Point(93, 6);
-      this.header5.Name = "header5";
-      this.header5.Size = new System.Drawing.Size(85, 13);
-      this.header5.TabIndex = 2;
-      this.header5.Text = "Project Behavior";
+      this.projectBehaviorHeader.AutoSize = true;
+      this.projectBehaviorHeader.Location = new System.Drawing.Point(93, 6);
+      this.projectBehaviorHeader.Name = "projectBehaviorHeader";
+      this.projectBehaviorHeader.Size = new System.Drawing.Size(85, 13);
+      this.projectBehaviorHeader.TabIndex = 2;
+      this.projectBehaviorHeader.Text = "Project Behavior";
       // 
       // canChangeDueDate
       // 
@@ -257,14 +257,14 @@ namespace BriroLin.Projects {
       this.acknowledgesUpdates.UseVisualStyleBackColor = true;
       this.acknowledgesUpdates.CheckedChanged += new System.EventHandler(this.roleOption_CheckedChanged);
       // 
-      // header3
+      // workerHeader
       // 
-      this.header3.AutoSize = true;
-      this.header3.Location = new System.Drawing.Point(111, 151);
-      this.header3.Name = "header3";
-      this.header3.Size = new System.Drawing.Size(42, 13);
-      this.header3.TabIndex = 2;
-      this.header3.Text = "Worker";
+      this.workerHeader.AutoSize = true;
+      this.workerHeader.Location = new System.Drawing.Point(111, 151);
+      this.workerHeader.Name = "workerHeader";
+      this.workerHeader.Size = new System.Drawing.Size(42, 13);
+      this.workerHeader.TabIndex = 2;
+      this.workerHeader.Text = "Worker";
       // 
       // canTurnIn
       // 
@@ -288,14 +288,14 @@ namespace BriroLin.Projects {
       this.canEvaluate.UseVisualStyleBackColor = true;
       this.canEvaluate.CheckedChanged += new System.EventHandler(this.roleOption_CheckedChanged);
       // 
-      // header4
+      // administratorHeader
       // 
-      this.header4.AutoSize = true;
-      this.header4.Location = new System.Drawing.Point(101, 362);
-      this.header4.Name = "header4";
-      this.header4.Size = new System.Drawing.Size(67, 13);
-      this.header4.TabIndex = 1;
-      this.header4.Text = "Administrator";
+      this.administratorHeader.AutoSize = true;
+      this.administratorHeader.Location = new System.Drawing.Point(101, 362);
+      this.administratorHeader.Name = "administratorHeader";
+      this.administratorHeader.Size = new System.Drawing.Size(67, 13);
+      this.administratorHeader.TabIndex = 1;
+      this.administratorHeader.Text = "Administrator";
       // 
       // canAttachFiles
       // 
@@ -319,23 +319,23 @@ namespace BriroLin.Projects {
       this.canOpenAttachments.UseVisualStyleBackColor = true;
       this.canOpenAttachments.CheckedChanged += new System.EventHandler(this.roleOption_CheckedChanged);
       // 
-      // header2
+      // manualPermissionsHeader
       // 
-      this.header2.AutoSize = true;
-      this.header2.Location = new System.Drawing.Point(6, 143);
-      this.header2.Name = "header2";
-      this.header2.Size = new System.Drawing.Size(155, 13);
-      this.header2.TabIndex = 521;
-      this.header2.Text = "Or assign permissions manually:";
+      this.manualPermissionsHeader.AutoSize = true;
+      this.manualPermissionsHeader.Location = new System.Drawing.Point(6, 143);
+      this.manualPermissionsHeader.Name = "manualPermissionsHeader";
+      this.manualPermissionsHeader.Size = new System.Drawing.Size(155, 13);
+      this.manualPermissionsHeader.TabIndex = 521;
+      this.manualPermissionsHeader.Text = "Or assign permissions manually:";
       // 
-      // header1
+      // savedRolesHeader
       // 
-      this.header1.AutoSize = true;
-      this.header1.Location = new System.Drawing.Point(6, 16);
-      this.header1.Name = "header1";
-      this.header1.Size = new System.Drawing.Size(126, 13);
-      this.header1.TabIndex = 4;
-      this.header1.Text = "Choose from saved roles:";
+      this.savedRolesHeader.AutoSize = true;
+      this.savedRolesHeader.Location = new System.Drawing.Point(6, 16);
+      this.savedRolesHeader.Name = "savedRolesHeader";
+      this.savedRolesHeader.Size = new System.Drawing.Size(126, 13);
+      this.savedRolesHeader.TabIndex = 4;
+      this.savedRolesHeader.Text = "Choose from saved roles:";
       // 
       // roleOptionsBox
       // 
@@ -351,22 +351,22 @@ namespace BriroLin.Projects {
       // 
       this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
       this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-      this.Controls.Add(this.groupBox1);
+      this.Controls.Add(this.rolesGroupBox);
       this.Name = "UserPermissionsControl";
       this.Size = new System.Drawing.Size(285, 452);
-      this.groupBox1.ResumeLayout(false);
-      this.groupBox1.PerformLayout();
-      this.panel1.ResumeLayout(false);
-      this.panel1.PerformLayout();
+      this.rolesGroupBox.ResumeLayout(false);
+      this.rolesGroupBox.PerformLayout();
+      this.permissionsPanel.ResumeLayout(false);
+      this.permissionsPanel.PerformLayout();
       this.ResumeLayout(false);
     }
 
-    private System.Windows.Forms.GroupBox groupBox1;
-    private System.Windows.Forms.Panel panel1;
+    private System.Windows.Forms.GroupBox rolesGroupBox;
+    private System.Windows.Forms.Panel permissionsPanel;
     private System.Windows.Forms.CheckBox canChangeProjectTitle;
     private System.Windows.Forms.CheckBox canChangeProjectType;
     private System.Windows.Forms.CheckBox canUpgradeProject;
-    private System.Windows.Forms.Label header5;
+    private System.Windows.Forms.Label projectBehaviorHeader;
     private System.Windows.Forms.CheckBox canChangeDueDate;
     private System.Windows.Forms.CheckBox canUpdateFields;
     private System.Windows.Forms.CheckBox canAddNotes;
@@ -379,14 +379,14 @@ namespace BriroLin.Projects {
     private System.Windows.Forms.CheckBox receivesOverdueAlerts;
     private System.Windows.Forms.CheckBox canChangeRoles;
     private System.Windows.Forms.CheckBox acknowledgesUpdates;
-    private System.Windows.Forms.Label header3;
+    private System.Windows.Forms.Label workerHeader;
     private System.Windows.Forms.CheckBox canTurnIn;
     private System.Windows.Forms.CheckBox canEvaluate;
-    private System.Windows.Forms.Label header4;
+    private System.Windows.Forms.Label administratorHeader;
     private System.Windows.Forms.CheckBox canAttachFiles;
     private System.Windows.Forms.CheckBox canOpenAttachments;
-    private System.Windows.Forms.Label header2;
-    private System.Windows.Forms.Label header1;
+    private System.Windows.Forms.Label manualPermissionsHeader;
+    private System.Windows.Forms.Label savedRolesHeader;
     private System.Windows.Forms.ListBox roleOptionsBox;
   }
 }

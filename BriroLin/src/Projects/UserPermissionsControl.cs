@@ -556,7 +556,7 @@ namespace BriroLin.Projects {
 
   		// One bold Font built from the control's current font is shared by all five headers.
   		Font boldFont = new Font(Font, FontStyle.Bold);
-      header1.Font = header2.Font = header3.Font = header4.Font = header5.Font = boldFont;
+      savedRolesHeader.Font = manualPermissionsHeader.Font = workerHeader.Font = administratorHeader.Font = projectBehaviorHeader.Font = boldFont;
       // Editing starts disabled. Callers must call SetPermissionsEnabled(true) before the list or
       // the boxes accept input.
       SetPermissionsEnabled(false);
@@ -933,9 +933,9 @@ namespace BriroLin.Projects {
     private void SelectSavedRoleByPermissions()  {
       // If any of our permissions are indeterminate, we can't have a saved role selected
       bool hasIndeterminate = false;
-      // Only direct children of panel1 are inspected. A box placed inside a nested container would
+      // Only direct children of permissionsPanel are inspected. A box placed inside a nested container would
       // be missed.
-      foreach (Control c in panel1.Controls) {
+      foreach (Control c in permissionsPanel.Controls) {
         CheckBox b = c as CheckBox;
         if (b != null) {
           if (b.CheckState == CheckState.Indeterminate) {
@@ -1030,13 +1030,13 @@ namespace BriroLin.Projects {
     }
 
     /// <summary>
-    /// Toggles the role list and only the CheckBoxes directly inside panel1. The header labels are
+    /// Toggles the role list and only the CheckBoxes directly inside permissionsPanel. The header labels are
     /// not CheckBoxes and stay as they are. canAccessProject is included, so it is greyed out
     /// together with the rest.
     /// </summary>
     public void SetPermissionsEnabled(bool enabled) {
       roleOptionsBox.Enabled = enabled;
-      foreach (Control c in panel1.Controls) {
+      foreach (Control c in permissionsPanel.Controls) {
         CheckBox b = c as CheckBox;
         if (b != null) {
           b.Enabled = enabled;

@@ -497,7 +497,7 @@ namespace BriroLin.Reports
         private System.Windows.Forms.Button chooseColumnsButton;
         private System.Windows.Forms.Button saveReportButton;
         private System.Windows.Forms.TextBox headerBox;
-        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.Label headerLabel;
         private System.Windows.Forms.Label totalProjectsLabel;
 
         /// <summary>
@@ -527,7 +527,7 @@ namespace BriroLin.Reports
             this.projectList = new BriroLin.ProjectList();
             this.saveReportButton = new System.Windows.Forms.Button();
             this.headerBox = new System.Windows.Forms.TextBox();
-            this.label1 = new System.Windows.Forms.Label();
+            this.headerLabel = new System.Windows.Forms.Label();
             this.totalProjectsLabel = new System.Windows.Forms.Label();
             this.SuspendLayout();
             // 
@@ -604,14 +604,14 @@ namespace BriroLin.Reports
             this.headerBox.Size = new System.Drawing.Size(642, 20);
             this.headerBox.TabIndex = 1001;
             // 
-            // label1
+            // headerLabel
             // 
-            this.label1.AutoSize = true;
-            this.label1.Location = new System.Drawing.Point(12, 44);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(45, 13);
-            this.label1.TabIndex = 1002;
-            this.label1.Text = "Header:";
+            this.headerLabel.AutoSize = true;
+            this.headerLabel.Location = new System.Drawing.Point(12, 44);
+            this.headerLabel.Name = "headerLabel";
+            this.headerLabel.Size = new System.Drawing.Size(45, 13);
+            this.headerLabel.TabIndex = 1002;
+            this.headerLabel.Text = "Header:";
             // 
             // totalProjectsLabel
             // 
@@ -630,7 +630,7 @@ namespace BriroLin.Reports
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(717, 547);
             this.Controls.Add(this.totalProjectsLabel);
-            this.Controls.Add(this.label1);
+            this.Controls.Add(this.headerLabel);
             this.Controls.Add(this.headerBox);
             this.Controls.Add(this.saveReportButton);
             this.Controls.Add(this.chooseColumnsButton);

@@ -58,7 +58,7 @@ namespace BriroLin.Wizards {
 
             // The image is assigned here and freed in Dispose, so this form owns it.
             Icon = GlobalIcons.WindowIcon;
-            pictureBox1.Image = Resources.FloodlightDrop;
+            floodlightPicture.Image = Resources.FloodlightDrop;
         }
 
         /// <summary>
@@ -72,9 +72,9 @@ namespace BriroLin.Wizards {
             }
             // This runs whether or not disposing is true. The image is detached before it is
             // disposed so the picture box never keeps a reference to a disposed image.
-            if (pictureBox1.Image != null) {
-                Image tempImage = pictureBox1.Image;
-                pictureBox1.Image = null;
+            if (floodlightPicture.Image != null) {
+                Image tempImage = floodlightPicture.Image;
+                floodlightPicture.Image = null;
                 tempImage.Dispose();
             }
             base.Dispose(disposing);
@@ -728,25 +728,25 @@ namespace BriroLin.Wizards {
         /// </summary>
         private void InitializeComponent() {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ChooseUsersAndRolesWizardWindow));
-            this.pictureBox1 = new System.Windows.Forms.PictureBox();
+            this.floodlightPicture = new System.Windows.Forms.PictureBox();
             this.changeRolesOption = new System.Windows.Forms.RadioButton();
-            this.label2 = new System.Windows.Forms.Label();
+            this.titleLabel = new System.Windows.Forms.Label();
             this.removeUserOption = new System.Windows.Forms.RadioButton();
             this.nextButton = new System.Windows.Forms.Button();
             this.cancelButton = new System.Windows.Forms.Button();
-            this.pictureBox1.BackgroundImageLayout = System.Windows.Forms.ImageLayout.None;
-            ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).BeginInit();
+            this.floodlightPicture.BackgroundImageLayout = System.Windows.Forms.ImageLayout.None;
+            ((System.ComponentModel.ISupportInitialize)(this.floodlightPicture)).BeginInit();
             this.SuspendLayout();
             //
-            // pictureBox1
+            // floodlightPicture
             //
-            this.pictureBox1.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.pictureBox1.Location = new System.Drawing.Point(47, 12);
-            this.pictureBox1.Name = "pictureBox1";
-            this.pictureBox1.Size = new System.Drawing.Size(65, 62);
-            this.pictureBox1.SizeMode = System.Windows.Forms.PictureBoxSizeMode.StretchImage;
-            this.pictureBox1.TabIndex = 10;
-            this.pictureBox1.TabStop = false;
+            this.floodlightPicture.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
+            this.floodlightPicture.Location = new System.Drawing.Point(47, 12);
+            this.floodlightPicture.Name = "floodlightPicture";
+            this.floodlightPicture.Size = new System.Drawing.Size(65, 62);
+            this.floodlightPicture.SizeMode = System.Windows.Forms.PictureBoxSizeMode.StretchImage;
+            this.floodlightPicture.TabIndex = 10;
+            this.floodlightPicture.TabStop = false;
             //
             // changeRolesOption
             //
@@ -760,14 +760,14 @@ namespace BriroLin.Wizards {
                 "classes of projects";
             this.changeRolesOption.UseVisualStyleBackColor = true;
             //
-            // label2
+            // titleLabel
             //
-            this.label2.AutoSize = true;
-            this.label2.Location = new System.Drawing.Point(118, 24);
-            this.label2.Name = "label2";
-            this.label2.Size = new System.Drawing.Size(348, 39);
-            this.label2.TabIndex = 8;
-            this.label2.Text = "User Permission Change Wizards\r\nNote - Only projects on which you have the abilit" +
+            this.titleLabel.AutoSize = true;
+            this.titleLabel.Location = new System.Drawing.Point(118, 24);
+            this.titleLabel.Name = "titleLabel";
+            this.titleLabel.Size = new System.Drawing.Size(348, 39);
+            this.titleLabel.TabIndex = 8;
+            this.titleLabel.Text = "User Permission Change Wizards\r\nNote - Only projects on which you have the abilit" +
                 "y to change permissions\r\nand roles will be changed.";
             //
             // removeUserOption
@@ -812,23 +812,23 @@ namespace BriroLin.Wizards {
             this.ClientSize = new System.Drawing.Size(557, 377);
             this.Controls.Add(this.nextButton);
             this.Controls.Add(this.cancelButton);
-            this.Controls.Add(this.pictureBox1);
+            this.Controls.Add(this.floodlightPicture);
             this.Controls.Add(this.changeRolesOption);
-            this.Controls.Add(this.label2);
+            this.Controls.Add(this.titleLabel);
             this.Controls.Add(this.removeUserOption);
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.Name = "ChooseUsersAndRolesWizardWindow";
             this.Text = "Users and Roles Wizards";
-            ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.floodlightPicture)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();
 
         }
         #endregion
 
-        private System.Windows.Forms.PictureBox pictureBox1;
+        private System.Windows.Forms.PictureBox floodlightPicture;
         private System.Windows.Forms.RadioButton changeRolesOption;
-        private System.Windows.Forms.Label label2;
+        private System.Windows.Forms.Label titleLabel;
         private System.Windows.Forms.RadioButton removeUserOption;
         private System.Windows.Forms.Button nextButton;
         private System.Windows.Forms.Button cancelButton;

@@ -11,11 +11,11 @@ namespace BriroLin.Wizards
     public class ImportChangesFromExcelWizardWindow : System.Windows.Forms.Form
     {
         private System.ComponentModel.IContainer components;
-        private System.Windows.Forms.PictureBox pictureBox1;
-        private System.Windows.Forms.Label label2;
+        private System.Windows.Forms.PictureBox floodlightPicture;
+        private System.Windows.Forms.Label titleLabel;
         private System.Windows.Forms.Button nextButton;
         private System.Windows.Forms.Button cancelButton;
-        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.Label fileLabel;
         private TextBox filenameBox;
         private Button browseButton;
         private bool workCanceled;
@@ -35,10 +35,10 @@ namespace BriroLin.Wizards
             }
             // The picture is disposed here regardless of the disposing flag, and detached first so
             // the PictureBox no longer refers to a disposed image.
-            if (pictureBox1.Image != null)
+            if (floodlightPicture.Image != null)
             {
-                System.Drawing.Image img = pictureBox1.Image;
-                pictureBox1.Image = null;
+                System.Drawing.Image img = floodlightPicture.Image;
+                floodlightPicture.Image = null;
                 img.Dispose();
             }
             base.Dispose( disposing );
@@ -47,35 +47,35 @@ namespace BriroLin.Wizards
         private void InitializeComponent()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ImportChangesFromExcelWizardWindow));
-            this.pictureBox1 = new System.Windows.Forms.PictureBox();
-            this.label2 = new System.Windows.Forms.Label();
+            this.floodlightPicture = new System.Windows.Forms.PictureBox();
+            this.titleLabel = new System.Windows.Forms.Label();
             this.nextButton = new System.Windows.Forms.Button();
             this.cancelButton = new System.Windows.Forms.Button();
-            this.label1 = new System.Windows.Forms.Label();
+            this.fileLabel = new System.Windows.Forms.Label();
             this.filenameBox = new System.Windows.Forms.TextBox();
             this.browseButton = new System.Windows.Forms.Button();
-            ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.floodlightPicture)).BeginInit();
             this.SuspendLayout();
             // 
-            // pictureBox1
+            // floodlightPicture
             // 
-            this.pictureBox1.BackgroundImageLayout = ImageLayout.None;
-            this.pictureBox1.BorderStyle = BorderStyle.FixedSingle;
-            this.pictureBox1.Location = new System.Drawing.Point(47, 12);
-            this.pictureBox1.Name = "pictureBox1";
-            this.pictureBox1.Size = new System.Drawing.Size(65, 62);
-            this.pictureBox1.SizeMode = System.Windows.Forms.PictureBoxSizeMode.StretchImage;
-            this.pictureBox1.TabIndex = 12;
-            this.pictureBox1.TabStop = false;
+            this.floodlightPicture.BackgroundImageLayout = ImageLayout.None;
+            this.floodlightPicture.BorderStyle = BorderStyle.FixedSingle;
+            this.floodlightPicture.Location = new System.Drawing.Point(47, 12);
+            this.floodlightPicture.Name = "floodlightPicture";
+            this.floodlightPicture.Size = new System.Drawing.Size(65, 62);
+            this.floodlightPicture.SizeMode = System.Windows.Forms.PictureBoxSizeMode.StretchImage;
+            this.floodlightPicture.TabIndex = 12;
+            this.floodlightPicture.TabStop = false;
             // 
-            // label2
+            // titleLabel
             // 
-            this.label2.AutoSize = true;
-            this.label2.Location = new System.Drawing.Point(118, 24);
-            this.label2.Name = "label2";
-            this.label2.Size = new System.Drawing.Size(395, 26);
-            this.label2.TabIndex = 11;
-            this.label2.Text = "Import Changes Wizard\r\nNote - Only projects on which you have the ability to upda" +
+            this.titleLabel.AutoSize = true;
+            this.titleLabel.Location = new System.Drawing.Point(118, 24);
+            this.titleLabel.Name = "titleLabel";
+            this.titleLabel.Size = new System.Drawing.Size(395, 26);
+            this.titleLabel.TabIndex = 11;
+            this.titleLabel.Text = "Import Changes Wizard\r\nNote - Only projects on which you have the ability to upda" +
                 "te fields will be changed.";
             // 
             // nextButton
@@ -101,14 +101,14 @@ namespace BriroLin.Wizards
             this.cancelButton.UseVisualStyleBackColor = true;
             this.cancelButton.Click += new System.EventHandler(this.cancelButton_Click);
             // 
-            // label1
+            // fileLabel
             // 
-            this.label1.AutoSize = true;
-            this.label1.Location = new System.Drawing.Point(44, 161);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(66, 13);
-            this.label1.TabIndex = 15;
-            this.label1.Text = "File to import";
+            this.fileLabel.AutoSize = true;
+            this.fileLabel.Location = new System.Drawing.Point(44, 161);
+            this.fileLabel.Name = "fileLabel";
+            this.fileLabel.Size = new System.Drawing.Size(66, 13);
+            this.fileLabel.TabIndex = 15;
+            this.fileLabel.Text = "File to import";
             // 
             // filenameBox
             // 
@@ -135,15 +135,15 @@ namespace BriroLin.Wizards
             this.ClientSize = new System.Drawing.Size(557, 377);
             this.Controls.Add(this.browseButton);
             this.Controls.Add(this.filenameBox);
-            this.Controls.Add(this.label1);
+            this.Controls.Add(this.fileLabel);
             this.Controls.Add(this.nextButton);
             this.Controls.Add(this.cancelButton);
-            this.Controls.Add(this.pictureBox1);
-            this.Controls.Add(this.label2);
+            this.Controls.Add(this.floodlightPicture);
+            this.Controls.Add(this.titleLabel);
             Icon = (System.Drawing.Icon)resources.GetObject("$this.Icon");
             this.Name = "ImportChangesFromExcelWizardWindow";
             this.Text = "ImportChangesFromExcelWizardWindow";
-            ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.floodlightPicture)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();
 
@@ -160,7 +160,7 @@ namespace BriroLin.Wizards
             InitializeComponent();
 
             Icon = GlobalIcons.WindowIcon;
-            pictureBox1.Image = Resources.FloodlightDrop;
+            floodlightPicture.Image = Resources.FloodlightDrop;
         }
 
         private void browseButton_Click(object sender, System.EventArgs e)
