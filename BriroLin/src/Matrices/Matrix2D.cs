@@ -70,39 +70,39 @@ namespace Matrices
         }
         public static Matrix2D Zero(int sizeM, int sizeN)
         {
-            Matrix2D matrix2D = new Matrix2D();
-            matrix2D.Matrix = new double[sizeM][];
+            Matrix2D zero = new Matrix2D();
+            zero.Matrix = new double[sizeM][];
             for (int t = 0; t < sizeM; t++)
             {
-                matrix2D.Matrix[t] = new double[sizeN];
+                zero.Matrix[t] = new double[sizeN];
                 for (int h = 0; h < sizeN; h++)
                 {
-                    matrix2D.Matrix[t][h] = 0.0;
+                    zero.Matrix[t][h] = 0.0;
                 }
             }
-            return matrix2D;
+            return zero;
         }
         public Matrix2D Transpose()
         {
-            Matrix2D matrix2D = Matrix2D.Zero(this.SizeN, this.SizeM);
+            Matrix2D transposed = Matrix2D.Zero(this.SizeN, this.SizeM);
             for (int t = 0; t < this.SizeM; t++)
             {
                 for (int h = 0; h < this.SizeN; h++)
                 {
-                    matrix2D.Matrix[h][t] = this.Matrix[t][h];
+                    transposed.Matrix[h][t] = this.Matrix[t][h];
                 }
             }
-            return matrix2D;
+            return transposed;
         }
         public static Matrix2D Identity(int sizeM, int sizeN)
         {
-            Matrix2D matrix2D = Matrix2D.Zero(sizeM, sizeN);
+            Matrix2D identity = Matrix2D.Zero(sizeM, sizeN);
             // Stops at the shorter side, so a 2 by 3 identity has ones at [0][0] and [1][1] only.
             for (int i = 0; i < sizeM && i < sizeN; i++)
             {
-                matrix2D.Matrix[i][i] = 1.0;
+                identity.Matrix[i][i] = 1.0;
             }
-            return matrix2D;
+            return identity;
         }
         public Matrix2D Multiply(Matrix2D mat)
         {
@@ -117,7 +117,7 @@ namespace Matrices
                 throw
               new ArgumentException("Matrices wrong size for multiplication.");
             }
-            Matrix2D matrix2D = Matrix2D.Zero(this.SizeM, mat.SizeN);
+            Matrix2D product = Matrix2D.Zero(this.SizeM, mat.SizeN);
             for (int t = 0; t < this.SizeM; t++)
             {
                 for (int h = 0; h < mat.SizeN; h++)
@@ -127,10 +127,10 @@ namespace Matrices
                     {
                         sum += this.Matrix[t][k] * mat.Matrix[k][h];
                     }
-                    matrix2D.Matrix[t][h] = sum;
+                    product.Matrix[t][h] = sum;
                 }
             }
-            return matrix2D;
+            return product;
         }
         /// <summary>
         /// Gauss-Jordan elimination on copies, so this matrix and augment are left unchanged.

@@ -73,8 +73,8 @@ namespace BriroLin.Reports
                                 // index. If the highest used number is 7, there are 8 slots (0 to
                                 // 7), and IDs with no field stay null. Every ID returned by
                                 // GetCustomField must not exceed that number.
-                                int num = pdef.GetHighestUsedFieldNumber();
-                                string[] nameByID = new string[num + 1];
+                                int highestFieldNumber = pdef.GetHighestUsedFieldNumber();
+                                string[] nameByID = new string[highestFieldNumber + 1];
                                 for (int i = 0; i < pdef.CustomFieldCount; i++)
                                 {
 
@@ -319,8 +319,8 @@ namespace BriroLin.Reports
                     {
                         if (pdef != null)
                         {
-                            int num = pdef.GetHighestUsedFieldNumber();
-                            string[] nameByID = new string[num + 1];
+                            int highestFieldNumber = pdef.GetHighestUsedFieldNumber();
+                            string[] nameByID = new string[highestFieldNumber + 1];
                             for (int i = 0; i < pdef.CustomFieldCount; i++)
                             {
 
@@ -378,8 +378,8 @@ namespace BriroLin.Reports
                     {
                         if (pdef != null)
                         {
-                            int num = pdef.GetHighestUsedFieldNumber();
-                            string[] nameByID = new string[num + 1];
+                            int highestFieldNumber = pdef.GetHighestUsedFieldNumber();
+                            string[] nameByID = new string[highestFieldNumber + 1];
                             for (int i = 0; i < pdef.CustomFieldCount; i++)
                             {
 
