@@ -35,8 +35,8 @@ namespace MiddleManagerWrapper
         int showGroupAcknowledgeWindowFlag;
         int requestExtensionWindowX;
         int requestExtensionWindowY;
-        int projectWindowPreferedX;
-        int projectWindowPreferedY;
+        int projectWindowPreferredX;
+        int projectWindowPreferredY;
 
         Color ganttConfirmedColor;
         Color ganttUnconfirmedColor;
@@ -65,8 +65,8 @@ namespace MiddleManagerWrapper
             requestExtensionWindowY = 0;
             // Load never resets these two, so a file older than version 3 keeps whatever values
             // are current, 20 on a fresh instance.
-            projectWindowPreferedX = 20;
-            projectWindowPreferedY = 20;
+            projectWindowPreferredX = 20;
+            projectWindowPreferredY = 20;
 
             ganttUnconfirmedColor = Color.Wheat;
             ganttConfirmedColor = Color.LightCyan;
@@ -190,15 +190,15 @@ namespace MiddleManagerWrapper
             get { return requestExtensionWindowY; }
             set { requestExtensionWindowY = value; }
         }
-        public int ProjectWindowPreferedX
+        public int ProjectWindowPreferredX
         {
-            get { return projectWindowPreferedX; }
-            set { projectWindowPreferedX = value; }
+            get { return projectWindowPreferredX; }
+            set { projectWindowPreferredX = value; }
         }
-        public int ProjectWindowPreferedY
+        public int ProjectWindowPreferredY
         {
-            get { return projectWindowPreferedY; }
-            set { projectWindowPreferedY = value; }
+            get { return projectWindowPreferredY; }
+            set { projectWindowPreferredY = value; }
         }
         public Color GanttConfirmedColor
         {
@@ -368,8 +368,8 @@ namespace MiddleManagerWrapper
                                                 // are matched purely by line position.
                                                 if (versionNo >= 3)
                                                 {
-                                                    Int32.TryParse(reader.ReadLine(), out projectWindowPreferedX);
-                                                    Int32.TryParse(reader.ReadLine(), out projectWindowPreferedY);
+                                                    Int32.TryParse(reader.ReadLine(), out projectWindowPreferredX);
+                                                    Int32.TryParse(reader.ReadLine(), out projectWindowPreferredY);
                                                 }
 
                                                 if (versionNo >= 4)
@@ -532,8 +532,8 @@ namespace MiddleManagerWrapper
                 writer.WriteLine(showGroupAcknowledgeWindowFlag);
                 writer.WriteLine(requestExtensionWindowX);
                 writer.WriteLine(requestExtensionWindowY);
-                writer.WriteLine(projectWindowPreferedX);
-                writer.WriteLine(projectWindowPreferedY);
+                writer.WriteLine(projectWindowPreferredX);
+                writer.WriteLine(projectWindowPreferredY);
 
                 int COLOR_COUNT = 4;
                 for (i = 0; i < COLOR_COUNT; i++)
